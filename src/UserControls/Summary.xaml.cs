@@ -1,0 +1,638 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using ixrano.Common;
+using DataAccess;
+using Microsoft.Win32;
+using Telerik.Windows.Controls;
+using Telerik.Windows.Printing;
+
+namespace ixrano.UserControls
+{
+    public partial class Summary : UserControl
+    {
+        #region Declarations
+
+        private Formulas formulas;
+
+        /// <summary>
+        /// Holds the current row's segment count after the span adjustment. Later steps of the same
+        /// CreatePrintList iteration reuse it.
+        /// </summary>
+        private int intSegments;
+        private bool ClickEventsOn;
+        private double RowPaintedSegs;
+        /// <summary>
+        /// Running total across rows. Only ResetSpecies sets it back to zero; CreatePrintList only
+        /// adds to it.
+        /// </summary>
+        private double TotPaintedSegs;
+
+        #endregion Declarations
+
+        #region Constructors
+
+        /// <summary>
+        /// Order matters here. InitializeComponent must run before CreatePrintList, which reads the
+        /// checkboxes and sets column headers and visibility. ResetSpecies must run before it too,
+        /// because CreatePrintList copies the per-row species counts that ResetSpecies fills in.
+        /// </summary>
+        public Summary()
+        {
+            // Optimize_OnClick ignores clicks while this is false, so no rebuild happens until
+            // construction has finished.
+            ClickEventsOn = false;
+            g.RowsPrint = new List<RowPrint>();
+            formulas = new Formulas();
+            InitializeComponent();
+            ResetSpecies();
+            CreatePrintList();
+            SpeciesList();
+            ClickEventsOn = true;
+        }
+
+        #endregion
+        /// <summary>
+        /// Rebuilds the per-row species counts S1..S10 in g.Rows from the painted or tornado
+        /// segment lists. Other bowl types leave every count at zero.
+        /// </summary>
+        private void ResetSpecies()
+        {
+            TotPaintedSegs = 0;
+            foreach (var r1 in g.Rows)
+            {
+                r1.S1 = 0;
+                r1.S2 = 0;
+                r1.S3 = 0;
+                r1.S4 = 0;
+                r1.S5 = 0;
+                r1.S6 = 0;
+                r1.S7 = 0;
+                r1.S8 = 0;
+                r1.S9 = 0;
+                r1.S10 = 0;
+            }
+            switch (g.bowlType)
+            {
+                case g.BowlType.paintedsegment:
+                    if (g.PaintedSegments != null)
+                    {
+                        foreach (var ps1 in g.PaintedSegments)
+                        {
+                            // The first space-separated token of RowSeg is a zero-based index into
+                            // g.Rows. Non-numeric text makes Convert.ToInt32 throw.
+                            var rnum = Convert.ToInt32(ps1.RowSeg.Split(' ')[0]);
+                            // This returns from the whole method, so no segments after this one
+                            // are counted.
+                            if (rnum >= g.Rows.Count) return;
+                            switch (ps1.Specie)
+                            {
+                                case 0:
+                                    g.Rows[rnum].S1 = g.Rows[rnum].S1 + 1;
+                                    break;
+                                case 1:
+                                    g.Rows[rnum].S2 = g.Rows[rnum].S2 + 1;
+                                    break;
+                                case 2:
+                                    g.Rows[rnum].S3 = g.Rows[rnum].S3 + 1;
+                                    break;
+                                case 3:
+                                    g.Rows[rnum].S4 = g.Rows[rnum].S4 + 1;
+                                    break;
+                                case 4:
+                                    g.Rows[rnum].S5 = g.Rows[rnum].S5 + 1;
+                                    break;
+                                case 5:
+                                    g.Rows[rnum].S6 = g.Rows[rnum].S6 + 1;
+                                    break;
+                                case 6:
+                                    g.Rows[rnum].S7 = g.Rows[rnum].S7 + 1;
+                                    break;
+                                case 7:
+                                    g.Rows[rnum].S8 = g.Rows[rnum].S8 + 1;
+                                    break;
+                                case 8:
+                                    g.Rows[rnum].S9 = g.Rows[rnum].S9 + 1;
+                                    break;
+                                // Specie 9 and any value outside 0..8, including negatives, are
+                                // counted under S10.
+                                default:
+                                    g.Rows[rnum].S10 = g.Rows[rnum].S10 + 1;
+                                    break;
+                            }
+                        }
+                    }
+                    break;
+                case g.BowlType.tornado:
+                    if (g.TornadoSegments != null)
+                    {
+                        foreach (var ps2 in g.TornadoSegments)
+                        {
+                            var rnum = Convert.ToInt32(ps2.RowSeg.Split(' ')[0]);
+                            if (rnum >= g.Rows.Count) return;
+                            switch (ps2.Specie)
+                            {
+                                case 0:
+                                    g.Rows[rnum].S1 = g.Rows[rnum].S1 + 1;
+                                    break;
+                                case 1:
+                                    g.Rows[rnum].S2 = g.Rows[rnum].S2 + 1;
+                                    break;
+                                case 2:
+                                    g.Rows[rnum].S3 = g.Rows[rnum].S3 + 1;
+                                    break;
+                                case 3:
+                                    g.Rows[rnum].S4 = g.Rows[rnum].S4 + 1;
+                                    break;
+                                case 4:
+                                    g.Rows[rnum].S5 = g.Rows[rnum].S5 + 1;
+                                    break;
+                                case 5:
+                                    g.Rows[rnum].S6 = g.Rows[rnum].S6 + 1;
+                                    break;
+                                case 6:
+                                    g.Rows[rnum].S7 = g.Rows[rnum].S7 + 1;
+                                    break;
+                                case 7:
+                                    g.Rows[rnum].S8 = g.Rows[rnum].S8 + 1;
+                                    break;
+                                case 8:
+                                    g.Rows[rnum].S9 = g.Rows[rnum].S9 + 1;
+                                    break;
+                                default:
+                                    g.Rows[rnum].S10 = g.Rows[rnum].S10 + 1;
+                                    break;
+                            }
+                        }
+                    }
+                    break;
+            }
+        }
+
+        private void MakeVisible(Control foobar)
+        {
+        }
+
+        #region Create RowPrint list
+        /// <summary>
+        /// Builds one RowPrint per design row into g.RowsPrint. It starts with every species column
+        /// hidden and shows a column only when some row has a positive count for it.
+        /// </summary>
+        private void CreatePrintList()
+        {
+            ColS1.IsVisible = false;
+            ColS2.IsVisible = false;
+            ColS3.IsVisible = false;
+            ColS4.IsVisible = false;
+            ColS5.IsVisible = false;
+            ColS6.IsVisible = false;
+            ColS7.IsVisible = false;
+            ColS8.IsVisible = false;
+            ColS9.IsVisible = false;
+            ColS10.IsVisible = false;
+
+            ColS1Width.IsVisible = false;
+            ColS2Width.IsVisible = false;
+            ColS3Width.IsVisible = false;
+            ColS4Width.IsVisible = false;
+            ColS5Width.IsVisible = false;
+            ColS6Width.IsVisible = false;
+            ColS7Width.IsVisible = false;
+            ColS8Width.IsVisible = false;
+            ColS9Width.IsVisible = false;
+            ColS10Width.IsVisible = false;
+
+            // RowNumber is one-based. g.Rows[i - 1] is the source row, and txtName_LostFocus
+            // relies on the same offset through TabIndex.
+            var i = 1;
+            foreach (var r1 in g.Rows)
+            {
+                var r2 = new RowPrint();
+
+                r2.RowNumber = i;
+
+                // Auto rows display the default row type instead of "auto".
+                r2.RowType = r1.rowType == Row.RowType.auto ? g.DefRowType.ToString() : r1.rowType.ToString();
+
+                if (r1.rowType == Row.RowType.feature || g.bowlType == g.BowlType.featurering)
+                {
+                    // Palette entries are file paths. The displayed name is the file name without
+                    // extension, cut to at most 12 characters.
+                    var foo = Path.GetFileNameWithoutExtension(g.CurrentPalette[r1.Species]);
+                    r2.species = foo.Substring(0, Math.Min(foo.Length, 12));
+                }
+
+                // Feature rows leave intSegments and Angle untouched. Every later use of them sits
+                // inside a non-feature block.
+                if (r1.rowType != Row.RowType.feature)
+                {
+                    // A count of zero or less falls back to the default. The span then scales it
+                    // with integer division, so 12 quarter gives 3 and 10 quarter gives 2.
+                    intSegments = r1.Segments > 0 ? r1.Segments : g.DefSegments;
+
+                    switch (r1.segmentSpan)
+                    {
+                        case Row.SegmentSpan.double_:
+                            intSegments *= 2;
+                            break;
+                        case Row.SegmentSpan.hafl:
+                            intSegments /= 2;
+                            break;
+                        case Row.SegmentSpan.quarter:
+                            intSegments /= 4;
+                            break;
+                        case Row.SegmentSpan.normal:
+                            break;
+                    }
+
+                    r2.Segments = intSegments;
+                }
+
+                if (r1.Thickness > 0)
+                    r2.Thickness = Convert.ToDouble(formulas.GetINorMmWithoutExt(r1.Thickness, g.IsMetric, 3));
+                else
+                    r2.Thickness = Convert.ToDouble(formulas.GetINorMmWithoutExt(g.DefThickness, g.IsMetric, 3));
+
+                if (r1.rowType != Row.RowType.feature)
+                {
+                    switch (r1.rowType)
+                    {
+                        case Row.RowType.closed:
+                            r2.Angle = formulas.GetOpenSegmentAngle(Convert.ToDouble(g.DefGap),
+                                Convert.ToDouble(intSegments));
+                            break;
+
+                        case Row.RowType.open:
+                            // Half the segment's share of the circle: 12 segments gives 360 / 12 /
+                            // 2 = 15 degrees. If intSegments is zero, the double division yields
+                            // infinity and does not throw.
+                            r2.Angle = (360.0/Convert.ToDouble(intSegments)/2.0);
+                            break;
+                        case Row.RowType.auto:
+                            if (g.DefRowType == Row.RowType.closed)
+                                r2.Angle = formulas.GetOpenSegmentAngle(Convert.ToDouble(g.DefGap),
+                                    Convert.ToDouble(intSegments));
+                            else
+                                r2.Angle = (360.0/Convert.ToDouble(intSegments)/2.0);
+                            break;
+                        default:
+                            r2.Angle = (360.0/Convert.ToDouble(intSegments)/2.0);
+                            break;
+                    }
+                }
+
+                // The value is multiplied, not divided. Radii are stored, so with "Radius"
+                // unchecked a stored radius of 3 is shown as 6.
+                var divisor = 1;
+                if (IsDiameterRadius.IsChecked == false) divisor = 2;
+
+                r2.OutsideDiameter =
+                    Convert.ToString(formulas.GetINorMm(r1.OutsideRadius*divisor, g.IsMetric, 1));
+                if ((r1.rowType != Row.RowType.feature))
+                    r2.InsideDiameter =
+                        Convert.ToString(formulas.GetINorMm(r1.InsideRadius*divisor, g.IsMetric, 1));
+
+                if (r1.rowType != Row.RowType.feature)
+                {
+                    // With Optimize SEL the length is rounded to one decimal, away from zero, so
+                    // 2.45 becomes 2.5. Without it, three decimals are kept.
+                    var dSel = OptimizeSEL.IsChecked == true
+                        ? Math.Round(formulas.SegEdgeLengthLong(r1.OutsideRadius, r2.Angle), 1, MidpointRounding.AwayFromZero)
+                        : Math.Round(formulas.SegEdgeLengthLong(r1.OutsideRadius, r2.Angle), 3);
+                    // The tilted spacer length is subtracted only for solid rows when SpacerTarget
+                    // is 1 or 2, and for rows whose own type is auto when it is 0 or 2. An auto
+                    // row is not checked against DefRowType here.
+                    if (g.SpacerInch > 0)
+                    {
+                        var dS = formulas.SpacerTilted(g.SpacerInch, r2.Angle);
+                        if ((r1.rowType == Row.RowType.solid && g.SpacerTarget == 1) ||
+                            (r1.rowType == Row.RowType.solid && g.SpacerTarget == 2))
+                            dSel = dSel - dS;
+                        else if ((r1.rowType == Row.RowType.auto && g.SpacerTarget == 0) ||
+                                 (r1.rowType == Row.RowType.auto && g.SpacerTarget == 2))
+                            dSel = dSel - dS;
+                    }
+                    r2.SEL = Convert.ToDouble(formulas.GetINorMmWithoutExt(dSel, g.IsMetric, 3));
+                }
+
+                if (r1.rowType != Row.RowType.feature)
+                {
+                    // Board width takes diameters, twice the stored radii. Optimize Width rounds
+                    // to 0.1 before the unit conversion; otherwise the width is converted at two
+                    // decimals.
+                    if (OptimizeWidth.IsChecked == true)
+                    {
+                        var bw = Math.Round(formulas.GetBoardWidth(r1.OutsideRadius*2, r1.InsideRadius*2, r2.Angle), 1,
+                            MidpointRounding.AwayFromZero);
+                        r2.BoardWidth = Convert.ToDouble(formulas.GetINorMmWithoutExt(bw, g.IsMetric, 1));
+                    }
+                    else
+                    {
+                        var bw = (formulas.GetBoardWidth(r1.OutsideRadius*2, r1.InsideRadius*2, r2.Angle));
+                        r2.BoardWidth = Convert.ToDouble(formulas.GetINorMmWithoutExt(bw, g.IsMetric, 2));
+                    }
+                }
+
+                if (r1.rowType != Row.RowType.feature)
+                {
+                    var dSel = formulas.SegEdgeLengthLong(r1.OutsideRadius, r2.Angle);
+                    var dSes = formulas.SegEdgeLengthShort(r1.InsideRadius, r2.Angle);
+                    var de = Math.Round(formulas.BdLengthEconomy(dSel, dSes, intSegments, 0.125, r2.Angle), 2);
+                    r2.Economy = Convert.ToDouble(formulas.GetINorMmWithoutExt(de, g.IsMetric, 1));
+                }
+
+                // Grain match uses doubled radii and half the segment count, with integer
+                // division, so 13 segments passes 6. Economy above uses radii and the full count.
+                if (r1.rowType != Row.RowType.feature)
+                {
+                    var dSel = formulas.SegEdgeLengthLong(r1.OutsideRadius * 2, r2.Angle);
+                    var dSes = formulas.SegEdgeLengthShort(r1.InsideRadius * 2, r2.Angle);
+                    var dGrainMatch = Math.Round(formulas.BdLengthGrainMatch(dSel, dSes, intSegments / 2, 0.125, r2.Angle), 1);
+                    r2.GrainMatch = Convert.ToDouble(formulas.GetINorMmWithoutExt(dGrainMatch, g.IsMetric, 1));
+                }
+
+                // S2..S10 are copied and S1 takes the remainder. With 12 segments, 3 in S2 and 2
+                // in S5, S1 is 7. So S1 holds every segment not assigned elsewhere, and the row
+                // sum always equals r2.Segments.
+                if (g.bowlType != g.BowlType.featurering)
+                {
+                    r2.S2 = g.Rows[i - 1].S2;
+                    r2.S3 = g.Rows[i - 1].S3;
+                    r2.S4 = g.Rows[i - 1].S4;
+                    r2.S5 = g.Rows[i - 1].S5;
+                    r2.S6 = g.Rows[i - 1].S6;
+                    r2.S7 = g.Rows[i - 1].S7;
+                    r2.S8 = g.Rows[i - 1].S8;
+                    r2.S9 = g.Rows[i - 1].S9;
+                    r2.S10 = g.Rows[i - 1].S10;
+                    r2.S1 = r2.Segments - g.Rows[i - 1].S2 - g.Rows[i - 1].S3 - g.Rows[i - 1].S4 - g.Rows[i - 1].S5 -
+                            g.Rows[i - 1].S6 - g.Rows[i - 1].S7 - g.Rows[i - 1].S8 - g.Rows[i - 1].S9 -
+                            g.Rows[i - 1].S10;
+
+                    // Headers are the first five characters of each palette entry. They are
+                    // reassigned on every row with the same values.
+                    ColS1.Header = GetSpeciesName(0);
+                    ColS2.Header = GetSpeciesName(1);
+                    ColS3.Header = GetSpeciesName(2);
+                    ColS4.Header = GetSpeciesName(3);
+                    ColS5.Header = GetSpeciesName(4);
+                    ColS6.Header = GetSpeciesName(5);
+                    ColS7.Header = GetSpeciesName(6);
+                    ColS8.Header = GetSpeciesName(7);
+                    ColS9.Header = GetSpeciesName(8);
+                    ColS10.Header = GetSpeciesName(9);
+
+                    ColS1Width.Header = "Lgth";
+                    ColS2Width.Header = "Lgth";
+                    ColS3Width.Header = "Lgth";
+                    ColS4Width.Header = "Lgth";
+                    ColS5Width.Header = "Lgth";
+                    ColS6Width.Header = "Lgth";
+                    ColS7Width.Header = "Lgth";
+                    ColS8Width.Header = "Lgth";
+                    ColS9Width.Header = "Lgth";
+                    ColS10Width.Header = "Lgth";
+
+                    RowPaintedSegs = r2.S1 + r2.S2 + r2.S3 + r2.S4 + r2.S5 + r2.S6 + r2.S7 + r2.S8 + r2.S9 + r2.S10;
+                    TotPaintedSegs += RowPaintedSegs;
+                }
+
+                // Per-species board length uses the same economy formula as the Economy column,
+                // with that species' count in place of the row's count. A column shown for one row
+                // stays shown, because hiding happens only at the start of the method.
+                if (r1.rowType != Row.RowType.feature)
+                {
+                    var dSel = formulas.SegEdgeLengthLong(r1.OutsideRadius, r2.Angle);
+                    var dSes = formulas.SegEdgeLengthShort(r1.InsideRadius, r2.Angle);
+
+                    if (r2.S1 > 0)
+                    {
+                        ColS1.IsVisible = true;
+                        ColS1Width.IsVisible = true;
+                        r2.S1Width = Math.Round(formulas.BdLengthEconomy(dSel, dSes,Convert.ToInt32(r2.S1), 0.125, r2.Angle),1);
+                    }
+                    if (r2.S2 > 0)
+                    {
+                        ColS2.IsVisible = true;
+                        ColS2Width.IsVisible = true;
+                        r2.S2Width = Math.Round(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S2), 0.125, r2.Angle), 1);
+                    }
+                    if (r2.S3 > 0)
+                    {
+                        ColS3.IsVisible = true;
+                        ColS3Width.IsVisible = true;
+                        r2.S3Width = Math.Round(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S3), 0.125, r2.Angle), 1);
+                    }
+                    if (r2.S4 > 0)
+                    {
+                        ColS4.IsVisible = true;
+                        ColS4Width.IsVisible = true;
+                        r2.S4Width = Math.Round(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S4), 0.125, r2.Angle), 1);
+                    }
+                    if (r2.S5 > 0)
+                    {
+                        ColS5.IsVisible = true;
+                        ColS5Width.IsVisible = true;
+                        r2.S5Width = Math.Round(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S5), 0.125, r2.Angle), 1);
+                    }
+                    if (r2.S6 > 0)
+                    {
+                        ColS6.IsVisible = true;
+                        ColS6Width.IsVisible = true;
+                        r2.S6Width = Math.Round(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S6), 0.125, r2.Angle), 1);
+                    }
+                    if (r2.S7 > 0)
+                    {
+                        ColS7.IsVisible = true;
+                        ColS7Width.IsVisible = true;
+                        r2.S7Width = Math.Round(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S7), 0.125, r2.Angle), 1);
+                    }
+                    if (r2.S8 > 0)
+                    {
+                        ColS8.IsVisible = true;
+                        ColS8Width.IsVisible = true;
+                        r2.S8Width = Math.Round(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S8), 0.125, r2.Angle), 1);
+                    }
+                    if (r2.S9 > 0)
+                    {
+                        ColS9.IsVisible = true;
+                        ColS9Width.IsVisible = true;
+                        r2.S9Width = Math.Round(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S9), 0.125, r2.Angle), 1);
+                    }
+                    if (r2.S10 > 0)
+                    {
+                        ColS10.IsVisible = true;
+                        ColS10Width.IsVisible = true;
+                        r2.S10Width = Math.Round(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S10), 0.125, r2.Angle), 1);
+                    }
+
+                }
+                // Updated on every row; the final text is the total after the last row.
+                TotalPaintedSegments.Text = "Total Painted Segments: " + TotPaintedSegs;
+
+                g.RowsPrint.Add(r2);
+
+                i++;
+            }
+            // The handlers below replace g.RowsPrint with a new list, so the grid must be pointed
+            // at it again and rebound.
+            RadGridView1.ItemsSource = g.RowsPrint;
+            RadGridView1.Rebind();
+        }
+        #endregion
+
+        #region Get Species List Name
+        /// <summary>
+        /// Substring(0, 5) throws for a null entry, a missing index or a name shorter than five
+        /// characters. Each of these shows "Not Found".
+        /// </summary>
+        private string GetSpeciesName(int SpeciesIndex)
+        {
+            try
+            {
+                return g.CurrentPalette[SpeciesIndex].Substring(0, 5);
+            }
+            catch (Exception)
+            {
+                return "Not Found";
+            }
+        }
+        #endregion Get Species List
+
+        #region speciesList
+        void SpeciesList()
+        {
+            var speciesList = new System.Text.StringBuilder();
+            for (int i = 0; i < 10; i++)
+            {
+                if (g.CurrentPalette[i] != null)
+                    speciesList.Append("S" + (i + 1) + "-").Append(g.CurrentPalette[i] + ", ");
+                else
+                    speciesList.Append("S" + (i + 1) + "-").Append("Not Found, ");
+            }
+        }
+        #endregion
+        #region Export_Click
+
+        private void Export_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                string fileExtension = "xlsx";
+                SaveFileDialog sfd = new SaveFileDialog
+                {
+                    DefaultExt = fileExtension,
+                    Filter = String.Format("{1} files (*.{0})|*.{0}|All files (*.*)|*.*", fileExtension, "Excel"),
+                    InitialDirectory = Context.GetDocumentFolderPath.LocationPath + @"\Spreadsheets",
+                    CreatePrompt = false,
+                    OverwritePrompt = true,
+                    FilterIndex = 1,
+                };
+
+                if (sfd.ShowDialog() == true)
+                {
+                    using (var stream = sfd.OpenFile())
+                    {
+                        this.RadGridView1.ExportToXlsx(stream, new GridViewDocumentExportOptions { ShowColumnFooters = true, ShowColumnHeaders = true, ShowGroupFooters = true });
+                    }
+                    // Opens the saved file with whatever program the system associates with .xlsx.
+                    System.Diagnostics.Process.Start(sfd.FileName);
+                }
+            }
+            catch (System.Exception ex)
+            {
+                // Matched on the English message text, so the prompt appears only when the
+                // exception text contains this phrase.
+                if (ex.Message.Contains("because it is being used by another process"))
+                {
+                    MessageBox.Show("Please close the opened Export file  before exporting a new file again!!!", "Export", MessageBoxButton.OK, MessageBoxImage.Error);
+                }
+            }
+        }
+
+        #endregion
+
+        #region Print_Click
+
+        private void Print_Click(object sender, RoutedEventArgs e)
+        {
+            RadGridView1.Print(true, System.Printing.PageOrientation.Landscape, PrintExtensions.ZoomType.TwoWide);
+        }
+
+        #endregion
+
+        #region PrintPreview_Click
+
+        private void PrintPreview_Click(object sender, RoutedEventArgs e)
+        {
+            PrintAndExportExtensions.PrintPreview(RadGridView1);
+        }
+
+        #endregion
+
+        /// <summary>
+        /// ResetSpecies must run first. It zeroes TotPaintedSegs and recounts species before the
+        /// list is rebuilt.
+        /// </summary>
+        private void Optimize_OnClick(object sender, RoutedEventArgs e)
+        {
+            if (!ClickEventsOn) return;
+            g.RowsPrint.Clear();
+            g.RowsPrint = new List<RowPrint>();
+            ResetSpecies();
+            CreatePrintList();
+
+        }
+
+        private void IsDiameterRadius_OnClick(object sender, RoutedEventArgs e)
+        {
+            g.RowsPrint.Clear();
+            g.RowsPrint = new List<RowPrint>();
+            CreatePrintList();
+        }
+
+        /// <summary>
+        /// Writes an edited diameter or radius back to the design. The Tag strings must match
+        /// "Outside" and "Inside" in the XAML templates.
+        /// </summary>
+        private void txtName_LostFocus(object sender, RoutedEventArgs e)
+        {
+
+            var multiplier = 1;
+            // Turns the displayed value back into a stored radius. Entering 8 with "Radius"
+            // unchecked stores 4.
+            if (IsDiameterRadius.IsChecked == false) multiplier = 2;
+            var tb = (TextBox)sender;
+            if (!string.IsNullOrEmpty(tb.Text))
+            {
+                if (!string.IsNullOrEmpty(tb.Tag.ToString()))
+                {
+                    if (tb.Tag.ToString() == "Outside")
+                    {
+                        g.RowsPrint[Convert.ToInt32(tb.TabIndex) - 1].OutsideDiameter = tb.Text.Trim();
+                        var n = formulas.GetINorMmWithoutExt(Convert.ToDouble(tb.Text) / multiplier, g.IsMetric, 1);
+                        // Only the stored radius and the displayed text change here. SEL, width
+                        // and lengths for the row are recalculated only when CreatePrintList runs
+                        // again.
+                        g.Rows[Convert.ToInt32(tb.TabIndex) - 1].OutsideRadius = Convert.ToDouble(n);
+                    }
+                    else if (tb.Tag.ToString() == "Inside")
+                    {
+                        g.RowsPrint[Convert.ToInt32(tb.TabIndex) - 1].InsideDiameter = tb.Text.Trim();
+                        g.Rows[Convert.ToInt32(tb.TabIndex) - 1].InsideRadius =
+                            Convert.ToDouble(formulas.GetINorMmWithoutExt(Convert.ToDouble(tb.Text)/multiplier, g.IsMetric,
+                                1));
+                    }
+                }
+            }
+            // Runs even when the text was empty. The grid has at least one row here, because the
+            // event comes from a row's text box.
+            this.RadGridView1.ScrollIntoViewAsync(RadGridView1.Items[RadGridView1.Items.Count-1],RadGridView1.Columns[0], (grid) => { grid.Focus(); });
+        }
+
+   
+    }
+}
