@@ -1,3 +1,4 @@
+using Context = DataAccess.Context;
 using DataAccess;
 using DataAccess.Entity;
 using DataAccess.Model;
@@ -79,7 +80,7 @@ namespace ixrano.Common
             g.DefSegments = 24;
             g.DefGap = 4.0;
             g.WallWidth = 0.375;
-            g.DefRowType = Row.RowType.chevron;
+            g.DefRowType = Row.RowType.open;
             g.DefSegmentSpan = Row.SegmentSpan.normal;
             g.DefPalette = 0;
             g.bowlType = g.BowlType.paintedsegment;
@@ -88,22 +89,22 @@ namespace ixrano.Common
             g.BaseThickness = 0.5;
             g.TopRows = new List<Row>()
             {
-                new Row { Species = 6,  rowType = Row.RowType.defaultRow },
-                new Row { rowType = Row.RowType.defaultRow,  Species = 1 },
+                new Row { Species = 6,  rowType = Row.RowType.rowDefault },
+                new Row { rowType = Row.RowType.rowDefault,  Species = 1 },
             };
 
             g.BaseRows = new List<Row>()
             {
-                new Row { rowType = Row.RowType.feature, Species = 1,  Thickness = 0.5 },
-                new Row {Species = 6,rowType = Row.RowType.defaultRow,  Thickness = 0.5 },
+                new Row { rowType = Row.RowType.disk, Species = 1,  Thickness = 0.5 },
+                new Row {Species = 6,rowType = Row.RowType.rowDefault,  Thickness = 0.5 },
             };
 
             g.NonFeatureRows = new List<Row>();
-            // A new Row is created on each pass, so the five chevron rows are separate objects and
+            // A new Row is created on each pass, so the five open rows are separate objects and
             // editing one leaves the others unchanged.
             for (int i = 0; i < 5; i++)
             {
-                g.NonFeatureRows.Add(new Row { Thickness = 0.5, rowType = Row.RowType.chevron, Species = 1,  segmentSpan = Row.SegmentSpan.normal });
+                g.NonFeatureRows.Add(new Row { Thickness = 0.5, rowType = Row.RowType.open, Species = 1,  segmentSpan = Row.SegmentSpan.normal });
             }
 
             // Palettes come back sorted by PaletteId, so CurrentPalette takes the ten species of

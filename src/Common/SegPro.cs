@@ -151,14 +151,15 @@ namespace ixrano.Common
         public static System.Drawing.Color[] DominantColor = new System.Drawing.Color[10];
         public static int[] TornadoSeg = new int[9];
         /// <summary>
-        /// Members take the implicit values 0, 1 and 2, so bowlType reads as tornado until it is
+        /// Members take the implicit values 0 to 3, so bowlType reads as tornado until it is
         /// set.
         /// </summary>
         public enum BowlType
         {
             tornado,
             featurering,
-            paintedsegment
+            paintedsegment,
+            checkerboard
         }
     }
     

@@ -72,7 +72,7 @@ namespace ixrano.UserControls
             {
                 IsIso.IsChecked = false;
             }
-            if (ixrano.Common.g.DefRowType == Row.RowType.Closed)
+            if (ixrano.Common.g.DefRowType == Row.RowType.closed)
             {
                 ClosedButton.IsChecked = true;
             }
@@ -773,11 +773,11 @@ namespace ixrano.UserControls
             }
             if (ClosedButton.IsChecked == true)
             {
-                ixrano.Common.g.DefRowType = Row.RowType.Closed;
+                ixrano.Common.g.DefRowType = Row.RowType.closed;
             }
             else
             {
-                ixrano.Common.g.DefRowType = Row.RowType.Open;
+                ixrano.Common.g.DefRowType = Row.RowType.open;
             }
             if (ixrano.Common.g.Rows != null)
             {

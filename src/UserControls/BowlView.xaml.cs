@@ -1,3 +1,4 @@
+using Context = DataAccess.Context;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -268,23 +269,23 @@ namespace ixrano.UserControls
                     // set up some things before drawing each row
                     useSegments = row.Segments > 0 ? row.Segments : g.DefSegments;
 
-                    // Integer division. A default of 24 gives 48 for Double, 12 for Single and 6
-                    // for Quad; 18 with Quad gives 4.
+                    // Integer division. A default of 24 gives 48 for wide, 12 for thin and 6
+                    // for verythin; 18 with verythin gives 4.
                     switch (row.segmentSpan)
                     {
-                        case Row.SegmentSpan.Double:
+                        case Row.SegmentSpan.wide:
                             useSegments = useSegments * 2;
                             break;
 
-                        case Row.SegmentSpan.Single:
+                        case Row.SegmentSpan.thin:
                             useSegments = useSegments / 2;
                             break;
 
-                        case Row.SegmentSpan.Quad:
+                        case Row.SegmentSpan.verythin:
                             useSegments = useSegments / 4;
                             break;
 
-                        case Row.SegmentSpan.Default:
+                        case Row.SegmentSpan.normal:
                             break;
                     }
 
@@ -1027,7 +1028,7 @@ namespace ixrano.UserControls
             string featureRows = Newtonsoft.Json.JsonConvert.SerializeObject(ixrano.Common.g.FeatureRows);
             string paintedSegments = Newtonsoft.Json.JsonConvert.SerializeObject(ixrano.Common.g.PaintedSegments);
 
-            var myPlan = new DataAccess.Plan
+            var myPlan = new
             {
                 Name = "My First Bowl",
                 DefGap = 4,

@@ -1,3 +1,4 @@
+using Context = DataAccess.Context;
 namespace ixrano.UserControls
 {
 	using System;
@@ -134,14 +135,14 @@ namespace ixrano.UserControls
 
 			List<Row> rows = ixrano.Common.g.FeatureRows;
 			int segs;
-			// The span is matched by its enum name: half uses integer division, so 13 becomes 6,
-			// and any name other than same or half doubles the count.
+			// The span is matched by its enum name: thin uses integer division, so 13 becomes 6,
+			// and any name other than normal or thin doubles the count.
 			switch (rows[2].segmentSpan.ToString())
 			{
-				case "same":
+				case "normal":
 					segs = ixrano.Common.g.DefSegments;
 					break;
-				case "half":
+				case "thin":
 					segs = ixrano.Common.g.DefSegments / 2;
 					break;
 				default:
@@ -152,9 +153,9 @@ namespace ixrano.UserControls
 			double EdgeLen = formulas.SegEdgeLengthLong(rows[2].OutsideRadius, closedAngle);
 
 			double subtract = 0;
-			if (rows[2].rowType == Row.RowType.spacer)
+			if (rows[2].rowType == Row.RowType.feature)
 			{
-				if ((ixrano.Common.g.SpacerTarget == 1 && rows[2].rowType == Row.RowType.spacer) || (ixrano.Common.g.SpacerTarget == 2 && rows[2].rowType == Row.RowType.spacer))
+				if ((ixrano.Common.g.SpacerTarget == 1 && rows[2].rowType == Row.RowType.feature) || (ixrano.Common.g.SpacerTarget == 2 && rows[2].rowType == Row.RowType.feature))
 					subtract = formulas.SpacerTilted(ixrano.Common.g.SpacerInch, closedAngle);
 			}
 

@@ -1,3 +1,4 @@
+using Context = DataAccess.Context;
 using System;
 using System.Collections.Generic;
 using System.Collections;

@@ -1,3 +1,4 @@
+using Context = DataAccess.Context;
 namespace ixrano.UserControls
 {
     using System;
@@ -392,7 +393,7 @@ public partial class Storyboard : UserControl
                         this.useGap = (row.Gap > 0) ? row.Gap : g.DefGap;
                         this.useSpecies = (row.Species > 0) ? row.Species : g.DefSpecies;
                         // AsDefined rows take the global default row type.
-                        this.useRowType = (row.rowType == Row.RowType.AsDefined) ? g.DefRowType : row.rowType;
+                        this.useRowType = (row.rowType == Row.RowType.rowDefault) ? g.DefRowType : row.rowType;
 
                         if (row.rowType == Row.RowType.disk)
                         {
@@ -439,7 +440,7 @@ public partial class Storyboard : UserControl
 
                     this.useThickness = (row.Thickness > 0) ? row.Thickness : g.DefThickness;
                     this.useGap = (row.Gap > 0) ? row.Gap : g.DefGap;
-                    this.useRowType = (row.rowType == Row.RowType.AsDefined) ? g.DefRowType : row.rowType;
+                    this.useRowType = (row.rowType == Row.RowType.rowDefault) ? g.DefRowType : row.rowType;
 
                     DrawRow("Closed", g.MaxRadius, g.MaxRadius - 1);
                 }
@@ -480,7 +481,7 @@ public partial class Storyboard : UserControl
                         this.useThickness = (row.Thickness > 0) ? row.Thickness : g.DefThickness;
                         this.useGap = (row.Gap > 0) ? row.Gap : g.DefGap;
                         this.useSpecies = (row.Species > 0) ? row.Species : g.DefSpecies;
-                        this.useRowType = (row.rowType == Row.RowType.AsDefined) ? g.DefRowType : row.rowType;
+                        this.useRowType = (row.rowType == Row.RowType.rowDefault) ? g.DefRowType : row.rowType;
 
                         DrawRow("Closed", g.MaxRadius, g.MaxRadius - 1);
                     }
@@ -529,7 +530,7 @@ public partial class Storyboard : UserControl
                         this.useSpecies = (row.Species > 0) ?
                                                         row.Species :
                                                         g.DefSpecies;
-                        this.useRowType = (row.rowType == Row.RowType.AsDefined) ?
+                        this.useRowType = (row.rowType == Row.RowType.rowDefault) ?
                                                         g.DefRowType :
                                                         row.rowType;
 

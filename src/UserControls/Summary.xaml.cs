@@ -1,3 +1,4 @@
+using Context = DataAccess.Context;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -214,8 +215,8 @@ namespace ixrano.UserControls
 
                 r2.RowNumber = i;
 
-                // Auto rows display the default row type instead of "auto".
-                r2.RowType = r1.rowType == Row.RowType.auto ? g.DefRowType.ToString() : r1.rowType.ToString();
+                // Default rows display the default row type instead of "rowDefault".
+                r2.RowType = r1.rowType == Row.RowType.rowDefault ? g.DefRowType.ToString() : r1.rowType.ToString();
 
                 if (r1.rowType == Row.RowType.feature || g.bowlType == g.BowlType.featurering)
                 {
@@ -230,18 +231,18 @@ namespace ixrano.UserControls
                 if (r1.rowType != Row.RowType.feature)
                 {
                     // A count of zero or less falls back to the default. The span then scales it
-                    // with integer division, so 12 quarter gives 3 and 10 quarter gives 2.
+                    // with integer division, so 12 verythin gives 3 and 10 verythin gives 2.
                     intSegments = r1.Segments > 0 ? r1.Segments : g.DefSegments;
 
                     switch (r1.segmentSpan)
                     {
-                        case Row.SegmentSpan.double_:
+                        case Row.SegmentSpan.wide:
                             intSegments *= 2;
                             break;
-                        case Row.SegmentSpan.hafl:
+                        case Row.SegmentSpan.thin:
                             intSegments /= 2;
                             break;
-                        case Row.SegmentSpan.quarter:
+                        case Row.SegmentSpan.verythin:
                             intSegments /= 4;
                             break;
                         case Row.SegmentSpan.normal:
@@ -271,7 +272,7 @@ namespace ixrano.UserControls
                             // infinity and does not throw.
                             r2.Angle = (360.0/Convert.ToDouble(intSegments)/2.0);
                             break;
-                        case Row.RowType.auto:
+                        case Row.RowType.rowDefault:
                             if (g.DefRowType == Row.RowType.closed)
                                 r2.Angle = formulas.GetOpenSegmentAngle(Convert.ToDouble(g.DefGap),
                                     Convert.ToDouble(intSegments));
@@ -302,17 +303,17 @@ namespace ixrano.UserControls
                     var dSel = OptimizeSEL.IsChecked == true
                         ? Math.Round(formulas.SegEdgeLengthLong(r1.OutsideRadius, r2.Angle), 1, MidpointRounding.AwayFromZero)
                         : Math.Round(formulas.SegEdgeLengthLong(r1.OutsideRadius, r2.Angle), 3);
-                    // The tilted spacer length is subtracted only for solid rows when SpacerTarget
-                    // is 1 or 2, and for rows whose own type is auto when it is 0 or 2. An auto
-                    // row is not checked against DefRowType here.
+                    // The tilted spacer length is subtracted only for feature rows when SpacerTarget
+                    // is 1 or 2, and for rows whose own type is rowDefault when it is 0 or 2. A
+                    // default row is not checked against DefRowType here.
                     if (g.SpacerInch > 0)
                     {
                         var dS = formulas.SpacerTilted(g.SpacerInch, r2.Angle);
-                        if ((r1.rowType == Row.RowType.solid && g.SpacerTarget == 1) ||
-                            (r1.rowType == Row.RowType.solid && g.SpacerTarget == 2))
+                        if ((r1.rowType == Row.RowType.feature && g.SpacerTarget == 1) ||
+                            (r1.rowType == Row.RowType.feature && g.SpacerTarget == 2))
                             dSel = dSel - dS;
-                        else if ((r1.rowType == Row.RowType.auto && g.SpacerTarget == 0) ||
-                                 (r1.rowType == Row.RowType.auto && g.SpacerTarget == 2))
+                        else if ((r1.rowType == Row.RowType.rowDefault && g.SpacerTarget == 0) ||
+                                 (r1.rowType == Row.RowType.rowDefault && g.SpacerTarget == 2))
                             dSel = dSel - dS;
                     }
                     r2.SEL = Convert.ToDouble(formulas.GetINorMmWithoutExt(dSel, g.IsMetric, 3));
