@@ -2,10 +2,11 @@ using Ab3d.Meshes;
 using ixrano.Common;
 using ixrano.Forms;
 using ixrano.Pages;
-using ixrano.Properties;
 using ixrano.UserControls;
 using DataAccess;
 using Context = DataAccess.Context;
+using ViewPlans = ixrano.UserControls.ViewPlans;
+using ViewProfiles = ixrano.UserControls.ViewProfiles;
 using DataAccess.Entity;
 using Newtonsoft.Json;
 using System;
@@ -76,6 +77,7 @@ namespace ixrano
 
             // Initialize Splash
             Common.Splasher.Splash = new Forms.SplashScreen();
+            Common.Splasher.Splash.Tag = "0";
             
             Common.Splasher.ShowSplash();
             SetUnits();
@@ -533,7 +535,7 @@ namespace ixrano
             {
                 try
                 {
-                    Process.Start(Context.GetLocationPath.LocationPath + "\\Import-Export Steps.pdf");
+                    Process.Start(new ProcessStartInfo(Context.GetLocationPath.LocationPath + "\\Import-Export Steps.pdf") { UseShellExecute = true });
                 }
                 catch (Exception)
                 {
@@ -756,6 +758,16 @@ namespace ixrano
                         ProfilePoint = plan.ProfilePoint,
                         Plan = planList,
                         FeaturedRow = plan.FeaturedRow,
+                        FeatureRows = plan.FeatureRows,
+                        FeatureThickness = plan.FeatureThickness,
+                        InnerThicknessUpDown = plan.InnerThicknessUpDown,
+                        OuterThicknessUpDown = plan.OuterThicknessUpDown,
+                        InnerThicknessUpDownMetric = plan.InnerThicknessUpDownMetric,
+                        OuterThicknessUpDownMetric = plan.OuterThicknessUpDownMetric,
+                        InnerSpecieTextBox = plan.InnerSpecieTextBox,
+                        OuterSpecieTextBox = plan.OuterSpecieTextBox,
+                        InnerSegmentSpan = plan.InnerSegmentSpan,
+                        FeatureSegmentSpan = plan.FeatureSegmentSpan,
                         PaintedSegments = plan.PaintedSegments,
                         Rows = plan.Rows,
                         TopRows = plan.TopRows,
@@ -765,7 +777,7 @@ namespace ixrano
                         BowlType = plan.BowlType,
                         Palette = plan.Palette,
                         SpacerInch = plan.SpacerInch,
-                        SpacerTarget = g.SpacerTarget,
+                        SpacerTarget = plan.SpacerTarget,
                         MoveUpDown = plan.MoveUpDown,
                         SkillLevel = plan.SkillLevel,
                         IsFeatureVertSpacer = plan.IsFeatureVertSpacer,
@@ -907,7 +919,7 @@ namespace ixrano
                     pricing.ShowDialog();
                     if (pricing.Tag.ToString() == "1")
                     {
-                        SavePlan();
+                        ucBowlActions.SavePlan("1");
                     }
                 }
                 else if (menuItem.Header.ToString() == "Pricing Setup")

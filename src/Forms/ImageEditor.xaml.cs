@@ -427,8 +427,8 @@ namespace ixrano.Forms {
         }
 
         void SaveImage() {
-            // States 1, 4, 5 and 6 hide the Save button, so in those states this runs only if the
-            // caller sets FlagSaveImage itself.
+            // States 1, 4, 5 and 6 hide the Save button; there the Crop button confirms through
+            // Save_Click.
             if (state == 1) {
                 Clipboard.SetImage(imageEditor.Image.Bitmap);
             }

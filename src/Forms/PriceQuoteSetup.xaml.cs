@@ -102,7 +102,7 @@ namespace ixrano.Forms
         {
             if (!string.IsNullOrEmpty(filename))
             {
-               var doc = new iTextSharp.text.Document(PageSize.LETTER);
+               var doc = new iTextSharp.text.Document(PageSize.Letter);
                 try
                 {
                     string firstName = FirstName.Text.ToString();
@@ -127,7 +127,7 @@ namespace ixrano.Forms
                     Paragraph para = new Paragraph("Project: " + PlanName);
                     doc.Add(para);
 
-                    Image img = Image.GetInstance(bmp, System.Drawing.Imaging.ImageFormat.Jpeg);
+                    Image img = Image.GetInstance(GetLocationPath.LocationPath + imageTempPath);
                     img.Alignment = Element.ALIGN_CENTER;
                     // Keeps the aspect ratio, with the height capped at 370 points (about 5.1
                     // inches at 72 points per inch). For example, an 800x600 image scales by

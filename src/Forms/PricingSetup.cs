@@ -233,7 +233,7 @@ namespace ixrano.Forms
             ixrano.Common.g.PSFeatureSegmentPrice = Convert.ToDouble(FeatureSegmentPrice.Value);
             ixrano.Common.g.PSExoticUpchargeDollars = Convert.ToDouble(ExoticUpchargeDollars.Value);
             Close();
-            // Cancel leaves Tag unset, so "1" tells the caller the prices were confirmed. Tag can
+            // Cancel leaves Tag at "0", so "1" tells the caller the prices were confirmed. Tag can
             // still be read after Close.
             this.Tag = "1";
         }

@@ -54,11 +54,11 @@ namespace ixrano.Pages
             SegAngle.Text = segAngle.ToString();
 
             // Parses the angle back from SegAngle.Text, so the text must be set first.
-            segLongSel = Math.Round(formulas.SegEdgeLengthLong(Convert.ToDouble(theOutsideDiameter.Text), Convert.ToDouble(SegAngle.Text)), 2);
+            segLongSel = Math.Round(formulas.SegEdgeLengthLong(Convert.ToDouble(theOutsideDiameter.Text) / 2, Convert.ToDouble(SegAngle.Text)), 2);
             SegLongSEL.Text = segLongSel.ToString();
 
 
-            segLongShort = Math.Round(formulas.SegEdgeLengthShort(Convert.ToDouble(theInsideDiameter.Text), Convert.ToDouble(SegAngle.Text)), 2);
+            segLongShort = Math.Round(formulas.SegEdgeLengthShort(Convert.ToDouble(theInsideDiameter.Text) / 2, Convert.ToDouble(SegAngle.Text)), 2);
             SegLongShort.Text = segLongShort.ToString();
             boardWidth = Math.Round(formulas.GetBoardWidth(Convert.ToDouble(theOutsideDiameter.Text), Convert.ToDouble(theInsideDiameter.Text), Convert.ToDouble(SegAngle.Text)), 1);
             BoardWidth.Text = boardWidth.ToString();
@@ -74,9 +74,9 @@ namespace ixrano.Pages
             osAngle = formulas.GetOpenSegmentAngle(Convert.ToInt16(theOpenSegmentGap.Text), Convert.ToDouble(theSegments.Text));
             osTBAngle.Text = osAngle.ToString();
             // Reads osTBAngle.Text back, so the open angle must be written first.
-            osSeLlong = Math.Round(formulas.SegEdgeLengthLong(Convert.ToDouble(theOutsideDiameter.Text), Convert.ToDouble(osTBAngle.Text)), 2);
+            osSeLlong = Math.Round(formulas.SegEdgeLengthLong(Convert.ToDouble(theOutsideDiameter.Text) / 2, Convert.ToDouble(osTBAngle.Text)), 2);
             osTBSELlong.Text = osSeLlong.ToString();
-            osSeLshort = Math.Round(formulas.SegEdgeLengthShort(Convert.ToDouble(theInsideDiameter.Text), Convert.ToDouble(osTBAngle.Text)), 2);
+            osSeLshort = Math.Round(formulas.SegEdgeLengthShort(Convert.ToDouble(theInsideDiameter.Text) / 2, Convert.ToDouble(osTBAngle.Text)), 2);
             osTBSELshort.Text = osSeLshort.ToString();
             osBoardWidth = Math.Round(formulas.GetBoardWidth(Convert.ToDouble(theOutsideDiameter.Text), Convert.ToDouble(theInsideDiameter.Text), Convert.ToDouble(osTBAngle.Text)), 1);
             osTBBoardWidth.Text = osBoardWidth.ToString();

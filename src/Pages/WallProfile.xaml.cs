@@ -14,6 +14,7 @@ using ixrano.Common;
 using ixrano.UserControls;
 using Telerik.Windows.Controls;
 using Point = System.Windows.Point;
+using BowlEditor = ixrano.Common.g;
 
 
 namespace ixrano.Pages

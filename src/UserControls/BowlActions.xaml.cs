@@ -488,7 +488,7 @@ namespace ixrano.UserControls
         /// the profile, points, plan and feature rows into one JSON file. Nothing is written unless
         /// the editor sets FlagSaveImage.
         /// </summary>
-        private void SavePlan(string Tag)
+        public void SavePlan(string Tag)
         {
             ixrano.Common.g.CurrentButtonClicked = "Plan";
 

@@ -896,7 +896,7 @@ namespace ixrano.UserControls
             {
                 return new ImageBrush
                 {
-                    ImageSource = new BitmapImage(new Uri(filePath + "notfound.jpg", UriKind.Relative)),
+                    ImageSource = new BitmapImage(new Uri(filePath + "notfound.jpg", UriKind.Absolute)),
                 };
             }
 
@@ -904,7 +904,7 @@ namespace ixrano.UserControls
             {
                 return new ImageBrush
                 {
-                    ImageSource = new BitmapImage(new Uri(filePath + "notfound.jpg", UriKind.Relative)),
+                    ImageSource = new BitmapImage(new Uri(filePath + "notfound.jpg", UriKind.Absolute)),
                 };
             }
 
@@ -912,13 +912,13 @@ namespace ixrano.UserControls
             {
                 return new ImageBrush
                 {
-                    ImageSource = new BitmapImage(new Uri(filePath + species, UriKind.Relative)),
+                    ImageSource = new BitmapImage(new Uri(filePath + species, UriKind.Absolute)),
                 };
             }
 
             return new ImageBrush
             {
-                ImageSource = new BitmapImage(new Uri(filePath + g.CurrentPalette[g.FeatureSpacerSpecie], UriKind.Relative)),
+                ImageSource = new BitmapImage(new Uri(filePath + g.CurrentPalette[g.FeatureSpacerSpecie], UriKind.Absolute)),
             };
         }
 

@@ -58,11 +58,11 @@ namespace ixrano.UserControls
 
 			try
 			{
-				return new ImageBrush { ImageSource = new BitmapImage(new Uri(folder + species, UriKind.Relative)) };
+				return new ImageBrush { ImageSource = new BitmapImage(new Uri(folder + species, UriKind.Absolute)) };
 			}
 			catch (Exception)
 			{
-				return new ImageBrush { ImageSource = new BitmapImage(new Uri(folder + "notfound.jpg", UriKind.Relative)) };
+				return new ImageBrush { ImageSource = new BitmapImage(new Uri(folder + "notfound.jpg", UriKind.Absolute)) };
 
 			}
 

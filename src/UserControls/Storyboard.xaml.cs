@@ -1074,20 +1074,20 @@ public partial class Storyboard : UserControl
             {
                 return new ImageBrush
                 {
-                    ImageSource = new BitmapImage(new Uri(folderpath + "notfound.jpg", UriKind.Relative))
+                    ImageSource = new BitmapImage(new Uri(folderpath + "notfound.jpg", UriKind.Absolute))
                 };
             }
             if (this.drawVerticalSpacer == false)
             {
                 return new ImageBrush
                 {
-                    ImageSource = new BitmapImage(new Uri(folderpath + species, UriKind.Relative))
+                    ImageSource = new BitmapImage(new Uri(folderpath + species, UriKind.Absolute))
 
                 };
             }
             return new ImageBrush
             {
-                ImageSource = new BitmapImage(new Uri( folderpath + g.CurrentPalette[g.FeatureSpacerSpecie], UriKind.Relative))
+                ImageSource = new BitmapImage(new Uri( folderpath + g.CurrentPalette[g.FeatureSpacerSpecie], UriKind.Absolute))
 
             };
             
@@ -1621,7 +1621,7 @@ public partial class Storyboard : UserControl
 
                 OuterSpecieTextBox.Value = InnerSpecieTextBox.Value;
                 OuterThicknessUpDown.Value = InnerThicknessUpDown.Value;
-                InnerThicknessUpDownMetric.Value = InnerThicknessUpDownMetric.Value;
+                OuterThicknessUpDownMetric.Value = InnerThicknessUpDownMetric.Value;
                 OuterThicknessUpDown.Visibility = Visibility.Hidden;
                 OuterThicknessUpDownMetric.Visibility = Visibility.Hidden;
                 InnerText.Text = "All Accent Rows:";

@@ -262,22 +262,22 @@ namespace ixrano.UserControls
                     switch (r1.rowType)
                     {
                         case Row.RowType.closed:
-                            r2.Angle = formulas.GetOpenSegmentAngle(Convert.ToDouble(g.DefGap),
-                                Convert.ToDouble(intSegments));
-                            break;
-
-                        case Row.RowType.open:
                             // Half the segment's share of the circle: 12 segments gives 360 / 12 /
                             // 2 = 15 degrees. If intSegments is zero, the double division yields
                             // infinity and does not throw.
                             r2.Angle = (360.0/Convert.ToDouble(intSegments)/2.0);
                             break;
+
+                        case Row.RowType.open:
+                            r2.Angle = formulas.GetOpenSegmentAngle(Convert.ToDouble(g.DefGap),
+                                Convert.ToDouble(intSegments));
+                            break;
                         case Row.RowType.rowDefault:
                             if (g.DefRowType == Row.RowType.closed)
+                                r2.Angle = (360.0/Convert.ToDouble(intSegments)/2.0);
+                            else
                                 r2.Angle = formulas.GetOpenSegmentAngle(Convert.ToDouble(g.DefGap),
                                     Convert.ToDouble(intSegments));
-                            else
-                                r2.Angle = (360.0/Convert.ToDouble(intSegments)/2.0);
                             break;
                         default:
                             r2.Angle = (360.0/Convert.ToDouble(intSegments)/2.0);
@@ -540,7 +540,7 @@ namespace ixrano.UserControls
                         this.RadGridView1.ExportToXlsx(stream, new GridViewDocumentExportOptions { ShowColumnFooters = true, ShowColumnHeaders = true, ShowGroupFooters = true });
                     }
                     // Opens the saved file with whatever program the system associates with .xlsx.
-                    System.Diagnostics.Process.Start(sfd.FileName);
+                    System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(sfd.FileName) { UseShellExecute = true });
                 }
             }
             catch (System.Exception ex)

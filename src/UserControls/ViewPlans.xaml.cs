@@ -13,7 +13,6 @@ using DataAccess.Entity;
 using DataAccess;
 using Newtonsoft.Json;
 using System.Timers;
-using ixrano.BowlObjects;
 using Microsoft.Win32;
 using DataAccess.Context;
 using Ab3d.Meshes;
@@ -192,9 +191,7 @@ namespace ixrano.UserControls
                     }
                     PlanList.Add(model);
 
-                    // Only the properties listed here are copied from the file. Any other NewPlan
-                    // property, such as FeatureRows, FeatureThickness or InnerSegmentSpan that
-                    // LoadJson reads, keeps the value a new NewPlan starts with. A property added
+                    // Only the properties listed here are copied from the file. A property added
                     // to NewPlan must be listed here to survive a re-rate, re-categorise or lock
                     // toggle.
                     NewPlan recptsdata = new NewPlan
@@ -203,6 +200,16 @@ namespace ixrano.UserControls
                         ProfilePoint = recpoints.ProfilePoint,
                         Plan = PlanList,
                         FeaturedRow = recpoints.FeaturedRow,
+                        FeatureRows = recpoints.FeatureRows,
+                        FeatureThickness = recpoints.FeatureThickness,
+                        InnerThicknessUpDown = recpoints.InnerThicknessUpDown,
+                        OuterThicknessUpDown = recpoints.OuterThicknessUpDown,
+                        InnerThicknessUpDownMetric = recpoints.InnerThicknessUpDownMetric,
+                        OuterThicknessUpDownMetric = recpoints.OuterThicknessUpDownMetric,
+                        InnerSpecieTextBox = recpoints.InnerSpecieTextBox,
+                        OuterSpecieTextBox = recpoints.OuterSpecieTextBox,
+                        InnerSegmentSpan = recpoints.InnerSegmentSpan,
+                        FeatureSegmentSpan = recpoints.FeatureSegmentSpan,
                         PaintedSegments = recpoints.PaintedSegments,
                         Rows = recpoints.Rows,
                         TopRows = recpoints.TopRows,
