@@ -517,7 +517,7 @@ namespace ixrano
         }
         private void lnkTutorials_OnRequestNavigate(object sender, RequestNavigateEventArgs e)
         {
-            Process.Start(new ProcessStartInfo(e.Uri.AbsoluteUri));
+            Process.Start(new ProcessStartInfo(e.Uri.AbsoluteUri) { UseShellExecute = true });
             e.Handled = true;
         }
         private void RadMenuItemHelp_Click(object sender, RadRoutedEventArgs e)

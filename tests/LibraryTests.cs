@@ -120,6 +120,16 @@ namespace SegPro.Tests
         }
 
         [Fact]
+        public void SavedRowTypesAndSpansReadBackByTheirNumbers()
+        {
+            var plan = Newtonsoft.Json.JsonConvert.DeserializeObject<DataAccess.NewPlan>(
+                "{\"Rows\":[{\"rowType\":1,\"segmentSpan\":2},{\"rowType\":6,\"segmentSpan\":3}],\"DefRowType\":2}");
+
+            Assert.Equal("closed thin disk verythin open", string.Join(" ", plan.Rows[0].rowType, plan.Rows[0].segmentSpan,
+                plan.Rows[1].rowType, plan.Rows[1].segmentSpan, plan.DefRowType));
+        }
+
+        [Fact]
         public void DefaultsLoadThePaletteWithTheLowestId()
         {
             using (var folder = new TestFolder())
