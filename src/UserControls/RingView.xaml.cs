@@ -19,7 +19,8 @@ namespace ixrano.UserControls
     /// </summary>
     public partial class RingView : UserControl
     {
-        private const double PageSize = 600;
+        // The side of a page picture, in pixels.
+        private const double PicturePixels = 600;
 
         public RingView()
         {
@@ -48,7 +49,7 @@ namespace ixrano.UserControls
             }
 
             string fileName = Context.GetDocumentFolderPath.LocationPath + "\\Ring View.pdf";
-            var doc = new Document(iTextSharp.text.PageSize.Letter);
+            var doc = new Document(PageSize.Letter);
             PdfWriter.GetInstance(doc, new FileStream(fileName, FileMode.Create));
             doc.Open();
             foreach (System.Drawing.Image picture in Helper.GetImagesForPDF(Helper.GetImagesFromPDFFolder()))
@@ -78,9 +79,9 @@ namespace ixrano.UserControls
             var visual = new DrawingVisual();
             using (DrawingContext dc = visual.RenderOpen())
             {
-                dc.DrawRectangle(Brushes.White, null, new Rect(0, 0, PageSize, PageSize));
-                var center = new Point(PageSize / 2, PageSize / 2);
-                double outside = PageSize * 0.45, inside = PageSize * 0.3, step = 2 * Math.PI / species.Length;
+                dc.DrawRectangle(Brushes.White, null, new Rect(0, 0, PicturePixels, PicturePixels));
+                var center = new Point(PicturePixels / 2, PicturePixels / 2);
+                double outside = PicturePixels * 0.45, inside = PicturePixels * 0.3, step = 2 * Math.PI / species.Length;
                 for (int seg = 0; seg < species.Length; seg++)
                 {
                     var figure = new PathFigure { StartPoint = OnCircle(center, outside, seg * step), IsClosed = true };
@@ -113,7 +114,7 @@ namespace ixrano.UserControls
 
         private static void SavePage(Visual visual, string fileName)
         {
-            var bitmap = new RenderTargetBitmap((int)PageSize, (int)PageSize, 96, 96, PixelFormats.Pbgra32);
+            var bitmap = new RenderTargetBitmap((int)PicturePixels, (int)PicturePixels, 96, 96, PixelFormats.Pbgra32);
             bitmap.Render(visual);
             var encoder = new PngBitmapEncoder();
             encoder.Frames.Add(BitmapFrame.Create(bitmap));
