@@ -361,7 +361,7 @@ namespace ixrano
         #region Add Control To TabRadTab
         public void AddControlToTab(UserControl control, RadTabItem tabItem)
         {
-            StackPanel parentStack = new StackPanel
+            Grid parentStack = new Grid
             {
                 HorizontalAlignment = System.Windows.HorizontalAlignment.Stretch,
                 VerticalAlignment = System.Windows.VerticalAlignment.Stretch

@@ -4,7 +4,8 @@ namespace ixrano.Common
 {
     /// <summary>
     /// Holds the licence splash window. ShowSplash waits until the splash is closed, by Continue,
-    /// Exit or a validated code.
+    /// Exit, a validated code or its title bar. The startup splash (Tag "0") closed while the
+    /// program is neither licensed nor in its trial ends the program, as Exit does.
     /// </summary>
     public static class Splasher
     {
@@ -13,6 +14,10 @@ namespace ixrano.Common
         public static void ShowSplash()
         {
             Splash.ShowDialog();
+            if (Splash.Tag.ToString() == "0" && !g.isLicensed && g.TrialDays <= 0)
+            {
+                Application.Current.Shutdown();
+            }
         }
 
         public static void CloseSplash()

@@ -62,11 +62,10 @@ namespace ixrano.Pages
             SegLongShort.Text = segLongShort.ToString();
             boardWidth = Math.Round(formulas.GetBoardWidth(Convert.ToDouble(theOutsideDiameter.Text), Convert.ToDouble(theInsideDiameter.Text), Convert.ToDouble(SegAngle.Text)), 1);
             BoardWidth.Text = boardWidth.ToString();
-            // Integer division: 13 segments pass 6. Edge lengths are passed already rounded to two
-            // decimals.
-            bdLgthEcon = Math.Round(formulas.BdLengthEconomy(segLongSel, segLongShort, Convert.ToInt16(theSegments.Text) / 2, 0.125, segAngle), 2);
+            // Edge lengths are passed already rounded to two decimals.
+            bdLgthEcon = Math.Round(formulas.BdLengthEconomy(segLongSel, segLongShort, Convert.ToInt16(theSegments.Text), 0.125, segAngle), 2);
             BdLgthEcon.Text = bdLgthEcon.ToString();
-            bdLgthGrMatch = Math.Round(formulas.BdLengthGrainMatch(segLongSel, segLongShort, Convert.ToInt16(theSegments.Text) / 2, 0.125, segAngle), 2);
+            bdLgthGrMatch = Math.Round(formulas.BdLengthGrainMatch(segLongSel, segLongShort, Convert.ToInt16(theSegments.Text), 0.125, segAngle), 2);
             BdLgthGrMatch.Text = bdLgthGrMatch.ToString();
 
 
@@ -81,10 +80,10 @@ namespace ixrano.Pages
             osBoardWidth = Math.Round(formulas.GetBoardWidth(Convert.ToDouble(theOutsideDiameter.Text), Convert.ToDouble(theInsideDiameter.Text), Convert.ToDouble(osTBAngle.Text)), 1);
             osTBBoardWidth.Text = osBoardWidth.ToString();
 
-            osLengthEconomy = Math.Round(formulas.BdLengthEconomy(osSeLlong, osSeLshort, Convert.ToInt16(theSegments.Text) / 2, 0.125, osAngle), 2);
+            osLengthEconomy = Math.Round(formulas.BdLengthEconomy(osSeLlong, osSeLshort, Convert.ToInt16(theSegments.Text), 0.125, osAngle), 2);
             osTBLengthEconomy.Text = osLengthEconomy.ToString();
 
-            osLengthGrainMatch = Math.Round(formulas.BdLengthGrainMatch(osSeLlong, osSeLshort, Convert.ToInt16(theSegments.Text) / 2, 0.125, osAngle), 2);
+            osLengthGrainMatch = Math.Round(formulas.BdLengthGrainMatch(osSeLlong, osSeLshort, Convert.ToInt16(theSegments.Text), 0.125, osAngle), 2);
             osTBLengthGrainMatch.Text = osLengthGrainMatch.ToString();
 
             osOutsideX = Convert.ToDouble(theOutsideDiameter.Text) / 2;

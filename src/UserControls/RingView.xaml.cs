@@ -42,6 +42,10 @@ namespace ixrano.UserControls
 
             var rows = g.PieSlices.Select(s => new { Row = Convert.ToInt32(s.RowSeg.Split(' ')[0]), s.SpeciesIndex })
                 .GroupBy(s => s.Row).OrderBy(r => r.Key).ToList();
+            if (rows.Count == 0)
+            {
+                return;
+            }
             for (int page = 0; page < rows.Count; page++)
             {
                 int[] species = rows[page].Select(s => s.SpeciesIndex).ToArray();
