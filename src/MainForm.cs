@@ -87,6 +87,10 @@ namespace ixrano
         #endregion
 
         public bool clickEventsOn;
+        /// <summary>
+        /// The Skill of the saved user defaults: 1 Novice, 2 Intermediate, 3 Advanced.
+        /// </summary>
+        private int? userSkill;
 
         private const double MillimetersPerInch = 25.4;
 
@@ -249,8 +253,23 @@ namespace ixrano
                 {
                     UserDefaults = Newtonsoft.Json.JsonConvert.DeserializeObject<DataAccess.Entity.UserDefaults>(reader.ReadToEnd());
                     g.IsMetric = Convert.ToBoolean(UserDefaults.Units);
+                    userSkill = UserDefaults.Skill;
                 }
             }
+        }
+
+        /// <summary>
+        /// The saved skill checks its button once the window is up, so that its presets apply as
+        /// a click does.
+        /// </summary>
+        private void MainForm_OnLoaded(object sender, RoutedEventArgs e)
+        {
+            if (userSkill == 1)
+                ucBowlActions.Novice.IsChecked = true;
+            else if (userSkill == 2)
+                ucBowlActions.Intermediate.IsChecked = true;
+            else if (userSkill == 3)
+                ucBowlActions.Advanced.IsChecked = true;
         }
 
         #endregion
@@ -412,13 +431,23 @@ namespace ixrano
 
             g.UndoList = null;
             Helper.IntializeDefaultVariables();
+            // The defaults turn metric off; the user's units come back as at the start, and the
+            // height goes into the box of those units, the one its handler reads.
+            SetUserDefaults();
 
             var form = (MainForm)Window.GetWindow(this);
             form.ucWallProfile.ucGridWithRuler.RefreshAdorner();
-            HeightUpDown.Value = g.VesselHeight;
+            if (g.IsMetric)
+                HeightUpDownMetric.Value = Math.Round(g.VesselHeight * MillimetersPerInch);
+            else
+                HeightUpDown.Value = g.VesselHeight;
 
             {
+                // The panel's handlers are off while it is filled, so that a metric box does not
+                // write its old value back over a default.
+                form.ucBowlActions._clickEventsOn = false;
                 form.ucBowlActions.Reset();
+                form.ucBowlActions._clickEventsOn = true;
                 form.ucCutawayView.Reset();
                 if (form.ucBowlView != null)
                     form.ucBowlView.Reset();
@@ -622,7 +651,7 @@ namespace ixrano
                             {
                                 var text = new StreamReader(readerEntry.Open()).ReadToEnd();
                                 var destinationFileName = "";
-                                if (text.Contains("Plan"))
+                                if (text.Contains("\"Plan\":"))
                                 {
                                     destinationFileName = Context.GetLocationPath.LocationPath + "/images/TempPlan/" + entry.FullName;
                                     var destinationFileName1 = Context.GetLocationPath.LocationPath + "/images/JsonPlan/";
@@ -671,7 +700,7 @@ namespace ixrano
                 using (StreamReader reader = new StreamReader(orginalFileName))
                 {
                     var text = reader.ReadToEnd();
-                    if (text.Contains("Plan"))
+                    if (text.Contains("\"Plan\":"))
                     {
                         type = "Plan";
                     }

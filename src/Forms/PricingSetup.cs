@@ -59,7 +59,7 @@ namespace ixrano.Forms
 
         private void UpdatePricing()
         {
-            // The JSON prices are only loaded on the first open. Later opens go through
+            // The JSON prices are loaded until Continue confirms prices. Later opens go through
             // UpdatePricingRefresh, which fills the new, empty editors from the PS* values that
             // Continue stored.
             if (!ixrano.Common.g.IsAlreadyExecuted)
@@ -137,7 +137,6 @@ namespace ixrano.Forms
                                           Convert.ToDouble(ExtendedFeatureSegments.Text) +
                                           Convert.ToDouble(ExtendedExoticsUpcharge.Text);
                 BowlTotal.Text = Convert.ToString(ixrano.Common.g.BowlTotal, System.Globalization.CultureInfo.InvariantCulture);
-                ixrano.Common.g.IsAlreadyExecuted = true;
             }
             else
             {
@@ -232,6 +231,7 @@ namespace ixrano.Forms
             ixrano.Common.g.PSPaintedSegmentsPrice = Convert.ToDouble(PaintedSegmentsPrice.Value);
             ixrano.Common.g.PSFeatureSegmentPrice = Convert.ToDouble(FeatureSegmentPrice.Value);
             ixrano.Common.g.PSExoticUpchargeDollars = Convert.ToDouble(ExoticUpchargeDollars.Value);
+            ixrano.Common.g.IsAlreadyExecuted = true;
             Close();
             // Cancel leaves Tag at "0", so "1" tells the caller the prices were confirmed. Tag can
             // still be read after Close.

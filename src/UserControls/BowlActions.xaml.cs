@@ -512,12 +512,13 @@ namespace ixrano.UserControls
 
                 DataAccess.Entity.Profile MaxprofileId = ixrano.Common.Helper.GetMaxProfile();
                 // The next default name comes from the highest existing profile. ProfileId
-                // "Profile7" gives "Profile 8". A non-numeric remainder makes Convert.ToInt32
-                // throw, which reaches the caller's message box.
-                if (MaxprofileId != null && MaxprofileId.ProfileName.Contains("Profile"))
+                // "Profile7" gives "Profile 8". A remainder that is not a number, as in
+                // "VaseProfile", keeps "Profile 1".
+                int profileNumber;
+                if (MaxprofileId != null && MaxprofileId.ProfileName.Contains("Profile")
+                    && int.TryParse(MaxprofileId.ProfileId.Replace("Profile", ""), out profileNumber))
                 {
-                    string profileId = MaxprofileId.ProfileId.Replace("Profile", "");
-                    ProfileName = "Profile " + (Convert.ToInt32(profileId) + 1);
+                    ProfileName = "Profile " + (profileNumber + 1);
                 }
                 if (imageEdit.ProfileName != null)
                 {
@@ -872,8 +873,6 @@ namespace ixrano.UserControls
             {
                 return;
             }
-            // Feature rows are cleared before any preset is applied, whichever level is chosen.
-            ixrano.Common.g.FeatureRows = null;
             if(Novice.IsChecked == true)
             {
                 ixrano.Common.g.SkillLevel = "novice";
@@ -885,9 +884,11 @@ namespace ixrano.UserControls
                 // Novice default thickness is 3/4 inch
                 ixrano.Common.g.DefThickness = 0.75;
                 ThicknessUpDown.Value = 0.75;
+                ThicknessUpDownMetric.Value = Math.Round(0.75 * MillimetersPerInch, 0);
                 // Novice default wall width is 5/8 inch
                 ixrano.Common.g.WallWidth = 0.625;
                 WallWidthUpDown.Value = 0.625;
+                WallWidthUpDownMetric.Value = Math.Round(0.625 * MillimetersPerInch, 0);
                 ixrano.Common.g.FeatureSelection = "featureOnly";
                 ixrano.Common.g.RepeatPaintsTornado = 2;
             }
@@ -901,9 +902,11 @@ namespace ixrano.UserControls
                     // Intermediate default thickness is 1/2 inch
                     ixrano.Common.g.DefThickness = 0.5;
                     ThicknessUpDown.Value = 0.5;
+                    ThicknessUpDownMetric.Value = Math.Round(0.5 * MillimetersPerInch, 0);
                     // Intermediate Preset wall width is 1/2 inch
                     ixrano.Common.g.WallWidth = 0.5;
                     WallWidthUpDown.Value = 0.5;
+                    WallWidthUpDownMetric.Value = Math.Round(0.5 * MillimetersPerInch, 0);
                     ixrano.Common.g.FeatureSelection = "featurePlusOne";
                     ixrano.Common.g.RepeatPaintsTornado = 4;
                 }
@@ -915,13 +918,21 @@ namespace ixrano.UserControls
                     // Advanced default thickness is 0.375 inch
                     ixrano.Common.g.DefThickness = 0.375;
                     ThicknessUpDown.Value = 0.375;
+                    ThicknessUpDownMetric.Value = Math.Round(0.375 * MillimetersPerInch, 0);
                     // Preset wall width is 0.375 inch
                     ixrano.Common.g.WallWidth = 0.375;
                     WallWidthUpDown.Value = 0.375;
+                    WallWidthUpDownMetric.Value = Math.Round(0.375 * MillimetersPerInch, 0);
                     ixrano.Common.g.FeatureSelection = "featurePlusTwo";
                     ixrano.Common.g.RepeatPaintsTornado = 4;
                 }
             }
+            // The box handlers above rebuild the rows with the old FeatureSelection, so the feature
+            // rows are cleared and rebuilt for the preset's.
+            ixrano.Common.g.FeatureRows = null;
+            BowlEngine g = new BowlEngine();
+            g.CreateRows();
+            g.GetDiameters();
             MainForm window = (MainForm)System.Windows.Window.GetWindow(this);
             if (window.ucBowlView != null)
             {

@@ -688,7 +688,7 @@ namespace ixrano.UserControls
             RepeatPaints.Items.Clear();
             // This offers the divisors of DefSegments from half of it down to 1, capped at 24.
             // With 60 segments the choices are 20, 15, 12, 10, 6, 5, 4, 3, 2 and 1.
-            for (double i = g.DefSegments / 2.0; i > 0; i--)
+            for (double i = g.DefSegments / 2; i > 0; i--)
             {
                 if (g.DefSegments % i == 0)
                 {

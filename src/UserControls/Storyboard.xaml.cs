@@ -223,6 +223,9 @@ public partial class Storyboard : UserControl
             // Species are stored 0-based; adding 1 gives the 1..10 shown in the spin boxes.
             InnerSpecieTextBox.Value = g.InnerSpecieTextBox + 1;
             OuterSpecieTextBox.Value = g.OuterSpecieTextBox + 1;
+            // The feature's species is held only by its row, which exists once rows are built.
+            if (g.FeatureRows != null)
+                FeatureSpecieTextBox.Value = g.FeatureRows[2].Species + 1;
             InnerThicknessUpDown.Value = g.InnerThicknessUpDown;
             OuterThicknessUpDown.Value = g.OuterThicknessUpDown;
 
@@ -1251,7 +1254,7 @@ public partial class Storyboard : UserControl
             this.RepeatPaintsTornado.Items.Clear();
             // Candidates run from half the segment count down to 2, and only divisors up to 8 are
             // added. For example, 12 segments lists 6, 4, 3, 2.
-            for (double i = g.DefSegments / 2d; i > 1; i--)
+            for (double i = g.DefSegments / 2; i > 1; i--)
             {
                 if (g.DefSegments % i == 0 && i > 1 && i <= 8)
                 {
@@ -1725,7 +1728,7 @@ public partial class Storyboard : UserControl
         {
             if (!clickEventsOn)
                 return;
-            g.AccentSpecie = Convert.ToInt32(AccentSpecie.Value - 1);
+            g.AccentSpecie = Convert.ToInt32(AccentSpecie.Value);
             List<Row> useTRow = g.TopRows;
             List<Row> useBRow = g.BaseRows;
             useTRow[0].Species = Convert.ToInt32(AccentSpecie.Value - 1);

@@ -609,12 +609,16 @@ namespace ixrano.UserControls
             var tb = (TextBox)sender;
             if (!string.IsNullOrEmpty(tb.Text))
             {
+                // The cell shows GetINorMm's text, such as 10" or 254mm; the radius is stored in
+                // inches.
+                var entered = Convert.ToDouble(tb.Text.Trim().TrimEnd('"', 'm'), System.Globalization.CultureInfo.InvariantCulture) / multiplier;
+                if (g.IsMetric) entered /= 25.4;
                 if (!string.IsNullOrEmpty(tb.Tag.ToString()))
                 {
                     if (tb.Tag.ToString() == "Outside")
                     {
                         g.RowsPrint[Convert.ToInt32(tb.TabIndex) - 1].OutsideDiameter = tb.Text.Trim();
-                        var n = formulas.GetINorMmWithoutExt(Convert.ToDouble(tb.Text) / multiplier, g.IsMetric, 1);
+                        var n = formulas.GetINorMmWithoutExt(entered, false, 1);
                         // Only the stored radius and the displayed text change here. SEL, width
                         // and lengths for the row are recalculated only when CreatePrintList runs
                         // again.
@@ -624,8 +628,7 @@ namespace ixrano.UserControls
                     {
                         g.RowsPrint[Convert.ToInt32(tb.TabIndex) - 1].InsideDiameter = tb.Text.Trim();
                         g.Rows[Convert.ToInt32(tb.TabIndex) - 1].InsideRadius =
-                            Convert.ToDouble(formulas.GetINorMmWithoutExt(Convert.ToDouble(tb.Text)/multiplier, g.IsMetric,
-                                1));
+                            Convert.ToDouble(formulas.GetINorMmWithoutExt(entered, false, 1));
                     }
                 }
             }

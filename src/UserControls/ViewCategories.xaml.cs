@@ -57,8 +57,8 @@ namespace ixrano.UserControls
                 }
             }
             var category = new Category();
-            // TabIndex carries CategoryId. A new row's Category has id 0, which means it still
-            // needs an id.
+            // TabIndex carries CategoryId. A new row's Category has no id, which binds as 0 and
+            // means it still needs an id.
             var idValue = Convert.ToInt32(textbox.TabIndex);
             if (idValue != 0)
             {

@@ -489,47 +489,30 @@ namespace ixrano.UserControls
                     {
                         g.OuterSpecieTextBox = recpoints.OuterSpecieTextBox;
                     }
-                    // The action panel controls are set from g after g is filled, so they show the
-                    // loaded values.
-                    mainForm.ucBowlActions.SegmentsUpDown.Value = Convert.ToDouble(g.DefSegments);
-                    mainForm.ucBowlActions.ThicknessUpDown.Value = g.DefThickness;
-                    mainForm.ucBowlActions.WallWidthUpDown.Value = g.WallWidth;
-                    mainForm.ucBowlActions.BaseThickness.Value = g.BaseThickness;
-                    mainForm.ucBowlActions.MoveFeatureInch.Value = g.MoveUpDown;
-                    if (g.IsMetric)
-                    {
-                        // The spacer is stored in inches and shown in whole millimetres when
-                        // metric. For example, 0.25 in is 6.35 mm, which rounds to 6.
-                        mainForm.ucBowlActions.SpacerMetric.Value = Math.Round(g.SpacerInch * MillimetersPerInch); // Inch to mm
-                    }
-                    else
-                    {
-                        mainForm.ucBowlActions.SpacerInch.Value = g.SpacerInch;
-                    }
-                    mainForm.ucBowlActions.SpacerTarget.SelectedIndex = g.SpacerTarget;
-                    // Only the open and closed row types check a button. Any other row type leaves
-                    // both buttons as they were.
-                    if (g.DefRowType == Row.RowType.open)
-                    {
-                        mainForm.ucBowlActions.OpenButton.IsChecked = true;
-                    }
-                    else if (g.DefRowType == Row.RowType.closed)
-                    {
-                        mainForm.ucBowlActions.ClosedButton.IsChecked = true;
-                    }
+                    // The action panel shows g in both unit sets once g is filled. Its handlers are
+                    // off meanwhile, so that none writes a box or a table default back into g; the
+                    // spacer's flag is set as its handler sets it.
+                    g.IsVertSpacerChecked = g.SpacerInch > 0;
+                    mainForm.ucBowlActions._clickEventsOn = false;
+                    mainForm.ucBowlActions.Reset();
+                    mainForm.ucBowlActions._clickEventsOn = true;
 
                     g.ProfilePoints.Clear();
 
 
                     g.ProfilePoints = new List<LatheSection>();
                     // VesselHeight is taken from Profile[0] only when the plan has profile points.
-                    // Otherwise the previous height stays and is pushed to HeightUpDown.
+                    // Otherwise the previous height stays. Either is shown in the height box of the
+                    // current units, the one its handler reads.
                     if (recpoints.ProfilePoint.Count > 0)
                     {
                         g.VesselHeight = Convert.ToDouble(recpoints.Profile[0].Height);
                     }
                     mainForm.ucWallProfile.ucGridWithRuler.RefreshAdorner();
-                    mainForm.HeightUpDown.Value = g.VesselHeight;
+                    if (g.IsMetric)
+                        mainForm.HeightUpDownMetric.Value = Math.Round(g.VesselHeight * MillimetersPerInch);
+                    else
+                        mainForm.HeightUpDown.Value = g.VesselHeight;
                     foreach (ProfilePoint profilepoint in recpoints.ProfilePoint)
                     {
                         // Points with IsMetric true are passed through FromInch (× 25.4). Other

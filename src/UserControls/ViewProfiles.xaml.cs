@@ -234,8 +234,8 @@ namespace ixrano.UserControls
                     // new list replaces it.
                     g.ProfilePoints.Clear();
                     g.ProfilePoints = new List<Ab3d.Meshes.LatheSection>();
-                    // With no points, VesselHeight keeps its previous value, and that value is
-                    // still pushed to HeightUpDown.
+                    // With no points, VesselHeight keeps its previous value. Either is shown in the
+                    // height box of the current units, the one its handler reads.
                     if (deserializedProduct.ProfilePoint.Count > 0)
                     {
                         g.VesselHeight = Convert.ToDouble(deserializedProduct.Profile[0].Height);
@@ -243,7 +243,10 @@ namespace ixrano.UserControls
 
                     MainForm mainForm = (MainForm)Window.GetWindow(this);
                     mainForm.ucWallProfile.ucGridWithRuler.RefreshAdorner();
-                    mainForm.HeightUpDown.Value = g.VesselHeight;
+                    if (g.IsMetric)
+                        mainForm.HeightUpDownMetric.Value = Math.Round(g.VesselHeight * MillimetersPerInch);
+                    else
+                        mainForm.HeightUpDown.Value = g.VesselHeight;
 
                     foreach (var point in deserializedProduct.ProfilePoint)
                     {
