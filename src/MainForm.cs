@@ -437,10 +437,7 @@ namespace ixrano
 
             var form = (MainForm)Window.GetWindow(this);
             form.ucWallProfile.ucGridWithRuler.RefreshAdorner();
-            if (g.IsMetric)
-                HeightUpDownMetric.Value = Math.Round(g.VesselHeight * MillimetersPerInch);
-            else
-                HeightUpDown.Value = g.VesselHeight;
+            ShowHeight();
 
             {
                 // The panel's handlers are off while it is filled, so that a metric box does not
@@ -1484,6 +1481,18 @@ namespace ixrano
             HeightUpDownMetric.Value = Math.Round(g.VesselHeight * 25.4);
 
             g.VesselHeight = Convert.ToDouble(HeightUpDownMetric.Value / 25.4);
+        }
+
+        /// <summary>
+        /// Shows g.VesselHeight in the height box of the current units, the one
+        /// HeightUpDown_ValueChanged reads.
+        /// </summary>
+        public void ShowHeight()
+        {
+            if (g.IsMetric)
+                HeightUpDownMetric.Value = Math.Round(g.VesselHeight * MillimetersPerInch);
+            else
+                HeightUpDown.Value = g.VesselHeight;
         }
         #endregion MyRegion
 

@@ -610,25 +610,24 @@ namespace ixrano.UserControls
             if (!string.IsNullOrEmpty(tb.Text))
             {
                 // The cell shows GetINorMm's text, such as 10" or 254mm; the radius is stored in
-                // inches.
+                // inches, rounded to one decimal.
                 var entered = Convert.ToDouble(tb.Text.Trim().TrimEnd('"', 'm'), System.Globalization.CultureInfo.InvariantCulture) / multiplier;
                 if (g.IsMetric) entered /= 25.4;
+                entered = Math.Round(entered, 1);
                 if (!string.IsNullOrEmpty(tb.Tag.ToString()))
                 {
                     if (tb.Tag.ToString() == "Outside")
                     {
                         g.RowsPrint[Convert.ToInt32(tb.TabIndex) - 1].OutsideDiameter = tb.Text.Trim();
-                        var n = formulas.GetINorMmWithoutExt(entered, false, 1);
                         // Only the stored radius and the displayed text change here. SEL, width
                         // and lengths for the row are recalculated only when CreatePrintList runs
                         // again.
-                        g.Rows[Convert.ToInt32(tb.TabIndex) - 1].OutsideRadius = Convert.ToDouble(n);
+                        g.Rows[Convert.ToInt32(tb.TabIndex) - 1].OutsideRadius = entered;
                     }
                     else if (tb.Tag.ToString() == "Inside")
                     {
                         g.RowsPrint[Convert.ToInt32(tb.TabIndex) - 1].InsideDiameter = tb.Text.Trim();
-                        g.Rows[Convert.ToInt32(tb.TabIndex) - 1].InsideRadius =
-                            Convert.ToDouble(formulas.GetINorMmWithoutExt(entered, false, 1));
+                        g.Rows[Convert.ToInt32(tb.TabIndex) - 1].InsideRadius = entered;
                     }
                 }
             }

@@ -509,10 +509,7 @@ namespace ixrano.UserControls
                         g.VesselHeight = Convert.ToDouble(recpoints.Profile[0].Height);
                     }
                     mainForm.ucWallProfile.ucGridWithRuler.RefreshAdorner();
-                    if (g.IsMetric)
-                        mainForm.HeightUpDownMetric.Value = Math.Round(g.VesselHeight * MillimetersPerInch);
-                    else
-                        mainForm.HeightUpDown.Value = g.VesselHeight;
+                    mainForm.ShowHeight();
                     foreach (ProfilePoint profilepoint in recpoints.ProfilePoint)
                     {
                         // Points with IsMetric true are passed through FromInch (× 25.4). Other

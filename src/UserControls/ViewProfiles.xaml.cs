@@ -243,10 +243,7 @@ namespace ixrano.UserControls
 
                     MainForm mainForm = (MainForm)Window.GetWindow(this);
                     mainForm.ucWallProfile.ucGridWithRuler.RefreshAdorner();
-                    if (g.IsMetric)
-                        mainForm.HeightUpDownMetric.Value = Math.Round(g.VesselHeight * MillimetersPerInch);
-                    else
-                        mainForm.HeightUpDown.Value = g.VesselHeight;
+                    mainForm.ShowHeight();
 
                     foreach (var point in deserializedProduct.ProfilePoint)
                     {
