@@ -427,6 +427,7 @@ namespace ixrano
 
 
             g.PaintedSegments = null;
+            g.FeatureRows = null;
             g.VesselHeight = 10;
 
             g.UndoList = null;
@@ -450,6 +451,10 @@ namespace ixrano
                     form.ucBowlView.Reset();
             }
             form.ucWallProfile.Reset();
+            // The saved skill is applied as at the start. Its radio is cleared first, so that
+            // checking it again runs the preset.
+            ucBowlActions.Novice.IsChecked = ucBowlActions.Intermediate.IsChecked = ucBowlActions.Advanced.IsChecked = false;
+            MainForm_OnLoaded(sender, e);
         }
         private void AddRemoveImage_OnClick(object sender, RoutedEventArgs e)
         {

@@ -123,6 +123,8 @@ namespace ixrano.Forms
 
                     Paragraph paragraph = new Paragraph("Quotation for: " + firstName + " " + lastName);
                     doc.Add(paragraph);
+                    doc.Add(new Paragraph(address));
+                    doc.Add(new Paragraph(cityStZip));
 
                     Paragraph para = new Paragraph("Project: " + PlanName);
                     doc.Add(para);
@@ -170,6 +172,8 @@ namespace ixrano.Forms
                                                       CultureInfo.InvariantCulture));
                     para6.Leading = 12f;
                     doc.Add(para6);
+                    doc.Add(new Paragraph("Build Days: " + buildDays));
+                    doc.Add(new Paragraph("Terms: " + warningText));
                     Paragraph para7 = new Paragraph("Here are the details of your vessel:  ");
                     doc.Add(para7);
                     Paragraph para8 = new Paragraph("Actual Height: " + g.ActualHeight);

@@ -69,8 +69,8 @@ namespace ixrano.Pages
             BdLgthGrMatch.Text = bdLgthGrMatch.ToString();
 
 
-            // The gap goes through ToInt16, so a fractional gap like 0.5 throws FormatException.
-            osAngle = formulas.GetOpenSegmentAngle(Convert.ToInt16(theOpenSegmentGap.Text), Convert.ToDouble(theSegments.Text));
+            // The gap may be fractional, as the design panel's 0.5 steps give.
+            osAngle = formulas.GetOpenSegmentAngle(Convert.ToDouble(theOpenSegmentGap.Text), Convert.ToDouble(theSegments.Text));
             osTBAngle.Text = osAngle.ToString();
             // Reads osTBAngle.Text back, so the open angle must be written first.
             osSeLlong = Math.Round(formulas.SegEdgeLengthLong(Convert.ToDouble(theOutsideDiameter.Text) / 2, Convert.ToDouble(osTBAngle.Text)), 2);

@@ -614,10 +614,10 @@ namespace ixrano.Pages
                     {
                         Ellipse ellipse = obj as Ellipse;
                         hit_ellipse = ellipse;
-                        // Canvas Left and Top give the ellipse's top-left corner. If no ellipse is
-                        // near, hit_ellipse is left as the last ellipse, or null when there are
-                        // none.
-                        Point center_pt = new Point(Canvas.GetLeft(ellipse), Canvas.GetTop(ellipse));
+                        // Canvas Left and Top give the ellipse's top-left corner, so half its size
+                        // is added for its centre. If no ellipse is near, hit_ellipse is left as
+                        // the last ellipse, or null when there are none.
+                        Point center_pt = new Point(Canvas.GetLeft(ellipse) + ellipse.Width / 2, Canvas.GetTop(ellipse) + ellipse.Height / 2);
                         if (FindDistanceToPointSquared(mouse_pt, center_pt) < ObjectRadius * ObjectRadius) break;
                     }
                 }
@@ -740,8 +740,8 @@ namespace ixrano.Pages
                         selectedLine.Y2 = mousePosition.Y;
                         selectedLine2.X2 = mousePosition.X;
                         selectedLine2.Y2 = mousePosition.Y;
-                        selectedEllipse.SetValue(Canvas.LeftProperty, mousePosition.X);
-                        selectedEllipse.SetValue(Canvas.TopProperty, mousePosition.Y);
+                        selectedEllipse.SetValue(Canvas.LeftProperty, mousePosition.X - selectedEllipse.Width / 2);
+                        selectedEllipse.SetValue(Canvas.TopProperty, mousePosition.Y - selectedEllipse.Height / 2);
                     }
                     else
                     {
@@ -751,9 +751,8 @@ namespace ixrano.Pages
                         selectedLine.Y2 = mousePosition.Y;
                         selectedLine2.X1 = mousePosition.X;
                         selectedLine2.Y1 = mousePosition.Y;
-                        // ObjectRadius / 2 is integer division and gives 4.
-                        selectedEllipse.SetValue(Canvas.LeftProperty, (mousePosition.X - ObjectRadius / 2));
-                        selectedEllipse.SetValue(Canvas.TopProperty, (mousePosition.Y - ObjectRadius / 2));
+                        selectedEllipse.SetValue(Canvas.LeftProperty, (mousePosition.X - selectedEllipse.Width / 2));
+                        selectedEllipse.SetValue(Canvas.TopProperty, (mousePosition.Y - selectedEllipse.Height / 2));
                     }
                 }
                 else
@@ -764,8 +763,8 @@ namespace ixrano.Pages
                         selectedLine.Y2 = mousePosition.Y;
                         selectedLine2.X2 = mousePosition.X;
                         selectedLine2.Y2 = mousePosition.Y;
-                        selectedEllipse.SetValue(Canvas.LeftProperty, (mousePosition.X - ObjectRadius / 2));
-                        selectedEllipse.SetValue(Canvas.TopProperty, (mousePosition.Y - ObjectRadius / 2));
+                        selectedEllipse.SetValue(Canvas.LeftProperty, (mousePosition.X - selectedEllipse.Width / 2));
+                        selectedEllipse.SetValue(Canvas.TopProperty, (mousePosition.Y - selectedEllipse.Height / 2));
                     }
                     else
                     {
@@ -773,8 +772,8 @@ namespace ixrano.Pages
                         selectedLine.Y2 = mousePosition.Y + offsetY;
                         selectedLine2.X1 = mousePosition.X + offsetX;
                         selectedLine2.Y1 = mousePosition.Y + offsetY;
-                        selectedEllipse.SetValue(Canvas.LeftProperty, (mousePosition.X + offsetX));
-                        selectedEllipse.SetValue(Canvas.TopProperty, (mousePosition.Y + offsetY));
+                        selectedEllipse.SetValue(Canvas.LeftProperty, (mousePosition.X + offsetX - selectedEllipse.Width / 2));
+                        selectedEllipse.SetValue(Canvas.TopProperty, (mousePosition.Y + offsetY - selectedEllipse.Height / 2));
                     }
                 }
             }
@@ -793,7 +792,7 @@ namespace ixrano.Pages
             if (BowlEditor.ProfileComplete)
             {
                 endPointCheck = false;
-                // ProfilePoints is rebuilt from every marker's position as canvas fractions, in
+                // ProfilePoints is rebuilt from every marker's centre as canvas fractions, in
                 // child order, which is the order the points were added.
                 BowlEditor.ProfilePoints.Clear();
                 foreach (object obj in ShapeCanvas.Children)
@@ -801,7 +800,7 @@ namespace ixrano.Pages
                     if (obj is Ellipse)
                     {
                         Ellipse ellipse = obj as Ellipse;
-                        LatheSection latheSection = new LatheSection(Canvas.GetTop(ellipse) / ShapeCanvas.ActualHeight, Canvas.GetLeft(ellipse) / ShapeCanvas.ActualWidth, false);
+                        LatheSection latheSection = new LatheSection((Canvas.GetTop(ellipse) + ellipse.Height / 2) / ShapeCanvas.ActualHeight, (Canvas.GetLeft(ellipse) + ellipse.Width / 2) / ShapeCanvas.ActualWidth, false);
                         BowlEditor.ProfilePoints.Add(latheSection);
                     }
                 }

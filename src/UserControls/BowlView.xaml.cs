@@ -514,11 +514,11 @@ namespace ixrano.UserControls
             //the segment number
             segNum = 0;
 
-            // One copy is placed every twice GetClosedSegmentAngle until a full turn. The copy
-            // count follows from that step: a 30° step gives 12 copies.
+            // One copy is placed every twice GetClosedSegmentAngle, once for each of the
+            // useSegments segments: a 30° step gives 12 copies.
             var rideAngle = formulas.GetClosedSegmentAngle(useSegments);
             //chop ride into pieces per segment
-            for (double thisRide = 0; thisRide < 360; thisRide = thisRide + rideAngle * 2)
+            for (double thisRide = 0; segNum < useSegments; thisRide = thisRide + rideAngle * 2)
             {
                 var rotationAngle = thisRide + currentRotationAngle;
 

@@ -78,7 +78,8 @@ namespace ixrano.UserControls
                     break;
             }
             TotalSegments.Text = g.TotalSegments.ToString();
-            RepeatPaints.SelectedIndex = g.PaintRepeatIndex;
+            // The list follows the segment count, so a saved index past its end takes the last.
+            RepeatPaints.SelectedIndex = Math.Min(g.PaintRepeatIndex, RepeatPaints.Items.Count - 1);
             if (g.DiamondButton)
             {
                 DiamondButton.IsChecked = true;
@@ -455,10 +456,11 @@ namespace ixrano.UserControls
             }
 
             //fill remote segments
-            seg = seg % (g.DefSegments / g.DefRepeatingUnits);
+            int step = g.DefSegments / g.DefRepeatingUnits;
+            // A stamp near segment 0 gives a negative segment, which wraps into 0 … step - 1.
+            seg = (seg % step + step) % step;
             var segmentFound = false;
             var repList =  g.PaintedSegments;
-            int step = g.DefSegments / g.DefRepeatingUnits;
             for (int i = 0; i < g.DefRepeatingUnits; i++)
             {
                 segmentFound = false;

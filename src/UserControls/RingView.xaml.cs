@@ -49,7 +49,9 @@ namespace ixrano.UserControls
             for (int page = 0; page < rows.Count; page++)
             {
                 int[] species = rows[page].Select(s => s.SpeciesIndex).ToArray();
-                SavePage(DrawRing(rows[page].Key, species), pdfFolder + (page + 1) + ".png");
+                // The key is the 0-based g.Rows index; the page shows it 1-based, as Paint's
+                // rulers and the cut list do.
+                SavePage(DrawRing(rows[page].Key + 1, species), pdfFolder + (page + 1) + ".png");
             }
 
             string fileName = Context.GetDocumentFolderPath.LocationPath + "\\Ring View.pdf";

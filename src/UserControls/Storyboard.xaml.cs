@@ -113,9 +113,11 @@ public partial class Storyboard : UserControl
         {
             // clickEventsOn is already true here, so each value assigned inside
             // SetStoryboardProperties can raise its handler and a redraw. This pass also restores
-            // the repeats index against the list FillRepeatPaintCb has filled.
+            // the repeats index against the list FillRepeatPaintCb has filled. The preview is then
+            // drawn from the rows as they stand.
             SetStoryboardProperties();
             SetUOMVisibility();
+            DrawVessel();
         }
 
         public void SetUOMVisibility()
@@ -230,7 +232,10 @@ public partial class Storyboard : UserControl
             OuterThicknessUpDown.Value = g.OuterThicknessUpDown;
 
             // Any FeatureSelection other than the two named values, including null, selects
-            // Feature Only.
+            // Feature Only. The radio only shows it: FeatureRowButton_Checked, which resets the
+            // accent rows, runs for the user's choice alone.
+            bool eventsOn = clickEventsOn;
+            clickEventsOn = false;
             featureOnly.IsChecked = false;
             featurePlusOne.IsChecked = false;
             featurePlusTwo.IsChecked = false;
@@ -246,6 +251,7 @@ public partial class Storyboard : UserControl
             {
                 featureOnly.IsChecked = true;
             }
+            clickEventsOn = eventsOn;
 
 
 
@@ -356,6 +362,8 @@ public partial class Storyboard : UserControl
             this.currentY = 0;
             this.currentRotationAngle = 0;
             seg = 1;
+            // Rows are numbered as Paint numbers g.Rows: the base is 0 and the first ring is 1.
+            this.RowNum = 0;
             if (g.bowlType == g.BowlType.featurering)
             {
 
@@ -445,6 +453,7 @@ public partial class Storyboard : UserControl
                     this.useGap = (row.Gap > 0) ? row.Gap : g.DefGap;
                     this.useRowType = (row.rowType == Row.RowType.rowDefault) ? g.DefRowType : row.rowType;
 
+                    this.RowNum++;
                     DrawRow("Closed", g.MaxRadius, g.MaxRadius - 1);
                 }
             }
@@ -672,10 +681,9 @@ public partial class Storyboard : UserControl
 
             this.segNum = 0;
             double a = 0;
-            // The ring is filled by stepping twice the closed segment angle until 360 is reached.
-            // The number of segments actually drawn therefore depends on what Formulas returns for
-            // useSegments.
-            while (a < 360)
+            // The ring is filled by stepping twice the closed segment angle, once for each of the
+            // useSegments segments.
+            while (this.segNum < this.useSegments)
             {
                 //rotation angle adds last rotation per segment
                 double angle = a + this.currentRotationAngle;
@@ -1403,7 +1411,7 @@ public partial class Storyboard : UserControl
             {
                 g.MaxRadius = 4;
             }
-            useRow[2].Thickness = Convert.ToDouble(FeatureThicknessUpDown.Value);
+            useRow[2].Thickness = g.FeatureThickness;
 
             DrawVessel();
         }
@@ -1440,6 +1448,7 @@ public partial class Storyboard : UserControl
         {
             if (!clickEventsOn)
                 return;
+            g.OuterSegmentSpan = OuterSegmentSpan.SelectedIndex;
 
             // Index 0 is normal and 1 is wide. Any other index, including -1 when nothing is
             // selected, becomes thin.
@@ -1688,6 +1697,7 @@ public partial class Storyboard : UserControl
                 g.IsTopDisk = true;
                 // TopRows[1] is drawn as a solid disk, or as a segmented ring when unticked.
                 g.TopRows[1].rowType = Row.RowType.disk;
+                g.TopRows[1].Thickness = g.TopRowThicknessUpDown;
 
             }
             else

@@ -345,13 +345,12 @@ namespace ixrano.UserControls
                     r2.Economy = Convert.ToDouble(formulas.GetINorMmWithoutExt(de, g.IsMetric, 1));
                 }
 
-                // Grain match uses doubled radii and half the segment count, with integer
-                // division, so 13 segments passes 6. Economy above uses radii and the full count.
+                // Grain match uses the radii and the full segment count, as Economy above does.
                 if (r1.rowType != Row.RowType.feature)
                 {
-                    var dSel = formulas.SegEdgeLengthLong(r1.OutsideRadius * 2, r2.Angle);
-                    var dSes = formulas.SegEdgeLengthShort(r1.InsideRadius * 2, r2.Angle);
-                    var dGrainMatch = Math.Round(formulas.BdLengthGrainMatch(dSel, dSes, intSegments / 2, 0.125, r2.Angle), 1);
+                    var dSel = formulas.SegEdgeLengthLong(r1.OutsideRadius, r2.Angle);
+                    var dSes = formulas.SegEdgeLengthShort(r1.InsideRadius, r2.Angle);
+                    var dGrainMatch = Math.Round(formulas.BdLengthGrainMatch(dSel, dSes, intSegments, 0.125, r2.Angle), 1);
                     r2.GrainMatch = Convert.ToDouble(formulas.GetINorMmWithoutExt(dGrainMatch, g.IsMetric, 1));
                 }
 
@@ -401,8 +400,8 @@ namespace ixrano.UserControls
                     TotPaintedSegs += RowPaintedSegs;
                 }
 
-                // Per-species board length uses the same economy formula as the Economy column,
-                // with that species' count in place of the row's count. A column shown for one row
+                // Per-species board length uses the same economy formula and units as the Economy
+                // column, with that species' count in place of the row's count. A column shown for one row
                 // stays shown, because hiding happens only at the start of the method.
                 if (r1.rowType != Row.RowType.feature)
                 {
@@ -413,61 +412,61 @@ namespace ixrano.UserControls
                     {
                         ColS1.IsVisible = true;
                         ColS1Width.IsVisible = true;
-                        r2.S1Width = Math.Round(formulas.BdLengthEconomy(dSel, dSes,Convert.ToInt32(r2.S1), 0.125, r2.Angle),1);
+                        r2.S1Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes,Convert.ToInt32(r2.S1), 0.125, r2.Angle), g.IsMetric, 1));
                     }
                     if (r2.S2 > 0)
                     {
                         ColS2.IsVisible = true;
                         ColS2Width.IsVisible = true;
-                        r2.S2Width = Math.Round(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S2), 0.125, r2.Angle), 1);
+                        r2.S2Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S2), 0.125, r2.Angle), g.IsMetric, 1));
                     }
                     if (r2.S3 > 0)
                     {
                         ColS3.IsVisible = true;
                         ColS3Width.IsVisible = true;
-                        r2.S3Width = Math.Round(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S3), 0.125, r2.Angle), 1);
+                        r2.S3Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S3), 0.125, r2.Angle), g.IsMetric, 1));
                     }
                     if (r2.S4 > 0)
                     {
                         ColS4.IsVisible = true;
                         ColS4Width.IsVisible = true;
-                        r2.S4Width = Math.Round(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S4), 0.125, r2.Angle), 1);
+                        r2.S4Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S4), 0.125, r2.Angle), g.IsMetric, 1));
                     }
                     if (r2.S5 > 0)
                     {
                         ColS5.IsVisible = true;
                         ColS5Width.IsVisible = true;
-                        r2.S5Width = Math.Round(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S5), 0.125, r2.Angle), 1);
+                        r2.S5Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S5), 0.125, r2.Angle), g.IsMetric, 1));
                     }
                     if (r2.S6 > 0)
                     {
                         ColS6.IsVisible = true;
                         ColS6Width.IsVisible = true;
-                        r2.S6Width = Math.Round(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S6), 0.125, r2.Angle), 1);
+                        r2.S6Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S6), 0.125, r2.Angle), g.IsMetric, 1));
                     }
                     if (r2.S7 > 0)
                     {
                         ColS7.IsVisible = true;
                         ColS7Width.IsVisible = true;
-                        r2.S7Width = Math.Round(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S7), 0.125, r2.Angle), 1);
+                        r2.S7Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S7), 0.125, r2.Angle), g.IsMetric, 1));
                     }
                     if (r2.S8 > 0)
                     {
                         ColS8.IsVisible = true;
                         ColS8Width.IsVisible = true;
-                        r2.S8Width = Math.Round(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S8), 0.125, r2.Angle), 1);
+                        r2.S8Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S8), 0.125, r2.Angle), g.IsMetric, 1));
                     }
                     if (r2.S9 > 0)
                     {
                         ColS9.IsVisible = true;
                         ColS9Width.IsVisible = true;
-                        r2.S9Width = Math.Round(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S9), 0.125, r2.Angle), 1);
+                        r2.S9Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S9), 0.125, r2.Angle), g.IsMetric, 1));
                     }
                     if (r2.S10 > 0)
                     {
                         ColS10.IsVisible = true;
                         ColS10Width.IsVisible = true;
-                        r2.S10Width = Math.Round(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S10), 0.125, r2.Angle), 1);
+                        r2.S10Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S10), 0.125, r2.Angle), g.IsMetric, 1));
                     }
 
                 }
@@ -592,6 +591,7 @@ namespace ixrano.UserControls
         {
             g.RowsPrint.Clear();
             g.RowsPrint = new List<RowPrint>();
+            ResetSpecies();
             CreatePrintList();
         }
 

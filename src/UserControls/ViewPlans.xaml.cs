@@ -320,6 +320,8 @@ namespace ixrano.UserControls
                     {
                         g.PaintedSegments = recpoints.PaintedSegments;
                     }
+                    // Undo belongs to the design that was open, as Reset All clears it.
+                    g.UndoList = null;
                     if (recpoints.Rows != null)
                     {
                         g.Rows = recpoints.Rows;
@@ -481,14 +483,9 @@ namespace ixrano.UserControls
                     {
                         g.OuterThicknessUpDownMetric = recpoints.OuterThicknessUpDownMetric;
                     }
-                    if (recpoints.InnerSpecieTextBox != 0)
-                    {
-                        g.InnerSpecieTextBox = recpoints.InnerSpecieTextBox;
-                    }
-                    if (recpoints.OuterSpecieTextBox != 0)
-                    {
-                        g.OuterSpecieTextBox = recpoints.OuterSpecieTextBox;
-                    }
+                    // The accent species are 0-based palette indexes, so 0 is species 1.
+                    g.InnerSpecieTextBox = recpoints.InnerSpecieTextBox;
+                    g.OuterSpecieTextBox = recpoints.OuterSpecieTextBox;
                     // The action panel shows g in both unit sets once g is filled. Its handlers are
                     // off meanwhile, so that none writes a box or a table default back into g; the
                     // spacer's flag is set as its handler sets it.
