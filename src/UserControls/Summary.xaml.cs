@@ -343,13 +343,7 @@ namespace ixrano.UserControls
                     var dSes = formulas.SegEdgeLengthShort(r1.InsideRadius, r2.Angle);
                     var de = Math.Round(formulas.BdLengthEconomy(dSel, dSes, intSegments, 0.125, r2.Angle), 2);
                     r2.Economy = Convert.ToDouble(formulas.GetINorMmWithoutExt(de, g.IsMetric, 1));
-                }
-
-                // Grain match uses the radii and the full segment count, as Economy above does.
-                if (r1.rowType != Row.RowType.feature)
-                {
-                    var dSel = formulas.SegEdgeLengthLong(r1.OutsideRadius, r2.Angle);
-                    var dSes = formulas.SegEdgeLengthShort(r1.InsideRadius, r2.Angle);
+                    // Grain match uses the same radii and full segment count as Economy.
                     var dGrainMatch = Math.Round(formulas.BdLengthGrainMatch(dSel, dSes, intSegments, 0.125, r2.Angle), 1);
                     r2.GrainMatch = Convert.ToDouble(formulas.GetINorMmWithoutExt(dGrainMatch, g.IsMetric, 1));
                 }
@@ -401,8 +395,8 @@ namespace ixrano.UserControls
                 }
 
                 // Per-species board length uses the same economy formula and units as the Economy
-                // column, with that species' count in place of the row's count. A column shown for one row
-                // stays shown, because hiding happens only at the start of the method.
+                // column, with that species' count in place of the row's count. A column shown for
+                // one row stays shown, because hiding happens only at the start of the method.
                 if (r1.rowType != Row.RowType.feature)
                 {
                     var dSel = formulas.SegEdgeLengthLong(r1.OutsideRadius, r2.Angle);
