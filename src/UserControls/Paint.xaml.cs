@@ -100,7 +100,7 @@ namespace ixrano.UserControls
 
 
             // Both lists are created here so the click, undo and count code can rely on them being
-            // non-null.
+            // non-null. With no snapshot yet, Undo stays disabled until the first paint.
             if (g.PaintedSegments == null)
             {
                 g.PaintedSegments = new List<PaintedSegment>();
@@ -108,6 +108,7 @@ namespace ixrano.UserControls
             if (g.UndoList == null)
             {
                 g.UndoList = new List<PaintedSegment>();
+                UndoLast.IsEnabled = false;
             }
 
             // ActualWidth and ActualHeight are zero before layout, so the grid is built in Loaded.
