@@ -623,16 +623,16 @@ namespace ixrano
                             {
 
                                 var destinationFileName = Context.GetLocationPath.LocationPath + "/images/JsonPlan/";
-                                JsonPlan(fileDialog.FileName, destinationFileName, "Import");
+                                if (JsonPlan(fileDialog.FileName, destinationFileName, "Import") == "") return;
                                 MessageBox.Show("Plan Imported Successfully", "Import", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                                 ViewPlans plans = new ViewPlans();
                                 AddControlToTab(plans, RadTabControlMain.Items[2] as RadTabItem);
                             }
                         }
                     }
-                    catch (Exception)
+                    catch (Exception exe)
                     {
-
+                        MessageBox.Show(exe.Message.ToString(), "Import", MessageBoxButton.OK, MessageBoxImage.Hand);
                     }
                 }
             }
@@ -651,11 +651,12 @@ namespace ixrano
                             var readerEntry = archive.GetEntry(entry.FullName);
                             if (readerEntry != null)
                             {
-                                var text = new StreamReader(readerEntry.Open()).ReadToEnd();
+                                using var entryReader = new StreamReader(readerEntry.Open());
+                                var text = entryReader.ReadToEnd();
                                 var destinationFileName = "";
                                 if (text.Contains("\"Plan\":"))
                                 {
-                                    destinationFileName = Context.GetLocationPath.LocationPath + "/images/TempPlan/" + entry.FullName;
+                                    destinationFileName = Context.GetLocationPath.LocationPath + "/images/TempPlan/" + System.IO.Path.GetFileName(entry.FullName);
                                     var destinationFileName1 = Context.GetLocationPath.LocationPath + "/images/JsonPlan/";
 
                                     StreamWriter sw = new StreamWriter(destinationFileName);
@@ -667,7 +668,7 @@ namespace ixrano
                                 }
                                 else if (text.Contains("Profile"))
                                 {
-                                    destinationFileName = Context.GetLocationPath.LocationPath + "/images/TempProfile/" + entry.FullName;
+                                    destinationFileName = Context.GetLocationPath.LocationPath + "/images/TempProfile/" + System.IO.Path.GetFileName(entry.FullName);
                                     var destinationFileName1 = Context.GetLocationPath.LocationPath + "/images/JsonProfile/";
                                     StreamWriter sw = new StreamWriter(destinationFileName);
                                     sw.WriteLine(text);
@@ -754,7 +755,7 @@ namespace ixrano
                     var plan = Newtonsoft.Json.JsonConvert.DeserializeObject<NewPlan>(reader.ReadToEnd());
                     if (plan.Plan[0].IsLocked)
                     {
-                        MessageBox.Show("This file is proprietary and cannot be exported", "Export", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                        MessageBox.Show("This file is proprietary and cannot be " + format.ToLower() + "ed", format, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         return "";
                     }
 
@@ -780,7 +781,7 @@ namespace ixrano
                     p.PlanRating = plan.Plan[0].PlanRating;
                     p.IsActive = true;
                     p.LastModifiedDate = DateTime.Now;
-                    p.SavedFileName = plan.Plan[0].SavedFileName;
+                    p.SavedFileName = System.IO.Path.GetFileName(plan.Plan[0].SavedFileName);
                     planList.Add(p);
 
                     var newplan = new NewPlan
@@ -829,7 +830,7 @@ namespace ixrano
                         DefRowType = plan.DefRowType
                     };
                     reader.Close();
-                    destinationFileName = destinationFileName + plan.Plan[0].SavedFileName + ".json";
+                    destinationFileName = destinationFileName + p.SavedFileName + ".json";
                     using (StreamWriter file = File.CreateText(destinationFileName))
                     {
                         JsonSerializer serializer = new JsonSerializer();
@@ -869,7 +870,7 @@ namespace ixrano
                     p.CategoryId = profile.Profile[0].CategoryId;
                     p.IsActive = true;
                     p.LastModifiedDate = DateTime.Now;
-                    p.SavedFileName = profile.Profile[0].SavedFileName;
+                    p.SavedFileName = System.IO.Path.GetFileName(profile.Profile[0].SavedFileName);
                     profileList.Add(p);
 
                     var newProfile = new NewProfile
@@ -878,7 +879,7 @@ namespace ixrano
                         ProfilePoint = profile.ProfilePoint,
                     };
                     reader.Close();
-                    destinationFileName = destinationFileName + profile.Profile[0].SavedFileName + ".json";
+                    destinationFileName = destinationFileName + p.SavedFileName + ".json";
                     using (StreamWriter file = File.CreateText(destinationFileName))
                     {
                         JsonSerializer serializer = new JsonSerializer();
@@ -1199,7 +1200,6 @@ namespace ixrano
                 p.IsActive = true;
                 p.LastModifiedDate = DateTime.Now;
                 p.SavedFileName = savedFileName;
-                var cnt = 0;
                 lstProfile.Add(p);
 
                 var profilePathTransFormed = Context.GetLocationPath.LocationPath + "\\Images\\JsonProfile\\" + p.SavedFileName + ".json";
@@ -1208,7 +1208,7 @@ namespace ixrano
                 foreach (LatheSection pr in g.ProfilePoints)
                 {
                     ProfilePoint pp = new ProfilePoint();
-                    pp.ProfileId = cnt.ToString();
+                    pp.ProfileId = p.ProfileId;
                     pp.IsSharpEdge = pr.IsSharpEdge;
                     if (!g.IsMetric)
                     {
@@ -1255,8 +1255,8 @@ namespace ixrano
             var height = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Size.Height - 435;
             var area = new System.Drawing.Rectangle(left, top, width, height);
 
-            var bm = new System.Drawing.Bitmap(area.Width, area.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-            var gg = System.Drawing.Graphics.FromImage(bm);
+            using var bm = new System.Drawing.Bitmap(area.Width, area.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            using var gg = System.Drawing.Graphics.FromImage(bm);
             gg.CopyFromScreen(area.Left, area.Top, 0, 0, bm.Size, System.Drawing.CopyPixelOperation.SourceCopy);
             bm.Save(fileName, System.Drawing.Imaging.ImageFormat.Jpeg);
         }
@@ -1269,8 +1269,8 @@ namespace ixrano
             var height = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Size.Height - 435;
             var area = new System.Drawing.Rectangle(left, top, width, height);
 
-            var bm = new System.Drawing.Bitmap(area.Width, area.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-            var gg = System.Drawing.Graphics.FromImage(bm);
+            using var bm = new System.Drawing.Bitmap(area.Width, area.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            using var gg = System.Drawing.Graphics.FromImage(bm);
             gg.CopyFromScreen(area.Left, area.Top, 0, 0, bm.Size, System.Drawing.CopyPixelOperation.SourceCopy);
             bm.Save(fileNameProfile, System.Drawing.Imaging.ImageFormat.Jpeg);
         }
@@ -1302,10 +1302,10 @@ namespace ixrano
                 var newProfileName = "Profile 1";
                 if (lastProfile != null)
                 {
-                    if (lastProfile.ProfileName.Contains("Profile"))
+                    var removeText = lastProfile.ProfileId.Replace("Profile", "");
+                    if (lastProfile.ProfileName.Contains("Profile") && int.TryParse(removeText, out var profileNumber))
                     {
-                        var removeText = lastProfile.ProfileId.Replace("Profile", "");
-                        newProfileName = "Profile " + (Convert.ToInt32(removeText) + 1);
+                        newProfileName = "Profile " + (profileNumber + 1);
                     }
                 }
                 if (imgEditor.ProfileName != null)
@@ -1366,9 +1366,9 @@ namespace ixrano
                 lstPlan.Add(plan);
 
                     // Featured Rows
+                    List<FeaturedRow> lstFeaturedRows = new List<FeaturedRow>();
                     foreach (Row rw in g.FeatureRows)
                     {
-                        List<FeaturedRow> lstFeaturedRows = new List<FeaturedRow>();
                         FeaturedRow fr = new FeaturedRow();
                         fr.PlanId = planId;
                         fr.PaintStyle = Convert.ToInt32(rw.paintStyle);
@@ -1393,61 +1393,61 @@ namespace ixrano
                         }
                         fr.IsMetric = g.IsMetric;
                         lstFeaturedRows.Add(fr);
+                    }
 
-                        string pathEditedName = Context.GetLocationPath.LocationPath + "\\Images\\JsonPlan\\" + savedFileName + ".json";
-                        int bowlType = 0;
-                        if (g.bowlType == g.BowlType.featurering)
-                        {
-                            bowlType = 1;
-                        }
-                        if (g.bowlType == g.BowlType.paintedsegment)
-                        {
-                            bowlType = 2;
-                        }
-                        if (g.bowlType == g.BowlType.checkerboard)
-                        {
-                            bowlType = 3;
-                        }
-                        NewPlan objPlanN = new NewPlan
-                        {
-                            Profile = lstProfile,
-                            ProfilePoint = saveProfilePoint,
-                            Plan = lstPlan,
-                            FeaturedRow = lstFeaturedRows,
-                            PaintedSegments = g.PaintedSegments,
-                            Rows = g.Rows,
-                            TopRows = g.TopRows,
-                            BaseRows = g.BaseRows,
-                            TornadoSegments = g.TornadoSegments,
-                            TornadoSeg = g.TornadoSeg,
-                            BowlType = bowlType,
-                            Palette = g.Palettes[g.DefPalette],
-                            SpacerInch = g.SpacerInch,
-                            SpacerTarget = g.SpacerTarget,
-                            MoveUpDown = g.MoveUpDown,
-                            SkillLevel = g.SkillLevel,
-                            FeatureSpacerSpecie = g.FeatureSpacerSpecie,
-                            FeatureSelection = g.FeatureSelection,
-                            FeatureLinked = g.FeatureLinked,
-                            AltSpecies1 = g.AltSpecies1,
-                            AltSpecies2 = g.AltSpecies2,
-                            BaseThickness = g.BaseThickness,
-                            RepeatPaintsTornado = g.RepeatPaintsTornado,
-                            DefSegments = g.DefSegments,
-                            DefThickness = g.DefThickness,
-                            WallWidth = g.WallWidth,
-                            DefSpecies = g.DefSpecies,
-                            DefGap = g.DefGap,
-                            DefRepeatingUnits = g.DefRepeatingUnits,
-                            DefRepeatingUnitsTornado = g.DefRepeatingUnitsTornado,
-                            DefRowType = g.DefRowType
-                        };
+                    string pathEditedName = Context.GetLocationPath.LocationPath + "\\Images\\JsonPlan\\" + savedFileName + ".json";
+                    int bowlType = 0;
+                    if (g.bowlType == g.BowlType.featurering)
+                    {
+                        bowlType = 1;
+                    }
+                    if (g.bowlType == g.BowlType.paintedsegment)
+                    {
+                        bowlType = 2;
+                    }
+                    if (g.bowlType == g.BowlType.checkerboard)
+                    {
+                        bowlType = 3;
+                    }
+                    NewPlan objPlanN = new NewPlan
+                    {
+                        Profile = lstProfile,
+                        ProfilePoint = saveProfilePoint,
+                        Plan = lstPlan,
+                        FeaturedRow = lstFeaturedRows,
+                        PaintedSegments = g.PaintedSegments,
+                        Rows = g.Rows,
+                        TopRows = g.TopRows,
+                        BaseRows = g.BaseRows,
+                        TornadoSegments = g.TornadoSegments,
+                        TornadoSeg = g.TornadoSeg,
+                        BowlType = bowlType,
+                        Palette = g.Palettes[g.DefPalette],
+                        SpacerInch = g.SpacerInch,
+                        SpacerTarget = g.SpacerTarget,
+                        MoveUpDown = g.MoveUpDown,
+                        SkillLevel = g.SkillLevel,
+                        FeatureSpacerSpecie = g.FeatureSpacerSpecie,
+                        FeatureSelection = g.FeatureSelection,
+                        FeatureLinked = g.FeatureLinked,
+                        AltSpecies1 = g.AltSpecies1,
+                        AltSpecies2 = g.AltSpecies2,
+                        BaseThickness = g.BaseThickness,
+                        RepeatPaintsTornado = g.RepeatPaintsTornado,
+                        DefSegments = g.DefSegments,
+                        DefThickness = g.DefThickness,
+                        WallWidth = g.WallWidth,
+                        DefSpecies = g.DefSpecies,
+                        DefGap = g.DefGap,
+                        DefRepeatingUnits = g.DefRepeatingUnits,
+                        DefRepeatingUnitsTornado = g.DefRepeatingUnitsTornado,
+                        DefRowType = g.DefRowType
+                    };
 
-                        using (StreamWriter file = File.CreateText(pathEditedName))
-                        {
-                            JsonSerializer serializer = new JsonSerializer();
-                            serializer.Serialize(file, objPlanN);
-                        }
+                    using (StreamWriter file = File.CreateText(pathEditedName))
+                    {
+                        JsonSerializer serializer = new JsonSerializer();
+                        serializer.Serialize(file, objPlanN);
                     }
 
                 MessageBox.Show("Plan saved successfully");
@@ -1485,7 +1485,8 @@ namespace ixrano
             HeightUpDown.Value = g.VesselHeight;
             HeightUpDownMetric.Value = Math.Round(g.VesselHeight * 25.4);
 
-            g.VesselHeight = Convert.ToDouble(HeightUpDownMetric.Value / 25.4);
+            if (g.IsMetric)
+                g.VesselHeight = Convert.ToDouble(HeightUpDownMetric.Value / 25.4);
         }
 
         /// <summary>

@@ -148,8 +148,7 @@ namespace ixrano
         public void GetPalette()
         {
 
-            // This reads GetLocationPath, while the other loaders read GetDocumentFolderPath.
-            string path = GetLocationPath.LocationPath + @"\Species\";
+            string path = GetDocumentFolderPath.LocationPath + @"\Species\";
             DirectoryInfo info = new DirectoryInfo(path);
             FileInfo[] file = info.GetFiles();
             _comboPaletteitems = new ObservableCollection<ComboItem>();

@@ -57,11 +57,15 @@ namespace SegPro.Tests
         }
 
         [Fact]
-        public void APlanFileWithoutPlansIsDeletedWhenListed()
+        public void APlanFileWithoutPlansIsSkippedAndDeletedWhenListed()
         {
             using (var folder = Library())
             {
                 folder.Write("Images/JsonPlan/empty.json", "{\"BowlType\":1}");
+
+                Assert.Equal(4, Helper.GetAllPlansImages().Count);
+                Assert.Equal("PlanD", Helper.GetMaxPlan().PlanName);
+                Assert.Equal("PlanA", Helper.GetPlanByPlanName("PlanA").PlanName);
 
                 Assert.Equal(4, Helper.GetAllPlans(0, 0).Count);
                 Assert.False(File.Exists(Path.Combine(folder.Root, "Images/JsonPlan/empty.json")));
@@ -107,7 +111,7 @@ namespace SegPro.Tests
         [Fact]
         public void PlansAndProfilesAreFoundByNameAndId()
         {
-            using (Library())
+            using (var folder = Library())
             {
                 Assert.Equal("Profile2", Helper.GetProfileByProfileName("Profile 2").ProfileId);
                 Assert.Equal("Profile 1", Helper.GetProfileByProfileId("Profile1").ProfileName);
@@ -116,6 +120,9 @@ namespace SegPro.Tests
                 Assert.Equal(2, Helper.GetPlanByPlanName("PlanB").CategoryId);
                 Assert.Null(Helper.GetPlanByPlanName("Nothing"));
                 Assert.Equal("PlanD", Helper.GetMaxPlan().PlanName);
+
+                folder.Write("Images/JsonProfile/d.json", ProfileJson("Profile10", "Profile 10", 1, 0));
+                Assert.Equal("Profile10", Helper.GetMaxProfile().ProfileId);
             }
         }
 

@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 
@@ -163,7 +164,7 @@ namespace ixrano.Common
                     // GetFiles returns "Species\name.jpg". Cutting 8 characters, "Species" plus
                     // the separator, leaves "name.jpg".
                     string filename = i.Substring(8);
-                    Image image = new Bitmap($"{Context.GetDocumentFolderPath.LocationPath}\\Species\\" + filename);
+                    using Image image = new Bitmap($"{Context.GetDocumentFolderPath.LocationPath}\\Species\\" + filename);
                     // Every picture is stored as JPEG bytes, whatever its source format.
                     g.Species.Add(new Specie() { Filename = filename, Image = ImageToByte(image, ImageFormat.Jpeg) });
                 }
@@ -187,8 +188,12 @@ namespace ixrano.Common
                     using (StreamReader r = new StreamReader(i))
                     {     
                         var plans = JsonConvert.DeserializeObject<NewPlan>(r.ReadToEnd());
-                        // Only the first entry of each file's Plan list is taken.
-                        lstPlans.Add((plans).Plan[0].PlanImagePath);
+                        // Only the first entry of each file's Plan list is taken, and a file
+                        // without a Plan list is skipped.
+                        if (plans.Plan != null)
+                        {
+                            lstPlans.Add((plans).Plan[0].PlanImagePath);
+                        }
                     }
                 }
             }
@@ -604,9 +609,9 @@ namespace ixrano.Common
                 }
             }
 
-            // Profile.ProfileId is a string (GetProfileByProfileId compares it with a string), so
-            // this picks the last id in text order: "9" sorts above "10".
-            return lstProfile.OrderByDescending(u => u.ProfileId).FirstOrDefault();
+            // Profile.ProfileId is a string (GetProfileByProfileId compares it with a string).
+            // Digits in it compare as numbers, so "Profile10" ranks above "Profile9".
+            return lstProfile.OrderByDescending(u => u.ProfileId, StringComparer.Create(CultureInfo.CurrentCulture, CompareOptions.NumericOrdering)).FirstOrDefault();
         }
 
         public static Profile GetProfileByProfileName(string profileName)
@@ -675,7 +680,10 @@ namespace ixrano.Common
                     using (StreamReader r = new StreamReader(i))
                     {
                         var plans = JsonConvert.DeserializeObject<NewPlan>(r.ReadToEnd());
-                        lstPlans.Add((plans).Plan[0]);
+                        if (plans.Plan != null)
+                        {
+                            lstPlans.Add((plans).Plan[0]);
+                        }
                     }
                 }
             }
@@ -699,7 +707,10 @@ namespace ixrano.Common
                     using (StreamReader r = new StreamReader(i))
                     {
                         var plans = JsonConvert.DeserializeObject<NewPlan>(r.ReadToEnd());
-                        lstPlans.Add((plans).Plan[0]);
+                        if (plans.Plan != null)
+                        {
+                            lstPlans.Add((plans).Plan[0]);
+                        }
                     }
                 }
             }

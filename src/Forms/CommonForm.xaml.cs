@@ -37,8 +37,9 @@ namespace ixrano.Forms
             userControl.HorizontalAlignment = System.Windows.HorizontalAlignment.Stretch;
             userControl.VerticalAlignment = System.Windows.VerticalAlignment.Stretch;
 
-            // The title names the removed control. A null Tag throws here after removal.
-            this.Title = userControl.Tag.ToString();
+            // The title names the last control still shown, or is cleared when none is left.
+            this.Title = stkPopupForm.Children.Count == 0 ? string.Empty
+                : ((UserControl)stkPopupForm.Children[stkPopupForm.Children.Count - 1]).Tag.ToString();
         }
     }
 }

@@ -477,8 +477,8 @@ namespace ixrano.Forms {
                 // An empty name falls back to a GUID. For the text "Oak" the file is
                 // "\Species\Oak.jpg" under the document folder, and an existing file of that name
                 // is replaced.
-                if (!String.IsNullOrEmpty(txtCustomSpecies.Text)) {
-                    pictureFilePath = "\\Species\\" + txtCustomSpecies.Text + ".jpg";
+                if (!String.IsNullOrEmpty(CustomSpecies)) {
+                    pictureFilePath = "\\Species\\" + CustomSpecies + ".jpg";
                 } else {
                     pictureFilePath = "\\Species\\" + Guid.NewGuid().ToString() + ".jpg";
                 }
@@ -494,8 +494,8 @@ namespace ixrano.Forms {
                 CustomSpecies = txtCustomSpecies.Text.Trim();
 
                 string pictureFilePath;
-                if (!String.IsNullOrEmpty(txtCustomSpecies.Text)) {
-                    pictureFilePath = "\\Species\\Custom-" + txtCustomSpecies.Text + ".jpg";
+                if (!String.IsNullOrEmpty(CustomSpecies)) {
+                    pictureFilePath = "\\Species\\Custom-" + CustomSpecies + ".jpg";
                 } else {
                     pictureFilePath = "\\Species\\Custom-" + Guid.NewGuid().ToString() + ".jpg";
                 }
@@ -545,6 +545,13 @@ namespace ixrano.Forms {
         /// written on close either way.
         /// </summary>
         private void Save_Click(object sender, RoutedEventArgs e) {
+            // In states 4 and 5 the species name becomes the file name, so a name with a character
+            // that no file name may hold keeps the window open.
+            if ((state == 4 || state == 5) && txtCustomSpecies.Text.Trim().IndexOfAny(Path.GetInvalidFileNameChars()) >= 0) {
+                MessageBox.Show("A species name cannot contain any of these characters: \\ / : * ? \" < > |", "Save Species");
+                return;
+            }
+
             if (g.flagIsOpenProfile && Common.g.CurrentButtonClicked == "Profile") {
                 MessageBoxResult result = MessageBox.Show("Do you want to overwrite this profile?", "Save Profile", MessageBoxButton.YesNo);
                 if (result == MessageBoxResult.Yes) {

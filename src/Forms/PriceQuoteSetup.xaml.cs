@@ -58,8 +58,15 @@ namespace ixrano.Forms
         /// </summary>
         private void Continue_OnClick(object sender, RoutedEventArgs e)
         {
-            // The PDF is written before the window closes. The window closes even when the save
-            // dialog is cancelled.
+            // Shipping text that is not a number keeps the window open. Otherwise the PDF is
+            // written before the window closes, and the window closes even when the save dialog is
+            // cancelled.
+            double shipping;
+            if (Shipping.Text.Trim() != "" && !double.TryParse(Shipping.Text, out shipping))
+            {
+                MessageBox.Show("Shipping must be a number.", "Price Quote");
+                return;
+            }
             OpenSaveFileDialog();
           
             Close();
@@ -114,7 +121,7 @@ namespace ixrano.Forms
                     string buildText = Shipping.Text.ToString();
                     // ImageTempPath is appended to GetLocationPath.LocationPath with no separator
                     // added, so it must begin with one.
-                    System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(GetLocationPath.LocationPath+imageTempPath);
+                    using System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(GetLocationPath.LocationPath+imageTempPath);
                     // FileMode.Create replaces any existing file of the same name.
                     PdfWriter.GetInstance(doc, new FileStream(filename, FileMode.Create));
                     doc.Open();
@@ -164,11 +171,11 @@ namespace ixrano.Forms
                     Paragraph para5 = new Paragraph("Shipping and Handling : $ " + Shipping.Text+"");
                     para5.Leading = 12f;
                     doc.Add(para5);
-                    // Shipping must parse as a number in the current culture. For example,
-                    // BowlTotal 180 with "25.50" prints "205.5", because invariant formatting
-                    // drops the trailing zero.
+                    // An empty Shipping counts as 0; Continue lets through only other text that
+                    // parses as a number in the current culture. For example, BowlTotal 180 with
+                    // "25.50" prints "205.5", because invariant formatting drops the trailing zero.
                     Paragraph para6 = new Paragraph("Total : $ " +
-                                                  Convert.ToString(g.BowlTotal + Convert.ToDouble(Shipping.Text),
+                                                  Convert.ToString(g.BowlTotal + (Shipping.Text.Trim() == "" ? 0 : Convert.ToDouble(Shipping.Text)),
                                                       CultureInfo.InvariantCulture));
                     para6.Leading = 12f;
                     doc.Add(para6);
@@ -228,15 +235,22 @@ namespace ixrano.Forms
                 }
                 catch (DocumentException de)
                 {
-                    Console.Error.WriteLine(de.Message);
+                    MessageBox.Show(de.Message, "Price Quote");
                 }
                 catch (IOException ioe)
                 {
-                    Console.Error.WriteLine(ioe.Message);
+                    MessageBox.Show(ioe.Message, "Price Quote");
                 }
-                // Also reached after a caught DocumentException or IOException, so the document is
-                // closed on those paths too.
-                doc.Close();
+                catch (UnauthorizedAccessException uae)
+                {
+                    MessageBox.Show(uae.Message, "Price Quote");
+                }
+                // Runs on every path, also after an exception that is not caught here, so the
+                // output file is not left open.
+                finally
+                {
+                    doc.Close();
+                }
             }
         }
         /// <summary>

@@ -136,7 +136,7 @@ namespace ixrano.Forms
                                           Convert.ToDouble(ExtendedPaintedSegments.Text) +
                                           Convert.ToDouble(ExtendedFeatureSegments.Text) +
                                           Convert.ToDouble(ExtendedExoticsUpcharge.Text);
-                BowlTotal.Text = Convert.ToString(ixrano.Common.g.BowlTotal, System.Globalization.CultureInfo.InvariantCulture);
+                BowlTotal.Text = Convert.ToString(ixrano.Common.g.BowlTotal);
             }
             else
             {
@@ -211,7 +211,7 @@ namespace ixrano.Forms
                                       Convert.ToDouble(ExtendedPaintedSegments.Text) +
                                       Convert.ToDouble(ExtendedFeatureSegments.Text) +
                                       Convert.ToDouble(ExtendedExoticsUpcharge.Text);
-            BowlTotal.Text = Convert.ToString(ixrano.Common.g.BowlTotal, System.Globalization.CultureInfo.InvariantCulture);
+            BowlTotal.Text = Convert.ToString(ixrano.Common.g.BowlTotal);
         }
 
         #endregion

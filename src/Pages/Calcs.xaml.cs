@@ -44,7 +44,11 @@ namespace ixrano.Pages
         private void Calculations()
         {
             
-            // Empty or non-numeric input makes Convert throw FormatException.
+            // Empty or non-numeric input, or segments that are not a whole number, leave the
+            // results as they were, so a box can be cleared or typed into mid-edit.
+            if (!short.TryParse(theSegments.Text, out _) || !double.TryParse(theOutsideDiameter.Text, out _)
+                || !double.TryParse(theInsideDiameter.Text, out _) || !double.TryParse(theOpenSegmentGap.Text, out _))
+                return;
             segments = Convert.ToDouble(theSegments.Text);
             outDiameter = Convert.ToDouble(theOutsideDiameter.Text);
             inDiameter = Convert.ToDouble(theInsideDiameter.Text);

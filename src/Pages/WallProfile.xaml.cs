@@ -132,6 +132,7 @@ namespace ixrano.Pages
                 else
                 {
                     objParentWindow.ucBowlPrintView = new BowlView();
+                    objParentWindow.AddControlToTab(objParentWindow.ucBowlPrintView, (RadTabItem)objParentWindow.RadTabControlMain.Items[4]);
                 }
                 objParentWindow.ucBowlView.DrawVessel();
                 objParentWindow.ucCutawayView.DrawCutaway();
@@ -569,7 +570,7 @@ namespace ixrano.Pages
                     }
                     else
                     {
-                        hitEndPoint = new Point(selectedLine.X1, selectedLine.Y2);
+                        hitEndPoint = new Point(selectedLine.X1, selectedLine.Y1);
                     }
 
                     // The offset keeps the grabbed point at the same distance from the pointer, so

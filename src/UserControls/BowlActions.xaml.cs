@@ -750,9 +750,9 @@ namespace ixrano.UserControls
             // 1120×645 capture starting at (620, 75).
             FormRectangleSize = new System.Drawing.Rectangle(620, 75, System.Windows.Forms.Screen.PrimaryScreen.Bounds.Size.Width - 800, System.Windows.Forms.Screen.PrimaryScreen.Bounds.Size.Height - 435);
 
-            System.Drawing.Bitmap NewBitMap = new System.Drawing.Bitmap(FormRectangleSize.Width, FormRectangleSize.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            using (System.Drawing.Bitmap NewBitMap = new System.Drawing.Bitmap(FormRectangleSize.Width, FormRectangleSize.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
             {
-                System.Drawing.Graphics GraphicsBitMap = System.Drawing.Graphics.FromImage(NewBitMap);
+                using System.Drawing.Graphics GraphicsBitMap = System.Drawing.Graphics.FromImage(NewBitMap);
 
                 // This reads screen pixels, not the WPF visual tree. The image is whatever the
                 // primary screen shows in that rectangle at this moment.
@@ -881,6 +881,9 @@ namespace ixrano.UserControls
                 // the gap from the segment table. Novice 12 gives a gap of 8, intermediate 16
                 // gives 6, and advanced 24 gives 4.
                 SegmentsUpDown.Value = 12;
+                // The thickness and wall boxes are filled with the handlers off. In metric units
+                // their handlers would read the other box's old value back over the preset.
+                _clickEventsOn = false;
                 // Novice default thickness is 3/4 inch
                 ixrano.Common.g.DefThickness = 0.75;
                 ThicknessUpDown.Value = 0.75;
@@ -899,6 +902,7 @@ namespace ixrano.UserControls
                     ixrano.Common.g.SkillLevel = "intermediate";
                     ixrano.Common.g.DefSegments = 16;
                     SegmentsUpDown.Value = 16;
+                    _clickEventsOn = false;
                     // Intermediate default thickness is 1/2 inch
                     ixrano.Common.g.DefThickness = 0.5;
                     ThicknessUpDown.Value = 0.5;
@@ -915,6 +919,7 @@ namespace ixrano.UserControls
                     ixrano.Common.g.SkillLevel = "advanced";
                     ixrano.Common.g.DefSegments = 24;
                     SegmentsUpDown.Value = 24;
+                    _clickEventsOn = false;
                     // Advanced default thickness is 0.375 inch
                     ixrano.Common.g.DefThickness = 0.375;
                     ThicknessUpDown.Value = 0.375;
@@ -927,7 +932,8 @@ namespace ixrano.UserControls
                     ixrano.Common.g.RepeatPaintsTornado = 4;
                 }
             }
-            // The box handlers above rebuild the rows with the old FeatureSelection, so the feature
+            _clickEventsOn = true;
+            // The segment box's handler above redraws with the old FeatureSelection, so the feature
             // rows are cleared and rebuilt for the preset's.
             ixrano.Common.g.FeatureRows = null;
             BowlEngine g = new BowlEngine();
@@ -990,8 +996,8 @@ namespace ixrano.UserControls
             {
                 // Every section moves by ChangeAmount / (VesselHeight × 1.5), keeping the wall
                 // shape. With a height of 4, one click adds about 0.0208 to each radius. Every
-                // rebuilt section gets IsSharpEdge false, whatever it was before.
-                Ab3d.Meshes.LatheSection pointAdjusted = new Ab3d.Meshes.LatheSection(item.Offset, Convert.ToDouble(item.Radius + (ChangeAmount / (ixrano.Common.g.VesselHeight * 1.5))), false);
+                // rebuilt section keeps its IsSharpEdge.
+                Ab3d.Meshes.LatheSection pointAdjusted = new Ab3d.Meshes.LatheSection(item.Offset, Convert.ToDouble(item.Radius + (ChangeAmount / (ixrano.Common.g.VesselHeight * 1.5))), item.IsSharpEdge);
                 ListOfProfilePoints.Add(pointAdjusted);              
             }
 

@@ -1031,13 +1031,13 @@ namespace ixrano.UserControls
             var myPlan = new
             {
                 Name = "My First Bowl",
-                DefGap = 4,
+                DefGap = ixrano.Common.g.DefGap,
                 DefIsSpacer = false,
-                DefRepeatingUnitsTornado = 4,
-                DefRepeatingUnits = 4,
+                DefRepeatingUnitsTornado = ixrano.Common.g.DefRepeatingUnitsTornado,
+                DefRepeatingUnits = ixrano.Common.g.DefRepeatingUnits,
                 DefRotation = .5,
-                DefSegments = 24,
-                DefThickness = .5,
+                DefSegments = ixrano.Common.g.DefSegments,
+                DefThickness = ixrano.Common.g.DefThickness,
                 Profile = profile,
                 FeatureRows = featureRows,
                 PaintedSegments = paintedSegments
@@ -1118,34 +1118,36 @@ namespace ixrano.UserControls
                 return;
             }
 
-            // Stored in the field because the worker delegate reads this.fileName rather than the
-            // parameter.
+            // The worker delegate reads the parameter, not this.fileName, so a DrawVessel that
+            // sets the field during the load cannot change the file being read.
             this.fileName = fileName;
             this.wpf3DModel = null;
+            Exception loadError = null;
 
             // start loading the file on another thread to keep the app responsive
             var task = new Task(delegate ()
             {
-                // Any read failure is swallowed here and leaves wpf3DModel null, so the UI
-                // continuation skips the model and nothing is shown for it.
+                // A read failure leaves wpf3DModel null and is kept for the UI continuation,
+                // which shows it and skips the model.
                 try
                 {
                     // Get the file's folder - this is used to look for the material files 
-                    string folder = System.IO.Path.GetDirectoryName(this.fileName);
+                    string folder = System.IO.Path.GetDirectoryName(fileName);
 
                     var material = new DiffuseMaterial(Brushes.Silver);
 
                     // Runs on a worker thread. The model is frozen below because WPF lets a frozen
                     // Freezable be used from the UI thread even though it was created on another
                     // thread.
-                    wpf3DModel = readerObj.ReadModel3D(this.fileName, folder, material);
+                    wpf3DModel = readerObj.ReadModel3D(fileName, folder, material);
 
                     // Freeze the created 3D model
                     if (wpf3DModel != null)
                         wpf3DModel.Freeze();
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    loadError = ex;
                 }
             });
 
@@ -1155,6 +1157,10 @@ namespace ixrano.UserControls
             {
                 try
                 {
+                    if (loadError != null)
+                    {
+                        MessageBox.Show(loadError.Message.ToString());
+                    }
                     if (this.wpf3DModel != null)
                     {
                         GetObjectsDescription(this.wpf3DModel, readerObj.NamedObjects);
@@ -1166,6 +1172,7 @@ namespace ixrano.UserControls
                             sb.AppendLine("Obj file errors:");
                             foreach (string error in readerObj.Errors)
                                 sb.AppendLine(error);
+                            MessageBox.Show(sb.ToString());
                         }
 
 

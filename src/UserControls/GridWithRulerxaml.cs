@@ -46,7 +46,11 @@ namespace ixrano.UserControls
 			}
 			layer = AdornerLayer.GetAdornerLayer(this);
 			var adorner = new RulerAdorner(this);
-			layer.Add(adorner);
+			// Off the visual tree there is no layer; Loaded adds the ruler once it is back.
+			if (layer != null)
+			{
+				layer.Add(adorner);
+			}
 		}
 	}
 }

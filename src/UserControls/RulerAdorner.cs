@@ -26,7 +26,7 @@ namespace ixrano.UserControls
 
             double step = 0;
             // The first vertical line sits one spacing in from the left edge, not at zero.
-            for (int i = 0; i <= gridy; i++)
+            for (int i = 1; i <= gridy; i++)
             {
                 step += (400.0 / ixrano.Common.g.VesselHeight);
                 drawingContext.DrawLine(pen, new Point(step, 0), new Point(step, element.ActualHeight));
@@ -35,7 +35,7 @@ namespace ixrano.UserControls
             // Horizontal lines step up from the bottom edge, so the grid lines up with the
             // drawing's base.
             step = element.ActualHeight;
-            for (int i = 0; i <= gridx; i++)
+            for (int i = 1; i <= gridx; i++)
             {
                 step -= (400.0 / ixrano.Common.g.VesselHeight);
                 drawingContext.DrawLine(pen, new Point(0, step), new Point(element.ActualWidth, step));

@@ -96,8 +96,8 @@ public partial class Storyboard : UserControl
             this.InitializeComponent();
             this.LoadSpecieImages();
             // Runs while clickEventsOn is false, so the values copied from g are not written back
-            // and nothing is drawn. Its closing SetVisibility turns handlers on, so
-            // FillRepeatPaintCb below runs with handlers live.
+            // and nothing is drawn. Its closing SetVisibility leaves handlers off, so
+            // FillRepeatPaintCb below runs with handlers off too.
             this.SetStoryboardProperties();
             this.FillRepeatPaintCb();
 
@@ -451,6 +451,7 @@ public partial class Storyboard : UserControl
 
                     this.useThickness = (row.Thickness > 0) ? row.Thickness : g.DefThickness;
                     this.useGap = (row.Gap > 0) ? row.Gap : g.DefGap;
+                    this.useSpecies = (row.Species > 0) ? row.Species : g.DefSpecies;
                     this.useRowType = (row.rowType == Row.RowType.rowDefault) ? g.DefRowType : row.rowType;
 
                     this.RowNum++;
@@ -1144,8 +1145,9 @@ public partial class Storyboard : UserControl
         private void SetVisibility()
         {
             // Handlers are suppressed while radio buttons are ticked, so showDefaults_Checked and
-            // FeatureRowButton_Checked do not run again. clickEventsOn is always left true
-            // afterwards, whatever its value on entry.
+            // FeatureRowButton_Checked do not run again. clickEventsOn is then given back the
+            // value it had on entry.
+            bool eventsOn = clickEventsOn;
             clickEventsOn = false;
             if (g.bowlType == g.BowlType.featurering)
             {
@@ -1188,7 +1190,7 @@ public partial class Storyboard : UserControl
                     this.Tornado.Visibility = Visibility.Hidden;
                     this.Painted.Visibility = Visibility.Visible;
                 }
-            clickEventsOn = true;
+            clickEventsOn = eventsOn;
         }
         #endregion
         #region Show Defaults

@@ -86,9 +86,9 @@ namespace ixrano.UserControls
                             // The first space-separated token of RowSeg is a zero-based index into
                             // g.Rows. Non-numeric text makes Convert.ToInt32 throw.
                             var rnum = Convert.ToInt32(ps1.RowSeg.Split(' ')[0]);
-                            // This returns from the whole method, so no segments after this one
-                            // are counted.
-                            if (rnum >= g.Rows.Count) return;
+                            // A segment of a row that no longer exists is skipped; the segments
+                            // after it are still counted.
+                            if (rnum >= g.Rows.Count) continue;
                             switch (ps1.Specie)
                             {
                                 case 0:
@@ -133,7 +133,7 @@ namespace ixrano.UserControls
                         foreach (var ps2 in g.TornadoSegments)
                         {
                             var rnum = Convert.ToInt32(ps2.RowSeg.Split(' ')[0]);
-                            if (rnum >= g.Rows.Count) return;
+                            if (rnum >= g.Rows.Count) continue;
                             switch (ps2.Specie)
                             {
                                 case 0:
@@ -539,10 +539,14 @@ namespace ixrano.UserControls
             catch (System.Exception ex)
             {
                 // Matched on the English message text, so the prompt appears only when the
-                // exception text contains this phrase.
+                // exception text contains this phrase. Any other failure shows its own message.
                 if (ex.Message.Contains("because it is being used by another process"))
                 {
                     MessageBox.Show("Please close the opened Export file  before exporting a new file again!!!", "Export", MessageBoxButton.OK, MessageBoxImage.Error);
+                }
+                else
+                {
+                    MessageBox.Show(ex.Message, "Export", MessageBoxButton.OK, MessageBoxImage.Error);
                 }
             }
         }
@@ -604,8 +608,13 @@ namespace ixrano.UserControls
             if (!string.IsNullOrEmpty(tb.Text))
             {
                 // The cell shows GetINorMm's text, such as 10" or 254mm; the radius is stored in
-                // inches, rounded to one decimal.
-                var entered = Convert.ToDouble(tb.Text.Trim().TrimEnd('"', 'm'), System.Globalization.CultureInfo.InvariantCulture) / multiplier;
+                // inches, rounded to one decimal. Text that is not a number changes nothing.
+                if (!double.TryParse(tb.Text.Trim().TrimEnd('"', 'm'), System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out var entered))
+                {
+                    MessageBox.Show("Please enter a number.", "Cut List", MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
+                }
+                entered /= multiplier;
                 if (g.IsMetric) entered /= 25.4;
                 entered = Math.Round(entered, 1);
                 if (!string.IsNullOrEmpty(tb.Tag.ToString()))

@@ -44,11 +44,28 @@ namespace ixrano.UserControls
         private void txtName_LostFocus(object sender, RoutedEventArgs e)
         {
             var textbox = (TextBox)sender;
+            // An empty name saves nothing, and the grid shows the stored names again.
+            var newName = textbox.Text.Trim().Replace(" ", "");
+            if (newName == "")
+            {
+                BindCategory();
+                return;
+            }
+            // Spaces are stripped, so "Red Shirt" and "RedShirt" would share one file. A name
+            // that is not a valid file name, or whose file belongs to another category, is refused
+            // before anything is deleted.
+            var oldName = textbox.Tag == null ? "" : textbox.Tag.ToString().Replace(" ", "");
+            if (newName.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0 ||
+                (!string.Equals(newName, oldName, StringComparison.OrdinalIgnoreCase) && File.Exists(GetLocationPath.LocationPath + @"\Images\JsonCategory\" + newName + ".json")))
+            {
+                MessageBox.Show("This category name cannot be used, or another category has it already.", "Category", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
             if (textbox.Tag != null)
             {
                 // Text is bound one way, so Tag still holds the name from before the edit. That
                 // old file is removed before the new one is written, so a rename leaves no stale
-                // file. Spaces are stripped, so "Red Shirt" and "RedShirt" share one file.
+                // file.
                 var fileName = @"\Images\JsonCategory\" + textbox.Tag.ToString().Replace(" ", "") + ".json";
                 var filePath = GetLocationPath.LocationPath + fileName;
                 if (File.Exists(filePath))
@@ -91,8 +108,8 @@ namespace ixrano.UserControls
                 LastModifiedDate = DateTime.Now
             };
 
-            // The file is named after the trimmed new name. File.CreateText replaces any existing
-            // file with that name.
+            // The file is named after the trimmed new name. File.CreateText replaces the file of
+            // this category when its name is kept.
             using (StreamWriter file = File.CreateText(DataAccess.Context.GetLocationPath.LocationPath + @"\Images\JsonCategory\" + category.CategoryName.Replace(" ", "") + ".json"))
             {
                 JsonSerializer serializer = new JsonSerializer();

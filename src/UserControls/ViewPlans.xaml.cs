@@ -576,7 +576,8 @@ namespace ixrano.UserControls
                 return;
             }
             PlanViewModel planViewModel = (PlanViewModel)RadGridViewPlan.SelectedItems[0];
-            string fullpath = GetLocationPath.LocationPath + @"/images/JsonPlan/" + planViewModel.SavedFileName + ".json";
+            // Spaces are removed, as the plan's file name is built when it is opened or rated.
+            string fullpath = GetLocationPath.LocationPath + @"\Images\JsonPlan\" + planViewModel.SavedFileName.Replace(" ", "") + ".json";
             planFileNameUpdated = fullpath;
         }
 

@@ -56,10 +56,11 @@ namespace ixrano.UserControls
             Dictionary<string, string> listFiles = new Dictionary<string, string>();
             for (int i = 0; i < Files.Length; i++)
             {
-                // Keys are names without extension, and Dictionary.Add throws on a duplicate, so
-                // "oak.png" and "oak.jpg" in one folder stop the listing. Values are full paths,
-                // used as the image source and the Delete tag.
-                listFiles.Add(System.IO.Path.GetFileNameWithoutExtension(Files[i].Name), Folderpath + Files[i].Name);
+                // Keys are names without extension. When "oak.png" and "oak.jpg" share a folder,
+                // the second is listed under its full file name. Values are full paths, used as
+                // the image source and the Delete tag.
+                if (!listFiles.TryAdd(System.IO.Path.GetFileNameWithoutExtension(Files[i].Name), Folderpath + Files[i].Name))
+                    listFiles[Files[i].Name] = Folderpath + Files[i].Name;
             }
             return listFiles;
         }
