@@ -61,8 +61,7 @@ namespace ixrano.Forms
             // Shipping text that is not a number keeps the window open. Otherwise the PDF is
             // written before the window closes, and the window closes even when the save dialog is
             // cancelled.
-            double shipping;
-            if (Shipping.Text.Trim() != "" && !double.TryParse(Shipping.Text, out shipping))
+            if (Shipping.Text.Trim() != "" && !double.TryParse(Shipping.Text, out _))
             {
                 MessageBox.Show("Shipping must be a number.", "Price Quote");
                 return;

@@ -66,7 +66,7 @@ namespace ixrano.UserControls
                 // Text is bound one way, so Tag still holds the name from before the edit. That
                 // old file is removed before the new one is written, so a rename leaves no stale
                 // file.
-                var fileName = @"\Images\JsonCategory\" + textbox.Tag.ToString().Replace(" ", "") + ".json";
+                var fileName = @"\Images\JsonCategory\" + oldName + ".json";
                 var filePath = GetLocationPath.LocationPath + fileName;
                 if (File.Exists(filePath))
                 {
@@ -110,7 +110,7 @@ namespace ixrano.UserControls
 
             // The file is named after the trimmed new name. File.CreateText replaces the file of
             // this category when its name is kept.
-            using (StreamWriter file = File.CreateText(DataAccess.Context.GetLocationPath.LocationPath + @"\Images\JsonCategory\" + category.CategoryName.Replace(" ", "") + ".json"))
+            using (StreamWriter file = File.CreateText(DataAccess.Context.GetLocationPath.LocationPath + @"\Images\JsonCategory\" + newName + ".json"))
             {
                 JsonSerializer serializer = new JsonSerializer();
                 serializer.Serialize(file, objCategory);
