@@ -55,19 +55,19 @@ namespace ixrano
         /// </summary>
         public double RowVolume(int rowNum)
         {
-            List<Row> g_Rows = ixrano.Common.g.Rows;
+            List<Row> rows = ixrano.Common.g.Rows;
             // A thickness of 0 means none was set, so the global default is used.
-            double defThickness = g_Rows[rowNum].Thickness == 0 ? ixrano.Common.g.DefThickness : g_Rows[rowNum].Thickness;
+            double thickness = rows[rowNum].Thickness == 0 ? ixrano.Common.g.DefThickness : rows[rowNum].Thickness;
 
             double rad1, rad2;
             if (rowNum == 1)
-                rad1 = g_Rows[rowNum].InsideRadius;
+                rad1 = rows[rowNum].InsideRadius;
             else
-                rad1 = Math.Max(g_Rows[rowNum].InsideRadius, g_Rows[rowNum - 1].InsideRadius);
+                rad1 = Math.Max(rows[rowNum].InsideRadius, rows[rowNum - 1].InsideRadius);
 
-            rad2 = Math.Max(g_Rows[rowNum].InsideRadius, g_Rows[rowNum + 1].InsideRadius);
+            rad2 = Math.Max(rows[rowNum].InsideRadius, rows[rowNum + 1].InsideRadius);
 
-            return Math.PI * defThickness / 3 * (rad1 * rad1 + rad1 * rad2 + rad2 * rad2);
+            return Math.PI * thickness / 3 * (rad1 * rad1 + rad1 * rad2 + rad2 * rad2);
         }
 
         public double DegreeToRadian(double angle)

@@ -132,49 +132,47 @@ namespace ixrano
             try
             {
 
-                var profilesList = new List<string>();
+                var filesToDelete = new List<string>();
                 var filePath = Context.GetLocationPath.LocationPath + "/images/DeleteProcess.txt";
-                var profileData = "";
+                var remainingText = "";
                 using (var reader = new StreamReader(filePath))
                 {
                     var readData = reader.ReadToEnd();
-                    string[] arr = Regex.Split(readData, "\r\n");
-                    foreach (var data in arr)
+                    string[] lines = Regex.Split(readData, "\r\n");
+                    foreach (var line in lines)
                     {
-                        if (data != "")
+                        if (line != "")
                         {
-                            profilesList.Add(data);
+                            filesToDelete.Add(line);
                         }
 
                     }
                     reader.Close();
 
-                    var count = 0;
-                    foreach (var fileName in arr)
+                    foreach (var fileName in lines)
                     {
                         if (File.Exists(fileName))
                         {
                             File.Delete(fileName);
-                            profilesList.Remove(fileName);
+                            filesToDelete.Remove(fileName);
                         }
 
                     }
-                    count++;
                 }
 
 
                 using (StreamWriter writer = new StreamWriter(filePath))
                 {
-                    foreach (var data in profilesList)
+                    foreach (var data in filesToDelete)
                     {
                         if (data != "")
                         {
-                            profileData = profileData + data + Environment.NewLine;
+                            remainingText = remainingText + data + Environment.NewLine;
                         }
 
 
                     }
-                    writer.WriteLine(profileData);
+                    writer.WriteLine(remainingText);
                 }
             }
             catch (Exception)
@@ -187,12 +185,12 @@ namespace ixrano
         private void DeletePreviousVersionFiles(string path)
         {
             var files = Directory.GetFiles(path);
-            foreach (var data in files)
+            foreach (var file in files)
             {
-                var date = Convert.ToDateTime(File.GetLastWriteTime(data).ToString("yyyy/MM/dd"));
+                var date = Convert.ToDateTime(File.GetLastWriteTime(file).ToString("yyyy/MM/dd"));
                 if (date < Convert.ToDateTime("2016/12/01"))
                 {
-                    File.Delete(data);
+                    File.Delete(file);
                 }
             }
         }
@@ -200,9 +198,9 @@ namespace ixrano
         void DeleteTempFiles(string path)
         {
             var files = Directory.GetFiles(path);
-            foreach (var data in files)
+            foreach (var file in files)
             {
-                File.Delete(data);
+                File.Delete(file);
             }
         }
         #endregion
@@ -246,14 +244,14 @@ namespace ixrano
         private void SetUserDefaults()
         {
             var filePath = Context.GetLocationPath.LocationPath + @"\Images\JsonUserDefaults\UserDefaults.json";
-            var UserDefaults = new DataAccess.Entity.UserDefaults();
+            var userDefaults = new DataAccess.Entity.UserDefaults();
             if (File.Exists(filePath))
             {
                 using (StreamReader reader = new StreamReader(filePath))
                 {
-                    UserDefaults = Newtonsoft.Json.JsonConvert.DeserializeObject<DataAccess.Entity.UserDefaults>(reader.ReadToEnd());
-                    g.IsMetric = Convert.ToBoolean(UserDefaults.Units);
-                    userSkill = UserDefaults.Skill;
+                    userDefaults = Newtonsoft.Json.JsonConvert.DeserializeObject<DataAccess.Entity.UserDefaults>(reader.ReadToEnd());
+                    g.IsMetric = Convert.ToBoolean(userDefaults.Units);
+                    userSkill = userDefaults.Skill;
                 }
             }
         }
@@ -380,16 +378,16 @@ namespace ixrano
         #region Add Control To TabRadTab
         public void AddControlToTab(UserControl control, RadTabItem tabItem)
         {
-            Grid parentStack = new Grid
+            Grid parentGrid = new Grid
             {
                 HorizontalAlignment = System.Windows.HorizontalAlignment.Stretch,
                 VerticalAlignment = System.Windows.VerticalAlignment.Stretch
             };
-            parentStack.Children.Add(control);
+            parentGrid.Children.Add(control);
             control.HorizontalAlignment = System.Windows.HorizontalAlignment.Stretch;
             control.VerticalAlignment = System.Windows.VerticalAlignment.Stretch;
 
-            tabItem.Content = parentStack;
+            tabItem.Content = parentGrid;
         }
         #endregion
         #region Click Buttons
@@ -653,28 +651,28 @@ namespace ixrano
                             {
                                 using var entryReader = new StreamReader(readerEntry.Open());
                                 var text = entryReader.ReadToEnd();
-                                var destinationFileName = "";
+                                var tempFileName = "";
                                 if (text.Contains("\"Plan\":"))
                                 {
-                                    destinationFileName = Context.GetLocationPath.LocationPath + "/images/TempPlan/" + System.IO.Path.GetFileName(entry.FullName);
-                                    var destinationFileName1 = Context.GetLocationPath.LocationPath + "/images/JsonPlan/";
+                                    tempFileName = Context.GetLocationPath.LocationPath + "/images/TempPlan/" + System.IO.Path.GetFileName(entry.FullName);
+                                    var destinationFolder = Context.GetLocationPath.LocationPath + "/images/JsonPlan/";
 
-                                    StreamWriter sw = new StreamWriter(destinationFileName);
+                                    StreamWriter sw = new StreamWriter(tempFileName);
                                     sw.WriteLine(text);
                                     sw.Close();
 
-                                    JsonPlan(destinationFileName, destinationFileName1, "Import");
+                                    JsonPlan(tempFileName, destinationFolder, "Import");
 
                                 }
                                 else if (text.Contains("Profile"))
                                 {
-                                    destinationFileName = Context.GetLocationPath.LocationPath + "/images/TempProfile/" + System.IO.Path.GetFileName(entry.FullName);
-                                    var destinationFileName1 = Context.GetLocationPath.LocationPath + "/images/JsonProfile/";
-                                    StreamWriter sw = new StreamWriter(destinationFileName);
+                                    tempFileName = Context.GetLocationPath.LocationPath + "/images/TempProfile/" + System.IO.Path.GetFileName(entry.FullName);
+                                    var destinationFolder = Context.GetLocationPath.LocationPath + "/images/JsonProfile/";
+                                    StreamWriter sw = new StreamWriter(tempFileName);
                                     sw.WriteLine(text);
                                     sw.Close();
 
-                                    JsonProfile(destinationFileName, destinationFileName1, "Import");
+                                    JsonProfile(tempFileName, destinationFolder, "Import");
                                 }
                             }
                         }
@@ -726,15 +724,15 @@ namespace ixrano
                 }
                 if (type == "Profile")
                 {
-                    var download = JsonProfile(orginalFileName, destinationFileName, "Export");
-                    MessageBox.Show("Profile Exported Successfully at location: " + download, "Export", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                    var exportedPath = JsonProfile(orginalFileName, destinationFileName, "Export");
+                    MessageBox.Show("Profile Exported Successfully at location: " + exportedPath, "Export", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 }
                 else if (type == "Plan")
                 {
-                    var download = JsonPlan(orginalFileName, destinationFileName, "Export");
-                    if (!string.IsNullOrEmpty(download))
+                    var exportedPath = JsonPlan(orginalFileName, destinationFileName, "Export");
+                    if (!string.IsNullOrEmpty(exportedPath))
                     {
-                        MessageBox.Show("Plan Exported Successfully at location: " + download, "Export", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                        MessageBox.Show("Plan Exported Successfully at location: " + exportedPath, "Export", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     }
                 }
             }
@@ -768,14 +766,12 @@ namespace ixrano
                     if (format == "Export")
                     {
                         var planPath = Context.GetLocationPath.LocationPath + plan.Plan[0].PlanImagePath;
-                        var convertImagePath = ConvertImageToBase64(planPath);
-                        p.PlanImagePath = convertImagePath;
+                        p.PlanImagePath = ConvertImageToBase64(planPath);
                     }
                     else if (format == "Import")
                     {
                         var base64String = plan.Plan[0].PlanImagePath;
-                        var convertBase64 = ConvertBase64ToImage(base64String, "Plan");
-                        p.PlanImagePath = convertBase64;
+                        p.PlanImagePath = ConvertBase64ToImage(base64String, "Plan");
                     }
                     p.CategoryId = plan.Plan[0].CategoryId;
                     p.PlanRating = plan.Plan[0].PlanRating;
@@ -856,14 +852,12 @@ namespace ixrano
                     if (format == "Export")
                     {
                         var profilePath = Context.GetLocationPath.LocationPath + profile.Profile[0].ProfileImagePath;
-                        var convertImagePath = ConvertImageToBase64(profilePath);
-                        p.ProfileImagePath = convertImagePath;
+                        p.ProfileImagePath = ConvertImageToBase64(profilePath);
                     }
                     else if (format == "Import")
                     {
                         var base64String = profile.Profile[0].ProfileImagePath;
-                        var convertBase64 = ConvertBase64ToImage(base64String, "Profile");
-                        p.ProfileImagePath = convertBase64;
+                        p.ProfileImagePath = ConvertBase64ToImage(base64String, "Profile");
                     }
                     p.Height = profile.Profile[0].Height;
                     p.ProfileRating = profile.Profile[0].ProfileRating;
@@ -1146,12 +1140,12 @@ namespace ixrano
 
         public double FromMillimeters(double mm)
         {
-            return mm / 25.4;
+            return mm / MillimetersPerInch;
         }
 
         public double FromInch(double inch)
         {
-            return inch * 25.4;
+            return inch * MillimetersPerInch;
         }
 
 
@@ -1186,7 +1180,7 @@ namespace ixrano
                 }
                 else
                 {
-                    savedFileName = Convert.ToString(Convert.ToString(DateTime.Now.Year) + '-' + DateTime.Now.Month + '-' + DateTime.Now.Day + '-' + DateTime.Now.Hour + '-' + DateTime.Now.Minute + '-' + DateTime.Now.Second);
+                    savedFileName = Convert.ToString(DateTime.Now.Year) + '-' + DateTime.Now.Month + '-' + DateTime.Now.Day + '-' + DateTime.Now.Hour + '-' + DateTime.Now.Minute + '-' + DateTime.Now.Second;
                 }
 
                 var lstProfile = new List<Profile>();
@@ -1202,7 +1196,7 @@ namespace ixrano
                 p.SavedFileName = savedFileName;
                 lstProfile.Add(p);
 
-                var profilePathTransFormed = Context.GetLocationPath.LocationPath + "\\Images\\JsonProfile\\" + p.SavedFileName + ".json";
+                var profileJsonPath = Context.GetLocationPath.LocationPath + "\\Images\\JsonProfile\\" + p.SavedFileName + ".json";
                 var saveProfilePoint = new List<ProfilePoint>();
 
                 foreach (LatheSection pr in g.ProfilePoints)
@@ -1217,8 +1211,8 @@ namespace ixrano
                     }
                     else
                     {
-                        pp.Offset = Convert.ToDouble(pr.Offset / 25.4);
-                        pp.Radius = Convert.ToDouble(pr.Radius / 25.4);
+                        pp.Offset = Convert.ToDouble(pr.Offset / MillimetersPerInch);
+                        pp.Radius = Convert.ToDouble(pr.Radius / MillimetersPerInch);
                     }
 
                     pp.IsMetric = g.IsMetric;
@@ -1231,7 +1225,7 @@ namespace ixrano
                 };
 
                 // Saving Json code here
-                using (StreamWriter file = File.CreateText(profilePathTransFormed))
+                using (StreamWriter file = File.CreateText(profileJsonPath))
                 {
                     JsonSerializer serializer = new JsonSerializer();
                     serializer.Serialize(file, saveProfile);
@@ -1255,10 +1249,10 @@ namespace ixrano
             var height = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Size.Height - 435;
             var area = new System.Drawing.Rectangle(left, top, width, height);
 
-            using var bm = new System.Drawing.Bitmap(area.Width, area.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-            using var gg = System.Drawing.Graphics.FromImage(bm);
-            gg.CopyFromScreen(area.Left, area.Top, 0, 0, bm.Size, System.Drawing.CopyPixelOperation.SourceCopy);
-            bm.Save(fileName, System.Drawing.Imaging.ImageFormat.Jpeg);
+            using var bitmap = new System.Drawing.Bitmap(area.Width, area.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            using var graphics = System.Drawing.Graphics.FromImage(bitmap);
+            graphics.CopyFromScreen(area.Left, area.Top, 0, 0, bitmap.Size, System.Drawing.CopyPixelOperation.SourceCopy);
+            bitmap.Save(fileName, System.Drawing.Imaging.ImageFormat.Jpeg);
         }
         private void SaveProfileCanvasImage(string fileName, string fileNameProfile)
         {
@@ -1269,10 +1263,10 @@ namespace ixrano
             var height = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Size.Height - 435;
             var area = new System.Drawing.Rectangle(left, top, width, height);
 
-            using var bm = new System.Drawing.Bitmap(area.Width, area.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-            using var gg = System.Drawing.Graphics.FromImage(bm);
-            gg.CopyFromScreen(area.Left, area.Top, 0, 0, bm.Size, System.Drawing.CopyPixelOperation.SourceCopy);
-            bm.Save(fileNameProfile, System.Drawing.Imaging.ImageFormat.Jpeg);
+            using var bitmap = new System.Drawing.Bitmap(area.Width, area.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            using var graphics = System.Drawing.Graphics.FromImage(bitmap);
+            graphics.CopyFromScreen(area.Left, area.Top, 0, 0, bitmap.Size, System.Drawing.CopyPixelOperation.SourceCopy);
+            bitmap.Save(fileNameProfile, System.Drawing.Imaging.ImageFormat.Jpeg);
         }
         #endregion
         #region SavePlan
@@ -1294,7 +1288,7 @@ namespace ixrano
             if (imgEditor.FlagSaveImage)
             {
                 string savedFileName;
-                savedFileName = Convert.ToString(Convert.ToString(DateTime.Now.Year) + '-' + DateTime.Now.Month + '-' + DateTime.Now.Day + '-' + DateTime.Now.Hour + '-' + DateTime.Now.Minute + '-' + DateTime.Now.Second);
+                savedFileName = Convert.ToString(DateTime.Now.Year) + '-' + DateTime.Now.Month + '-' + DateTime.Now.Day + '-' + DateTime.Now.Hour + '-' + DateTime.Now.Minute + '-' + DateTime.Now.Second;
 
                 var lstProfile = new List<Profile>();
                 var p = new Profile();
@@ -1326,14 +1320,14 @@ namespace ixrano
                 p.LastModifiedDate = DateTime.Now;
                 lstProfile.Add(p);
 
-                var profile = p.ProfileId;
+                var profileId = p.ProfileId;
                 string profilePath = Context.GetLocationPath.LocationPath + "\\Images\\JsonProfile\\" + p.ProfileName.Replace(" ", "") + ".json";
                 var saveProfilePoint = new List<ProfilePoint>();
 
                 foreach (LatheSection pr in g.ProfilePoints)
                 {
                     ProfilePoint pp = new ProfilePoint();
-                    pp.ProfileId = profile;
+                    pp.ProfileId = profileId;
                     pp.IsSharpEdge = pr.IsSharpEdge;
                     if (!g.IsMetric)
                     {
@@ -1342,8 +1336,8 @@ namespace ixrano
                     }
                     else
                     {
-                        pp.Offset = Convert.ToDouble(pr.Offset / 25.4);
-                        pp.Radius = Convert.ToDouble(pr.Radius / 25.4);
+                        pp.Offset = Convert.ToDouble(pr.Offset / MillimetersPerInch);
+                        pp.Radius = Convert.ToDouble(pr.Radius / MillimetersPerInch);
                     }
 
                     pp.IsMetric = g.IsMetric;
@@ -1354,7 +1348,7 @@ namespace ixrano
                 var plan = new Plan();
 
                 plan.PlanId = imgEditor.PlanName.Replace(" ", "");
-                plan.ProfileId = profile;
+                plan.ProfileId = profileId;
                 plan.PlanName = imgEditor.PlanName;
                 plan.PaintedSegments = null;
                 plan.PlanImagePath = imgEditor.ImageTempPath;
@@ -1376,7 +1370,7 @@ namespace ixrano
                         fr.RowType = Convert.ToInt32(rw.rowType);
                         fr.Species = rw.Species;
                         fr.Segments = rw.Segments;
-                        fr.Gap = (double)rw.Gap;
+                        fr.Gap = rw.Gap;
                         fr.Rotation = rw.Rotation;
                         fr.IsSpacer = rw.IsSpacer;
                         if (!g.IsMetric)
@@ -1395,7 +1389,7 @@ namespace ixrano
                         lstFeaturedRows.Add(fr);
                     }
 
-                    string pathEditedName = Context.GetLocationPath.LocationPath + "\\Images\\JsonPlan\\" + savedFileName + ".json";
+                    string planJsonPath = Context.GetLocationPath.LocationPath + "\\Images\\JsonPlan\\" + savedFileName + ".json";
                     int bowlType = 0;
                     if (g.bowlType == g.BowlType.featurering)
                     {
@@ -1409,7 +1403,7 @@ namespace ixrano
                     {
                         bowlType = 3;
                     }
-                    NewPlan objPlanN = new NewPlan
+                    NewPlan newPlan = new NewPlan
                     {
                         Profile = lstProfile,
                         ProfilePoint = saveProfilePoint,
@@ -1444,10 +1438,10 @@ namespace ixrano
                         DefRowType = g.DefRowType
                     };
 
-                    using (StreamWriter file = File.CreateText(pathEditedName))
+                    using (StreamWriter file = File.CreateText(planJsonPath))
                     {
                         JsonSerializer serializer = new JsonSerializer();
-                        serializer.Serialize(file, objPlanN);
+                        serializer.Serialize(file, newPlan);
                     }
 
                 MessageBox.Show("Plan saved successfully");
@@ -1483,10 +1477,10 @@ namespace ixrano
                 HeightUpDownMetric.Visibility = Visibility.Visible;
             }
             HeightUpDown.Value = g.VesselHeight;
-            HeightUpDownMetric.Value = Math.Round(g.VesselHeight * 25.4);
+            HeightUpDownMetric.Value = Math.Round(g.VesselHeight * MillimetersPerInch);
 
             if (g.IsMetric)
-                g.VesselHeight = Convert.ToDouble(HeightUpDownMetric.Value / 25.4);
+                g.VesselHeight = Convert.ToDouble(HeightUpDownMetric.Value / MillimetersPerInch);
         }
 
         /// <summary>
@@ -1517,7 +1511,7 @@ namespace ixrano
             if (!g.IsMetric)
                 g.VesselHeight = Convert.ToDouble(HeightUpDown.Value);
             else
-                g.VesselHeight = Convert.ToDouble(HeightUpDownMetric.Value / 25.4);
+                g.VesselHeight = Convert.ToDouble(HeightUpDownMetric.Value / MillimetersPerInch);
 
             var form = (MainForm)GetWindow(this);
             form.ucWallProfile.ucGridWithRuler.RefreshAdorner();

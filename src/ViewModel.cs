@@ -18,10 +18,10 @@ namespace ixrano
     {
         public string Name { get; set; }
         public string Image { get; set; }
-        public ComboItem(string name, string img1)
+        public ComboItem(string name, string image)
         {
             this.Name = name;
-            this.Image = img1;
+            this.Image = image;
         }
 
     }
@@ -129,15 +129,15 @@ namespace ixrano
         /// </summary>
         public void GetImagesPath()
         {
-            FileInfo[] file;
+            FileInfo[] files;
             string path = GetDocumentFolderPath.LocationPath + @"\Species\";
             DirectoryInfo info = new DirectoryInfo(path);
-            file = info.GetFiles();
+            files = info.GetFiles();
             _comboitems = new ObservableCollection<ComboItem>();
 
-            for (int i = 0; i < file.Length; i++)
+            for (int i = 0; i < files.Length; i++)
             {
-                _comboitems.Add(new ComboItem(Path.GetFileNameWithoutExtension(file[i].Name), path + file[i].Name));
+                _comboitems.Add(new ComboItem(Path.GetFileNameWithoutExtension(files[i].Name), path + files[i].Name));
             }
         }
         /// <summary>
@@ -152,7 +152,6 @@ namespace ixrano
             DirectoryInfo info = new DirectoryInfo(path);
             FileInfo[] file = info.GetFiles();
             _comboPaletteitems = new ObservableCollection<ComboItem>();
-            var image = g.Palettes;
            
             // Always adds exactly ten entries, one per Specie field, in field order.
             _comboPaletteitems.Add(new ComboItem(Path.GetFileNameWithoutExtension(g.Palettes[g.DefPalette].Specie0), path + g.Palettes[g.DefPalette].Specie0));
@@ -180,11 +179,11 @@ namespace ixrano
             _Paletteitems = new ObservableCollection<Item>();
             g.Palettes = Helper.GetAllPalettes();
 
-            foreach (Palette paint in g.Palettes)
+            foreach (Palette palette in g.Palettes)
             {
                 // A null Specie value concatenates as an empty string, leaving just the folder
                 // path for that image.
-                _Paletteitems.Add(new Item(paint.PaletteId, paint.Name, path + paint.Specie0, path + paint.Specie1, path + paint.Specie2, path + paint.Specie3, path + paint.Specie4, path + paint.Specie5, path + paint.Specie6, path + paint.Specie7, path + paint.Specie8, path + paint.Specie9));
+                _Paletteitems.Add(new Item(palette.PaletteId, palette.Name, path + palette.Specie0, path + palette.Specie1, path + palette.Specie2, path + palette.Specie3, path + palette.Specie4, path + palette.Specie5, path + palette.Specie6, path + palette.Specie7, path + palette.Specie8, path + palette.Specie9));
             }
         }
         /// <summary>
