@@ -48,7 +48,7 @@ namespace ixrano.Pages
         /// Set when the grabbed joint is the far end of lastLine, so the drag moves the X2 ends of
         /// both lines.
         /// </summary>
-        private bool endPointCheck = false;
+        private bool movingLastLineEnd = false;
         /// <summary>
         /// While the profile is open, each release on the border adds a point. Once it is complete,
         /// a release only redraws the vessel and cutaway.
@@ -286,8 +286,7 @@ namespace ixrano.Pages
         }
         private void UpdateMousePosition(MouseEventArgs e)
         {
-            var mousePosition = GetRelativeMousePosition(e);
-            UpdateMousePosition(mousePosition);
+            UpdateMousePosition(GetRelativeMousePosition(e));
         }
 
 
@@ -330,8 +329,7 @@ namespace ixrano.Pages
                 relativeY = 1;
             }
 
-            var relativeMousePosition = new Point(relativeX, relativeY);
-            return relativeMousePosition;
+            return new Point(relativeX, relativeY);
         }
 
         /// <summary>
@@ -346,7 +344,7 @@ namespace ixrano.Pages
             var lastSection = BowlEditor.ProfilePoints[BowlEditor.ProfilePoints.Count-1];
                 var point = new Point(lastSection.Radius * ShapeCanvas.ActualWidth, lastSection.Offset * ShapeCanvas.ActualHeight);
 
-                var n = new Ellipse()
+                var marker = new Ellipse()
                 {
                     Width = 4,
                     Height = 4,
@@ -357,9 +355,9 @@ namespace ixrano.Pages
                 };
                 // Canvas Left and Top are the marker's top-left corner, so half the 4 px size is
                 // subtracted to centre it on the point.
-                Canvas.SetLeft(n, point.X - n.Width / 2);
-                Canvas.SetTop(n, point.Y - n.Height / 2);
-                ShapeCanvas.Children.Add(n);
+                Canvas.SetLeft(marker, point.X - marker.Width / 2);
+                Canvas.SetTop(marker, point.Y - marker.Height / 2);
+                ShapeCanvas.Children.Add(marker);
                 if (BowlEditor.ProfilePoints.Count < 1)
                     return;
                 // Ends the previous rubber band at the new point, then starts a zero-length one
@@ -428,21 +426,21 @@ namespace ixrano.Pages
         /// Same drawing as AddNewSections but for a given section. firstLine reads
         /// ProfilePoints[0], so the list must be non-empty.
         /// </summary>
-        private void AddNewSection(LatheSection lastSection)
+        private void AddNewSection(LatheSection section)
         {
-            var point = new Point (lastSection.Radius * ShapeCanvas.ActualWidth,
-                lastSection.Offset * ShapeCanvas.ActualHeight);
+            var point = new Point (section.Radius * ShapeCanvas.ActualWidth,
+                section.Offset * ShapeCanvas.ActualHeight);
 
-            var n = new Ellipse()
+            var marker = new Ellipse()
             {
                 Width = 4,
                 Height = 4,
                 Stroke = Brushes.Red,
                 StrokeThickness = 1
             };
-            Canvas.SetLeft(n, point.X - n.Width / 2);
-            Canvas.SetTop(n, point.Y - n.Height / 2);
-            ShapeCanvas.Children.Add(n);
+            Canvas.SetLeft(marker, point.X - marker.Width / 2);
+            Canvas.SetTop(marker, point.Y - marker.Height / 2);
+            ShapeCanvas.Children.Add(marker);
             if (BowlEditor.ProfilePoints.Count < 1)
                 return;
             if (lastAddedLine != null)
@@ -517,16 +515,16 @@ namespace ixrano.Pages
         {
             if (captured == true)
             {
-                double mouse_pos_Cancas_x = e.GetPosition(ShapeCanvas).X;
-                double mouse_pos_Cancas_y = e.GetPosition(ShapeCanvas).Y;
+                double mouseCanvasX = e.GetPosition(ShapeCanvas).X;
+                double mouseCanvasY = e.GetPosition(ShapeCanvas).Y;
 
-                x_shape = x_shape + (mouse_pos_Cancas_x - x_canvas);
+                x_shape = x_shape + (mouseCanvasX - x_canvas);
                 Canvas.SetLeft(source, x_shape);
-                x_canvas = mouse_pos_Cancas_x;
+                x_canvas = mouseCanvasX;
 
-                y_shape = y_shape + (mouse_pos_Cancas_y - y_canvas);
+                y_shape = y_shape + (mouseCanvasY - y_canvas);
                 Canvas.SetTop(source, y_shape);
-                y_canvas = mouse_pos_Cancas_y;
+                y_canvas = mouseCanvasY;
             }
         }
         UIElement source = null;
@@ -550,16 +548,15 @@ namespace ixrano.Pages
 
             if (BowlEditor.ProfileComplete)
             {
-                var relativeMousePosition = GetRelativeMousePosition(e);
                 Point mousePosition = e.MouseDevice.GetPosition(ShapeCanvas);
                 // A drag starts only on a joint where two lines meet.
                 if (MouseIsOverEndpoint(mousePosition, out selectedLine, out selectedLine2, out selectedEllipse, out movingStartEndPoint))
                 {
                     // Swaps hover tracking for drag tracking until the button is released.
                     // Removing a handler that is not attached does nothing.
-                    ShapeCanvas.MouseMove -= canDrawing_MouseMove_NotDown;
-                    ShapeCanvas.MouseMove += canDrawing_MouseMove_MovingEndPoint;
-                    ShapeCanvas.MouseUp += canDrawing_MouseUp_MovingEndPoint;
+                    ShapeCanvas.MouseMove -= ShapeCanvas_MouseMove_NotDown;
+                    ShapeCanvas.MouseMove += ShapeCanvas_MouseMove_MovingEndPoint;
+                    ShapeCanvas.MouseUp += ShapeCanvas_MouseUp_MovingEndPoint;
 
 
 
@@ -581,7 +578,7 @@ namespace ixrano.Pages
                     // its far end.
                     if (selectedLine.X1 == 0 && selectedLine.Y1 == 400)
                     {
-                        endPointCheck = true;
+                        movingLastLineEnd = true;
                     }
                 }
             }
@@ -726,7 +723,7 @@ namespace ixrano.Pages
 
             return dx * dx + dy * dy;
         }
-        private void canDrawing_MouseMove_MovingEndPoint(object sender, MouseEventArgs e)
+        private void ShapeCanvas_MouseMove_MovingEndPoint(object sender, MouseEventArgs e)
         {
             if (BowlEditor.ProfileComplete)
             {
@@ -735,7 +732,7 @@ namespace ixrano.Pages
                 {
                     // The far end of the closing line and the end of the previous segment share
                     // the point, so both X2 ends move.
-                    if (endPointCheck)
+                    if (movingLastLineEnd)
                     {
                         selectedLine.X2 = mousePosition.X;
                         selectedLine.Y2 = mousePosition.Y;
@@ -758,7 +755,7 @@ namespace ixrano.Pages
                 }
                 else
                 {
-                    if (endPointCheck)
+                    if (movingLastLineEnd)
                     {
                         selectedLine.X2 = mousePosition.X;
                         selectedLine.Y2 = mousePosition.Y;
@@ -783,16 +780,16 @@ namespace ixrano.Pages
         /// MouseUp bubbles from the canvas to ShapesBorder. This runs first, so
         /// ShapeCanvas_OnMouseUp redraws the vessel and cutaway after the points are rebuilt.
         /// </summary>
-        private void canDrawing_MouseUp_MovingEndPoint(object sender, MouseEventArgs e)
+        private void ShapeCanvas_MouseUp_MovingEndPoint(object sender, MouseEventArgs e)
         {
             // Restores hover tracking before anything else, so the drag ends even when the profile
             // is not complete.
-            ShapeCanvas.MouseMove += canDrawing_MouseMove_NotDown;
-            ShapeCanvas.MouseMove -= canDrawing_MouseMove_MovingEndPoint;
-            ShapeCanvas.MouseUp -= canDrawing_MouseUp_MovingEndPoint;
+            ShapeCanvas.MouseMove += ShapeCanvas_MouseMove_NotDown;
+            ShapeCanvas.MouseMove -= ShapeCanvas_MouseMove_MovingEndPoint;
+            ShapeCanvas.MouseUp -= ShapeCanvas_MouseUp_MovingEndPoint;
             if (BowlEditor.ProfileComplete)
             {
-                endPointCheck = false;
+                movingLastLineEnd = false;
                 // ProfilePoints is rebuilt from every marker's centre as canvas fractions, in
                 // child order, which is the order the points were added.
                 BowlEditor.ProfilePoints.Clear();
@@ -825,7 +822,7 @@ namespace ixrano.Pages
         /// This overwrites the selection fields on every move. That is harmless, because
         /// ShapeCanvas_MouseDown repeats the hit test before a drag.
         /// </summary>
-        private void canDrawing_MouseMove_NotDown(object sender, MouseEventArgs e)
+        private void ShapeCanvas_MouseMove_NotDown(object sender, MouseEventArgs e)
         {
             if (BowlEditor.ProfileComplete == true)
             {

@@ -47,9 +47,9 @@ public partial class Storyboard : UserControl
         double currentY;
         double currentRotationAngle;
         private bool isSpacer;
-        double longSel;
-        double shortSel;
-        double vsSel;
+        double longEdgeLength;
+        double shortEdgeLength;
+        double spacerWidth;
         double segAngle;
         int useSegments;
         int useSpecies;
@@ -268,8 +268,8 @@ public partial class Storyboard : UserControl
 
             AccentSpecie.Value = g.AccentSpecie;
             TopSpecie.Value = g.TopSpecie;
-            AltSpecies1.Value = (double)g.AltSpecies1;
-            AltSpecies2.Value = (double)g.AltSpecies2;
+            AltSpecies1.Value = g.AltSpecies1;
+            AltSpecies2.Value = g.AltSpecies2;
             RepeatPaintsTornado.SelectedIndex = g.RepeatPaintsTornado;
 
              SegInt1.Value = g.TornadoSeg[0] + 1;
@@ -578,31 +578,29 @@ public partial class Storyboard : UserControl
                     segAngle = this.formulas.GetClosedSegmentAngle(this.useSegments);
 
                     //get long side
-                    longSel = this.formulas.SegEdgeLengthLong(outsideRadius, segAngle) - gap;
+                    longEdgeLength = this.formulas.SegEdgeLengthLong(outsideRadius, segAngle) - gap;
                     //get short side
-                    shortSel = this.formulas.SegEdgeLengthShort(insideRadius, segAngle) - gap;
+                    shortEdgeLength = this.formulas.SegEdgeLengthShort(insideRadius, segAngle) - gap;
                     // thisRowType is private, and only the feature-row loop sets it to a row-type
                     // name. So the vertical spacer split can happen only for rows drawn in that
                     // loop. Base and top rows only ever set "alternating".
                     if ((thisRowType == "rowDefault" && g.IsVertSpacerChecked)
                         || (thisRowType == "feature" && g.SpacerInch > 0))
                     {
-                        double spacerOpenAngle =
-                            this.formulas.GetOpenSegmentAngle(
-                                this.useGap, this.useSegments);
                         //get spacer width
-                        vsSel = this.formulas.SpacerWidth(g.SpacerInch, segAngle);
-                        // The segment body runs from -longSel/2 to longSel/2 - vsSel. A strip
-                        // vsSel wide is left on the positive edge at both radii. For example, with
-                        // longSel 2 and vsSel 0.25, the outer edge of the body spans -1 to 0.75
-                        // and the strip spans 0.75 to 1.
+                        spacerWidth = this.formulas.SpacerWidth(g.SpacerInch, segAngle);
+                        // The segment body runs from -longEdgeLength/2 to
+                        // longEdgeLength/2 - spacerWidth. A strip spacerWidth wide is left on the
+                        // positive edge at both radii. For example, with longEdgeLength 2 and
+                        // spacerWidth 0.25, the outer edge of the body spans -1 to 0.75 and the
+                        // strip spans 0.75 to 1.
                         this.Points = new List<Point>
                         {
                                //BOTTOM
-                               new Point(outsideRadius, longSel/-2),
-                               new Point(outsideRadius, longSel/2 - vsSel),
-                               new Point(insideRadius, shortSel/2 - vsSel),
-                               new Point(insideRadius, shortSel/-2),
+                               new Point(outsideRadius, longEdgeLength/-2),
+                               new Point(outsideRadius, longEdgeLength/2 - spacerWidth),
+                               new Point(insideRadius, shortEdgeLength/2 - spacerWidth),
+                               new Point(insideRadius, shortEdgeLength/-2),
                         };
                         this.DrawTheRing(outsideRadius, insideRadius);
 
@@ -616,10 +614,10 @@ public partial class Storyboard : UserControl
                             // ring of the pair, the strip, is drawn with it.
                             this.drawVerticalSpacer = true;
                         }
-                        this.Points.Add(new Point(outsideRadius, longSel/2 - vsSel));
-                        this.Points.Add(new Point(outsideRadius, longSel/2));
-                        this.Points.Add(new Point(insideRadius, shortSel/2));
-                        this.Points.Add(new Point(insideRadius, shortSel/2 - vsSel));
+                        this.Points.Add(new Point(outsideRadius, longEdgeLength/2 - spacerWidth));
+                        this.Points.Add(new Point(outsideRadius, longEdgeLength/2));
+                        this.Points.Add(new Point(insideRadius, shortEdgeLength/2));
+                        this.Points.Add(new Point(insideRadius, shortEdgeLength/2 - spacerWidth));
                         this.DrawTheRing(outsideRadius, insideRadius);
                         // Cleared straight after the strip ring, so later rings use their own
                         // species.
@@ -633,10 +631,10 @@ public partial class Storyboard : UserControl
                         {
                                //Points assume upper triangular pipe (looking down outside to inside edge with long side down)
                                //This establishes the length of the triangle in respect long side/short side so we can build segments
-                               new Point(outsideRadius,longSel/-2+gap),
-                               new Point(outsideRadius,longSel/2),
-                               new Point(insideRadius-this.formulas.ShortArcHeight(insideRadius,segAngle),shortSel/2),
-                               new Point(insideRadius-this.formulas.ShortArcHeight(insideRadius,segAngle),shortSel/-2+gap)
+                               new Point(outsideRadius,longEdgeLength/-2+gap),
+                               new Point(outsideRadius,longEdgeLength/2),
+                               new Point(insideRadius-this.formulas.ShortArcHeight(insideRadius,segAngle),shortEdgeLength/2),
+                               new Point(insideRadius-this.formulas.ShortArcHeight(insideRadius,segAngle),shortEdgeLength/-2+gap)
                         };
 
                         this.DrawTheRing(outsideRadius, insideRadius);
@@ -648,19 +646,19 @@ public partial class Storyboard : UserControl
                     #region Drawing functions
                     // Cylinder with open segment angle; calc segment angle based on gap and no. segs
                     this.segAngle = this.formulas.GetOpenSegmentAngle(this.useGap, this.useSegments);
-                    this.longSel = this.formulas.SegEdgeLengthLong(outsideRadius, this.segAngle);
-                    this.shortSel = this.formulas.SegEdgeLengthShort(insideRadius, this.segAngle);
+                    this.longEdgeLength = this.formulas.SegEdgeLengthLong(outsideRadius, this.segAngle);
+                    this.shortEdgeLength = this.formulas.SegEdgeLengthShort(insideRadius, this.segAngle);
                     this.Points = new List<Point>
                     {
                         //Points assume upper triangular pipe (looking down outside to inside edge with long side down)
                         //This establishes the length of the triangle in respect long side/short side so we can build segments
-                        new Point(outsideRadius,longSel/-2),
+                        new Point(outsideRadius,longEdgeLength/-2),
 
-                        new Point(outsideRadius,longSel/2),
+                        new Point(outsideRadius,longEdgeLength/2),
 
-                        new Point(insideRadius,shortSel/2),
+                        new Point(insideRadius,shortEdgeLength/2),
 
-                        new Point(insideRadius,shortSel/-2)
+                        new Point(insideRadius,shortEdgeLength/-2)
                     };
 
                     this.DrawTheRing(outsideRadius, insideRadius);
@@ -681,13 +679,13 @@ public partial class Storyboard : UserControl
             #region Drawing functions
 
             this.segNum = 0;
-            double a = 0;
+            double segmentAngleOffset = 0;
             // The ring is filled by stepping twice the closed segment angle, once for each of the
             // useSegments segments.
             while (this.segNum < this.useSegments)
             {
                 //rotation angle adds last rotation per segment
-                double angle = a + this.currentRotationAngle;
+                double angle = segmentAngleOffset + this.currentRotationAngle;
 
                 Model3D segment = this.DrawExtrudedSegment();
                 // AxisAngleRotation3D takes degrees, and the axis is the vertical UpVector. Every
@@ -696,7 +694,7 @@ public partial class Storyboard : UserControl
                 Group.Children.Add(segment);
                 this.segNum++;
                 //closed segment angle 
-                a += this.formulas.GetClosedSegmentAngle(this.useSegments) * 2;
+                segmentAngleOffset += this.formulas.GetClosedSegmentAngle(this.useSegments) * 2;
             }
 
             //FOR PAINTED ROWS; NEXT ROW MUST START AT Y ZERO ALIGNMENT
@@ -950,16 +948,15 @@ public partial class Storyboard : UserControl
                             // position in the ring, for example "3 0" for the first segment of row
                             // 3. The first matching entry wins. With no match, the segment keeps
                             // the row's species brush.
-                            var strrowseg = this.RowNum.ToString() + " " + this.segNum;
-                            var imb = new ImageBrush();
+                            var rowSegKey = this.RowNum.ToString() + " " + this.segNum;
                             if (g.PaintedSegments.Count > 0)
                             {
                                 for (var i = 0; i < g.PaintedSegments.Count; i++)
                                 {
-                                    var item = g.PaintedSegments;
-                                    if (item[i].RowSeg == strrowseg)
+                                    var paintedSegments = g.PaintedSegments;
+                                    if (paintedSegments[i].RowSeg == rowSegKey)
                                     {
-                                        myImageBrush = this.getSegImage(g.CurrentPalette[item[i].Specie]);
+                                        myImageBrush = this.getSegImage(g.CurrentPalette[paintedSegments[i].Specie]);
                                         break;
                                     }
                                 }
@@ -979,7 +976,7 @@ public partial class Storyboard : UserControl
 
 
             #region Body of Segment Drawing
-            var drawingSegment = new Vector3D(1, 0, 0);
+            var texturePlaneNormal = new Vector3D(1, 0, 0);
             var upwardDirection = new Vector3D(0, this.useThickness, 0);
             var backwardDirection = new Vector3D(0, 0, 1);
             // The 2D Points are extruded upward by useThickness, starting at the current stack
@@ -1008,7 +1005,7 @@ public partial class Storyboard : UserControl
             // The PlanarHorizontal coordinates made by the factory are replaced by a projection
             // onto the plane with normal (1, 0, 0), so the wood image lies along the segment's
             // length.
-            segmentMesh.TextureCoordinates = GeneratePlanarTextureCoordinates(segmentMesh, drawingSegment, Constants.UpVector, false, false, false);
+            segmentMesh.TextureCoordinates = GeneratePlanarTextureCoordinates(segmentMesh, texturePlaneNormal, Constants.UpVector, false, false, false);
             #endregion
 
             return segmentModel;
@@ -1339,21 +1336,21 @@ public partial class Storyboard : UserControl
                 return;
             // Inner values are written to all four accent rows first. When unlinked, the outer
             // rows 0 and 4 are then overwritten, so this order matters.
-            List<Row> useRow = g.FeatureRows;
+            List<Row> featureRows = g.FeatureRows;
             g.InnerSpecieTextBox = Convert.ToInt32(InnerSpecieTextBox.Value - 1);
-            useRow[0].Species = Convert.ToInt32(InnerSpecieTextBox.Value) - 1;
-            useRow[1].Species = Convert.ToInt32(InnerSpecieTextBox.Value) - 1;
-            useRow[3].Species = Convert.ToInt32(InnerSpecieTextBox.Value) - 1;
-            useRow[4].Species = Convert.ToInt32(InnerSpecieTextBox.Value) - 1;
+            featureRows[0].Species = Convert.ToInt32(InnerSpecieTextBox.Value) - 1;
+            featureRows[1].Species = Convert.ToInt32(InnerSpecieTextBox.Value) - 1;
+            featureRows[3].Species = Convert.ToInt32(InnerSpecieTextBox.Value) - 1;
+            featureRows[4].Species = Convert.ToInt32(InnerSpecieTextBox.Value) - 1;
 
             if (FeatureLinked.IsChecked == false)
             {
                 g.OuterSpecieTextBox = Convert.ToInt32(OuterSpecieTextBox.Value - 1);
-                useRow[0].Species = Convert.ToInt32(OuterSpecieTextBox.Value - 1);
-                useRow[4].Species = Convert.ToInt32(OuterSpecieTextBox.Value - 1);
+                featureRows[0].Species = Convert.ToInt32(OuterSpecieTextBox.Value - 1);
+                featureRows[4].Species = Convert.ToInt32(OuterSpecieTextBox.Value - 1);
             }
 
-            useRow[2].Species = Convert.ToInt32(FeatureSpecieTextBox.Value - 1);
+            featureRows[2].Species = Convert.ToInt32(FeatureSpecieTextBox.Value - 1);
             DrawVessel();
         }
 
@@ -1394,26 +1391,26 @@ public partial class Storyboard : UserControl
                 g.OuterThicknessUpDown = Convert.ToDouble(OuterThicknessUpDownMetric.Value / 25.4);
             }
 
-            List<Row> useRow = g.FeatureRows;
+            List<Row> featureRows = g.FeatureRows;
 
             // Same order as the species handler: inner values go to all four rows first, then the
             // outer ones replace rows 0 and 4 when unlinked.
-            useRow[0].Thickness = Convert.ToDouble(g.InnerThicknessUpDown);
-            useRow[1].Thickness = Convert.ToDouble(g.InnerThicknessUpDown);
-            useRow[3].Thickness = Convert.ToDouble(g.InnerThicknessUpDown);
-            useRow[4].Thickness = Convert.ToDouble(g.InnerThicknessUpDown);
+            featureRows[0].Thickness = g.InnerThicknessUpDown;
+            featureRows[1].Thickness = g.InnerThicknessUpDown;
+            featureRows[3].Thickness = g.InnerThicknessUpDown;
+            featureRows[4].Thickness = g.InnerThicknessUpDown;
 
             if (FeatureLinked.IsChecked == false)
             {
-                useRow[0].Thickness = Convert.ToDouble(g.OuterThicknessUpDown);
-                useRow[4].Thickness = Convert.ToDouble(g.OuterThicknessUpDown);
+                featureRows[0].Thickness = g.OuterThicknessUpDown;
+                featureRows[4].Thickness = g.OuterThicknessUpDown;
             }
 
             if (g.MaxRadius == 0)
             {
                 g.MaxRadius = 4;
             }
-            useRow[2].Thickness = g.FeatureThickness;
+            featureRows[2].Thickness = g.FeatureThickness;
 
             DrawVessel();
         }
@@ -1436,7 +1433,7 @@ public partial class Storyboard : UserControl
             {
                 g.FeatureThickness = Convert.ToDouble(FeatureThicknessUpDownMetric.Value/25.4);
             }
-            g.FeatureRows[2].Thickness = Convert.ToDouble(g.FeatureThickness);
+            g.FeatureRows[2].Thickness = g.FeatureThickness;
             bowlEngine.CreateRows();
             bowlEngine.GetDiameters();
             DrawVessel();
@@ -1549,24 +1546,24 @@ public partial class Storyboard : UserControl
             g.TopSegmentSpan = TopSegmentSpan.SelectedIndex;
 
             // One span setting drives both accent rows: TopRows[0] above and BaseRows[1] below.
-            List<Row> useRow = g.TopRows;
-            List<Row> baseRow = g.BaseRows;
+            List<Row> topRows = g.TopRows;
+            List<Row> baseRows = g.BaseRows;
             switch (TopSegmentSpan.SelectedIndex)
             {
 
                 case 0:
-                    useRow[0].segmentSpan = Row.SegmentSpan.normal;
-                    baseRow[1].segmentSpan = Row.SegmentSpan.normal;
+                    topRows[0].segmentSpan = Row.SegmentSpan.normal;
+                    baseRows[1].segmentSpan = Row.SegmentSpan.normal;
                     break;
                 case 1:
 
-                    useRow[0].segmentSpan = Row.SegmentSpan.wide;
-                    baseRow[1].segmentSpan = Row.SegmentSpan.wide;
+                    topRows[0].segmentSpan = Row.SegmentSpan.wide;
+                    baseRows[1].segmentSpan = Row.SegmentSpan.wide;
                     break;
                 default:
 
-                    useRow[0].segmentSpan = Row.SegmentSpan.thin;
-                    baseRow[1].segmentSpan = Row.SegmentSpan.thin;
+                    topRows[0].segmentSpan = Row.SegmentSpan.thin;
+                    baseRows[1].segmentSpan = Row.SegmentSpan.thin;
                     break;
             }
             DrawVessel();
@@ -1724,11 +1721,11 @@ public partial class Storyboard : UserControl
             {
                 g.NonFeatureAccentThickness = Convert.ToDouble(NonFeatureAccentThicknessMetric.Value/25.4);
             }
-            List<Row> useTRow = g.TopRows;
-            List<Row> useBRow = g.BaseRows;
+            List<Row> topRows = g.TopRows;
+            List<Row> baseRows = g.BaseRows;
 
-            useTRow[0].Thickness = Convert.ToDouble(g.NonFeatureAccentThickness);
-            useBRow[1].Thickness = Convert.ToDouble(g.NonFeatureAccentThickness);
+            topRows[0].Thickness = g.NonFeatureAccentThickness;
+            baseRows[1].Thickness = g.NonFeatureAccentThickness;
             DrawVessel();
         }
         #endregion
@@ -1741,10 +1738,10 @@ public partial class Storyboard : UserControl
             if (!clickEventsOn)
                 return;
             g.AccentSpecie = Convert.ToInt32(AccentSpecie.Value);
-            List<Row> useTRow = g.TopRows;
-            List<Row> useBRow = g.BaseRows;
-            useTRow[0].Species = Convert.ToInt32(AccentSpecie.Value - 1);
-            useBRow[1].Species = Convert.ToInt32(AccentSpecie.Value - 1);
+            List<Row> topRows = g.TopRows;
+            List<Row> baseRows = g.BaseRows;
+            topRows[0].Species = Convert.ToInt32(AccentSpecie.Value - 1);
+            baseRows[1].Species = Convert.ToInt32(AccentSpecie.Value - 1);
             DrawVessel();
         }
         #endregion
@@ -1762,7 +1759,7 @@ public partial class Storyboard : UserControl
             {
                 g.TopRowThicknessUpDown = Convert.ToDouble(TopRowThicknessUpDownMetric.Value / 25.4);
             }
-            g.TopRows[1].Thickness = Convert.ToDouble(g.TopRowThicknessUpDown);
+            g.TopRows[1].Thickness = g.TopRowThicknessUpDown;
             DrawVessel();
         }
         #endregion
@@ -1822,7 +1819,7 @@ public partial class Storyboard : UserControl
             if (this.RepeatPaintsTornado.SelectedValue == null)
                 return;
             // The index is stored, and SetStoryboardProperties restores it by index.
-            g.RepeatPaintsTornado = Convert.ToInt32(this.RepeatPaintsTornado.SelectedIndex);
+            g.RepeatPaintsTornado = this.RepeatPaintsTornado.SelectedIndex;
             this.SegPanel3.Visibility = Visibility.Visible;
             this.SegPanel4.Visibility = Visibility.Visible;
             this.SegPanel5.Visibility = Visibility.Visible;
