@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
@@ -302,9 +301,9 @@ namespace ixrano.UserControls
                 {
                     // A fresh engine is made for each change. CreateRows runs before GetDiameters,
                     // the same order every handler here uses.
-                    BowlEngine g = new BowlEngine();
-                    g.CreateRows();
-                    g.GetDiameters();
+                    BowlEngine engine = new BowlEngine();
+                    engine.CreateRows();
+                    engine.GetDiameters();
                     MainForm window = (MainForm)System.Windows.Window.GetWindow(this);
                     if (window.ucCutawayView != null)
                     {
@@ -334,12 +333,12 @@ namespace ixrano.UserControls
                 ixrano.Common.g.WallWidth = System.Convert.ToDouble(WallWidthUpDownMetric.Value / MillimetersPerInch);
             }
             {
-                BowlEngine g = new BowlEngine();
+                BowlEngine engine = new BowlEngine();
                 // Wall width runs Sections2ControlPoints ahead of the row rebuild. Unlike
                 // thickness, it rebuilds even when Rows is null or the width is zero.
-                g.Sections2ControlPoints();
-                g.CreateRows();
-                g.GetDiameters();
+                engine.Sections2ControlPoints();
+                engine.CreateRows();
+                engine.GetDiameters();
                 if (window.ucCutawayView != null)
                 {
                     window.ucCutawayView.DrawCutaway();
@@ -367,9 +366,9 @@ namespace ixrano.UserControls
                 // inside the inch limit of ±20.
                 ixrano.Common.g.MoveUpDown = System.Convert.ToDouble(MoveFeatureMetric.Value / MillimetersPerInch);
             }
-            BowlEngine g = new BowlEngine();
-            g.CreateRows();
-            g.GetDiameters();
+            BowlEngine engine = new BowlEngine();
+            engine.CreateRows();
+            engine.GetDiameters();
             MainForm window = (MainForm)System.Windows.Window.GetWindow(this);
             if (window.ucBowlView != null)
             {
@@ -387,8 +386,8 @@ namespace ixrano.UserControls
             // Steps to the next palette and wraps after the last one; with three palettes the
             // order is 0, 1, 2, 0. At least one palette must exist, because Palettes[0] is read
             // after the wrap.
-            int Counter = ixrano.Common.g.Palettes.Count;
-            if (ixrano.Common.g.DefPalette < Counter - 1)
+            int paletteCount = ixrano.Common.g.Palettes.Count;
+            if (ixrano.Common.g.DefPalette < paletteCount - 1)
             {
                 ixrano.Common.g.DefPalette = ixrano.Common.g.DefPalette + 1;
             }
@@ -436,27 +435,27 @@ namespace ixrano.UserControls
                 if (imageEdit.FlagSaveImage == true)
                 {
 
-                    System.Windows.Forms.SaveFileDialog saveFileDialog2 = new System.Windows.Forms.SaveFileDialog();
+                    System.Windows.Forms.SaveFileDialog saveFileDialog = new System.Windows.Forms.SaveFileDialog();
 
-                    saveFileDialog2.Filter = "Jpg Files | *.jpg";
-                    saveFileDialog2.Title = "Save a JPG File";
-                    saveFileDialog2.InitialDirectory = System.Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-                    saveFileDialog2.FileName = "unnamed.jpg";
-                    saveFileDialog2.ShowDialog();
+                    saveFileDialog.Filter = "Jpg Files | *.jpg";
+                    saveFileDialog.Title = "Save a JPG File";
+                    saveFileDialog.InitialDirectory = System.Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+                    saveFileDialog.FileName = "unnamed.jpg";
+                    saveFileDialog.ShowDialog();
                         
-                    if (!string.IsNullOrEmpty(saveFileDialog2.FileName))
+                    if (!string.IsNullOrEmpty(saveFileDialog.FileName))
                     {
                         string sourcePath = DataAccess.Context.GetLocationPath.LocationPath + imageEdit.ImageTempPath;
-                        if (System.IO.File.Exists(saveFileDialog2.FileName))
+                        if (System.IO.File.Exists(saveFileDialog.FileName))
                         {
-                            System.IO.File.Delete(saveFileDialog2.FileName); 
+                            System.IO.File.Delete(saveFileDialog.FileName); 
                         }
                         // A cancelled dialog leaves FileName at the preset "unnamed.jpg", while an
                         // accepted one returns a full path. This test therefore skips the copy on
                         // cancel.
-                        if (saveFileDialog2.FileName != "unnamed.jpg")
+                        if (saveFileDialog.FileName != "unnamed.jpg")
                         {
-                            System.IO.File.Copy(sourcePath, saveFileDialog2.FileName);
+                            System.IO.File.Copy(sourcePath, saveFileDialog.FileName);
                         }
                     }   
                 }
@@ -475,7 +474,7 @@ namespace ixrano.UserControls
                 return;
             try
             {
-                // Tag "0" saves without opening the price quote form afterwards.
+                // tag "0" saves without opening the price quote form afterwards.
                 SavePlan("0");
             }
             catch (Exception exc)
@@ -488,7 +487,7 @@ namespace ixrano.UserControls
         /// the profile, points, plan and feature rows into one JSON file. Nothing is written unless
         /// the editor sets FlagSaveImage.
         /// </summary>
-        public void SavePlan(string Tag)
+        public void SavePlan(string tag)
         {
             ixrano.Common.g.CurrentButtonClicked = "Plan";
 
@@ -508,17 +507,17 @@ namespace ixrano.UserControls
                 // Profile
                 List<DataAccess.Entity.Profile> profiles = new List<DataAccess.Entity.Profile>();
                 DataAccess.Entity.Profile profileObj = new DataAccess.Entity.Profile();
-                string ProfileName = "Profile 1";
+                string defaultProfileName = "Profile 1";
 
-                DataAccess.Entity.Profile MaxprofileId = ixrano.Common.Helper.GetMaxProfile();
+                DataAccess.Entity.Profile maxProfile = ixrano.Common.Helper.GetMaxProfile();
                 // The next default name comes from the highest existing profile. ProfileId
                 // "Profile7" gives "Profile 8". A remainder that is not a number, as in
                 // "VaseProfile", keeps "Profile 1".
                 int profileNumber;
-                if (MaxprofileId != null && MaxprofileId.ProfileName.Contains("Profile")
-                    && int.TryParse(MaxprofileId.ProfileId.Replace("Profile", ""), out profileNumber))
+                if (maxProfile != null && maxProfile.ProfileName.Contains("Profile")
+                    && int.TryParse(maxProfile.ProfileId.Replace("Profile", ""), out profileNumber))
                 {
-                    ProfileName = "Profile " + (profileNumber + 1);
+                    defaultProfileName = "Profile " + (profileNumber + 1);
                 }
                 if (imageEdit.ProfileName != null)
                 {
@@ -526,7 +525,7 @@ namespace ixrano.UserControls
                 }
                 else
                 {
-                    profileObj.ProfileName = ProfileName;
+                    profileObj.ProfileName = defaultProfileName;
                 }
                 // The id is the name with spaces removed, so "Profile 8" becomes "Profile8".
                 profileObj.ProfileId = profileObj.ProfileName.Replace(" ", "");
@@ -549,12 +548,12 @@ namespace ixrano.UserControls
                 profiles.Add(profileObj);
 
                 // Profile points
-                string profileId1 = profileObj.ProfileId;
+                string profileId = profileObj.ProfileId;
                 List<DataAccess.Entity.ProfilePoint> profilePoints = new List<DataAccess.Entity.ProfilePoint>();
                 foreach (Ab3d.Meshes.LatheSection item in ixrano.Common.g.ProfilePoints)
                 {
                     DataAccess.Entity.ProfilePoint profilePoint = new DataAccess.Entity.ProfilePoint();
-                    profilePoint.ProfileId = profileId1;
+                    profilePoint.ProfileId = profileId;
                     profilePoint.IsSharpEdge = item.IsSharpEdge;
                     // In metric mode, offsets and radii are divided by 25.4 before storing, so
                     // 50.8 is written as 2.0. IsMetric records which mode was active.
@@ -573,25 +572,25 @@ namespace ixrano.UserControls
                 }
       
                 // Plan
-                string DT = "";
+                string savedFileName = "";
                 
                 // OK in the editor reuses the open plan's file name, so the JSON replaces that
                 // file. Otherwise a timestamp without zero padding is used, and hour 9 minute 7
                 // appears as "-9-7-". Two saves within the same second share a name.
                 if (imageEdit.FlagIsOkPressed == true)
                 { 
-                  DT = ixrano.Common.g.OpenPlanFileName;
+                  savedFileName = ixrano.Common.g.OpenPlanFileName;
                 }
                 else
                 {
-                    DT = Convert.ToString(Convert.ToString(DateTime.Now.Year) + "-" + DateTime.Now.Month + "-" + DateTime.Now.Day + "-" + DateTime.Now.Hour + "-" + DateTime.Now.Minute + "-" + DateTime.Now.Second);
+                    savedFileName = Convert.ToString(DateTime.Now.Year) + "-" + DateTime.Now.Month + "-" + DateTime.Now.Day + "-" + DateTime.Now.Hour + "-" + DateTime.Now.Minute + "-" + DateTime.Now.Second;
                 }
                 List<DataAccess.Entity.Plan> plans = new List<DataAccess.Entity.Plan>();
                 DataAccess.Entity.Plan planObj = new DataAccess.Entity.Plan();
                 // PlanName must be non-null after the editor closes, because Replace is called on
                 // it.
                 planObj.PlanId = imageEdit.PlanName.Replace(" ", "");
-                planObj.ProfileId = profileId1;
+                planObj.ProfileId = profileId;
                 planObj.PlanName = imageEdit.PlanName;
                 planObj.PaintedSegments = null;
                 planObj.PlanImagePath = imageEdit.ImageTempPath;
@@ -607,7 +606,7 @@ namespace ixrano.UserControls
                 planObj.PlanRating = null;
                 planObj.IsActive = true;
                 planObj.LastModifiedDate = DateTime.Now;
-                planObj.SavedFileName = DT;
+                planObj.SavedFileName = savedFileName;
                 planObj.IsLocked = false;
                 string planId = planObj.PlanId;
 
@@ -642,24 +641,24 @@ namespace ixrano.UserControls
                     listFeaturedRow.Add(featureRow);
                 }
                 //save plan to json
-                var path = DataAccess.Context.GetLocationPath.LocationPath + @"\Images\JsonPlan\" + DT + ".json";
+                var path = DataAccess.Context.GetLocationPath.LocationPath + @"\Images\JsonPlan\" + savedFileName + ".json";
 
                 // Numeric bowl type codes written to the file: 1 feature ring, 2 painted segments,
                 // 3 tornado, 0 if none matched. Files already written use these codes.
-                int BowlType1 = 0;
+                int bowlTypeCode = 0;
                 if (ixrano.Common.g.bowlType == ixrano.Common.g.BowlType.featurering)
                 {
-                    BowlType1 = 1;
+                    bowlTypeCode = 1;
                 }
                 if (ixrano.Common.g.bowlType == ixrano.Common.g.BowlType.paintedsegment)
                 {
-                    BowlType1 = 2;
+                    bowlTypeCode = 2;
                 }
                 if (ixrano.Common.g.bowlType == ixrano.Common.g.BowlType.tornado)
                 {
-                    BowlType1 = 3;
+                    bowlTypeCode = 3;
                 }
-                DataAccess.NewPlan Save = new DataAccess.NewPlan() {
+                DataAccess.NewPlan newPlan = new DataAccess.NewPlan() {
                     Profile = profiles,
                     ProfilePoint = profilePoints,
                     Plan = plans,
@@ -670,7 +669,7 @@ namespace ixrano.UserControls
                     FeatureRows = ixrano.Common.g.FeatureRows,
                     TornadoSegments = ixrano.Common.g.TornadoSegments,
                     TornadoSeg = ixrano.Common.g.TornadoSeg,
-                    BowlType = BowlType1,
+                    BowlType = bowlTypeCode,
                     Palette = ixrano.Common.g.Palettes[ixrano.Common.g.DefPalette],
                     SpacerInch = ixrano.Common.g.SpacerInch,
                     SpacerTarget = ixrano.Common.g.SpacerTarget,
@@ -704,23 +703,23 @@ namespace ixrano.UserControls
 
                 // CreateText replaces an existing file at this path but does not create the
                 // JsonPlan folder.
-                using (System.IO.StreamWriter File = System.IO.File.CreateText(path))
+                using (System.IO.StreamWriter file = System.IO.File.CreateText(path))
                 {
-                    Newtonsoft.Json.JsonSerializer serializer2 = new Newtonsoft.Json.JsonSerializer();
-                    serializer2.Serialize(File, Save);
+                    Newtonsoft.Json.JsonSerializer serializer = new Newtonsoft.Json.JsonSerializer();
+                    serializer.Serialize(file, newPlan);
                 }
                 
                 MessageBox.Show("Plan saved successfully");
                 imageEdit.FlagSaveImage = false;
 
                 MainForm window = (MainForm)System.Windows.Window.GetWindow(this);
-                ViewPlans obj = new ViewPlans();
+                ViewPlans viewPlans = new ViewPlans();
                 // A new ViewPlans control in the third tab shows the newly saved plan.
-                window.AddControlToTab(obj, (Telerik.Windows.Controls.RadTabItem)window.RadTabControlMain.Items[2]);
+                window.AddControlToTab(viewPlans, (Telerik.Windows.Controls.RadTabItem)window.RadTabControlMain.Items[2]);
 
                 // Only the price quote path passes "1", opening the quote form for the plan just
                 // saved.
-                if (Tag == "1")
+                if (tag == "1")
                 {
                     ixrano.Forms.PriceQuoteSetup priceQuote = new ixrano.Forms.PriceQuoteSetup()
                     {
@@ -745,24 +744,24 @@ namespace ixrano.UserControls
             MainForm MyCurrentForm = (MainForm)System.Windows.Window.GetWindow(this);
 
             //Set the upper left hand corner of the screen canvass to make sure we cover it all.
-            System.Drawing.Rectangle FormRectangleSize;
+            System.Drawing.Rectangle captureRect;
             // The rectangle is fixed relative to the primary screen. A 1920×1080 screen gives a
             // 1120×645 capture starting at (620, 75).
-            FormRectangleSize = new System.Drawing.Rectangle(620, 75, System.Windows.Forms.Screen.PrimaryScreen.Bounds.Size.Width - 800, System.Windows.Forms.Screen.PrimaryScreen.Bounds.Size.Height - 435);
+            captureRect = new System.Drawing.Rectangle(620, 75, System.Windows.Forms.Screen.PrimaryScreen.Bounds.Size.Width - 800, System.Windows.Forms.Screen.PrimaryScreen.Bounds.Size.Height - 435);
 
-            using (System.Drawing.Bitmap NewBitMap = new System.Drawing.Bitmap(FormRectangleSize.Width, FormRectangleSize.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(captureRect.Width, captureRect.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
             {
-                using System.Drawing.Graphics GraphicsBitMap = System.Drawing.Graphics.FromImage(NewBitMap);
+                using System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap);
 
                 // This reads screen pixels, not the WPF visual tree. The image is whatever the
                 // primary screen shows in that rectangle at this moment.
-                GraphicsBitMap.CopyFromScreen(FormRectangleSize.Left,
-                                    FormRectangleSize.Top,
+                graphics.CopyFromScreen(captureRect.Left,
+                                    captureRect.Top,
                                     0, 0,
-                                    NewBitMap.Size,
+                                    bitmap.Size,
                                     System.Drawing.CopyPixelOperation.SourceCopy);
 
-                NewBitMap.Save(fileName,
+                bitmap.Save(fileName,
                                 System.Drawing.Imaging.ImageFormat.Jpeg);
             }
         }     
@@ -936,9 +935,9 @@ namespace ixrano.UserControls
             // The segment box's handler above redraws with the old FeatureSelection, so the feature
             // rows are cleared and rebuilt for the preset's.
             ixrano.Common.g.FeatureRows = null;
-            BowlEngine g = new BowlEngine();
-            g.CreateRows();
-            g.GetDiameters();
+            BowlEngine engine = new BowlEngine();
+            engine.CreateRows();
+            engine.GetDiameters();
             MainForm window = (MainForm)System.Windows.Window.GetWindow(this);
             if (window.ucBowlView != null)
             {
@@ -958,11 +957,11 @@ namespace ixrano.UserControls
                 return;
             }
 
-            ixrano.Forms.PricingSetup PricingSettings = new ixrano.Forms.PricingSetup();
-            PricingSettings.ShowDialog();
+            ixrano.Forms.PricingSetup pricingSetup = new ixrano.Forms.PricingSetup();
+            pricingSetup.ShowDialog();
             // The pricing dialog sets Tag to "1" to go ahead. The plan is then saved and the quote
             // form opened from SavePlan.
-            if(PricingSettings.Tag.ToString() == "1")
+            if(pricingSetup.Tag.ToString() == "1")
             {
                 SavePlan("1");
             }      
@@ -982,26 +981,26 @@ namespace ixrano.UserControls
             {
                 ixrano.Common.g.IsIso = false;
             }
-            MainForm window1 = (MainForm)System.Windows.Window.GetWindow(this);
-            if (window1.ucBowlView != null)
+            MainForm window = (MainForm)System.Windows.Window.GetWindow(this);
+            if (window.ucBowlView != null)
             {
-                window1.ucBowlView.ResetCamera();
+                window.ucBowlView.ResetCamera();
             }
         }
         private void ChangeTheDiameter(double ChangeAmount)
         {
-            List<Ab3d.Meshes.LatheSection> ListOfProfilePoints = new List<Ab3d.Meshes.LatheSection>();
+            List<Ab3d.Meshes.LatheSection> adjustedPoints = new List<Ab3d.Meshes.LatheSection>();
 
             foreach (Ab3d.Meshes.LatheSection item in ixrano.Common.g.ProfilePoints)
             {
                 // Every section moves by ChangeAmount / (VesselHeight × 1.5), keeping the wall
                 // shape. With a height of 4, one click adds about 0.0208 to each radius. Every
                 // rebuilt section keeps its IsSharpEdge.
-                Ab3d.Meshes.LatheSection pointAdjusted = new Ab3d.Meshes.LatheSection(item.Offset, Convert.ToDouble(item.Radius + (ChangeAmount / (ixrano.Common.g.VesselHeight * 1.5))), item.IsSharpEdge);
-                ListOfProfilePoints.Add(pointAdjusted);              
+                Ab3d.Meshes.LatheSection pointAdjusted = new Ab3d.Meshes.LatheSection(item.Offset, item.Radius + (ChangeAmount / (ixrano.Common.g.VesselHeight * 1.5)), item.IsSharpEdge);
+                adjustedPoints.Add(pointAdjusted);              
             }
 
-            ixrano.Common.g.ProfilePoints = ListOfProfilePoints;
+            ixrano.Common.g.ProfilePoints = adjustedPoints;
 
             MainForm window = (MainForm)System.Windows.Window.GetWindow(this);
             // The wall profile is redrawn from the new points before the 3D and cutaway views.

@@ -837,19 +837,19 @@ namespace ixrano.UserControls
 
 
             //create the user defined squares
-            var mVector = new Vector3D(1, 0, 0);
+            var texturePlaneNormal = new Vector3D(1, 0, 0);
             // Each segment is extruded upward by the row thickness from currentY, so it sits on
             // top of the rows below.
-            var mHeight = new Vector3D(0, useThickness, 0);
-            var mNormal = new Vector3D(0, 0, 1);
-            var mCenter = new Vector3D(0, currentY, 0);
+            var extrudeVector = new Vector3D(0, useThickness, 0);
+            var shapeYVector = new Vector3D(0, 0, 1);
+            var modelOffset = new Vector3D(0, currentY, 0);
 
-            DiffuseMaterial material1 = new DiffuseMaterial(frontTextureMaterial);
+            DiffuseMaterial material = new DiffuseMaterial(frontTextureMaterial);
 
             var segment = new GeometryModel3D
             {
-                Material = material1,
-                Geometry = Mesh3DFactory.CreateExtrudedMeshGeometry(Points, true, mCenter, mHeight, mNormal, ExtrudeTextureCoordinatesGenerationType.Cylindrical)
+                Material = material,
+                Geometry = Mesh3DFactory.CreateExtrudedMeshGeometry(Points, true, modelOffset, extrudeVector, shapeYVector, ExtrudeTextureCoordinatesGenerationType.Cylindrical)
             };
 
             //may have multiple depending on how the geometry is created
@@ -857,9 +857,9 @@ namespace ixrano.UserControls
 
             // The cylindrical coordinates made by the factory are replaced with planar ones
             // projected onto the plane with normal (1,0,0) and the up vector as height.
-            var mesh1 = (MeshGeometry3D)segment.Geometry;
+            var mesh = (MeshGeometry3D)segment.Geometry;
             // Planar texture coordinates are calculated by determining where points fall relative to a cartesian 2D plane (defined with the Normal and Height vector)...
-            mesh1.TextureCoordinates = GeneratePlanarTextureCoordinates(mesh1, mVector, Ab3d.Common.Constants.UpVector);
+            mesh.TextureCoordinates = GeneratePlanarTextureCoordinates(mesh, texturePlaneNormal, Ab3d.Common.Constants.UpVector);
 
 
 
@@ -928,11 +928,11 @@ namespace ixrano.UserControls
         /// <param name="outsideRadius">The outside radius.</param>
         private void DrawDisk(double outsideRadius)
         {
-            DiffuseMaterial material1 = new DiffuseMaterial(getSegImage(g.CurrentPalette[useSpecies]));
+            DiffuseMaterial material = new DiffuseMaterial(getSegImage(g.CurrentPalette[useSpecies]));
 
             // The bottom center sits at currentY so the disk stacks on the rows below. It has 36
             // sides, 10° each. Disks are not counted in TotalSegments.
-            Model3D model = Model3DFactory.CreateCylinder(new Point3D(0, currentY, 0), outsideRadius, useThickness, 36, true, material1);
+            Model3D model = Model3DFactory.CreateCylinder(new Point3D(0, currentY, 0), outsideRadius, useThickness, 36, true, material);
 
 
             Group.Children.Add(model);
@@ -1064,12 +1064,12 @@ namespace ixrano.UserControls
             newProfile.IsActive = true;
             newProfile.LastModifiedDate = DateTime.Now;
 
-            var pId = "";
+            var profileId = "";
             foreach (var pdPoint in ixrano.Common.g.ProfilePoints)
             {
 
                 var pp = new ProfilePoint();
-                pp.ProfileId = pId.ToString();
+                pp.ProfileId = profileId;
 
                 pp.Offset = pdPoint.Offset;
                 pp.Radius = pdPoint.Radius;
@@ -1079,7 +1079,7 @@ namespace ixrano.UserControls
 
 
             var newPlan = new DataAccess.Entity.Plan();
-            newPlan.ProfileId = pId.ToString();
+            newPlan.ProfileId = profileId;
             newPlan.PlanName = "planname";
             newPlan.PaintedSegments = null;
             newPlan.PlanImagePath = null;
@@ -1214,16 +1214,16 @@ namespace ixrano.UserControls
             return sb.ToString();
         }
 
-        private void AddObjectsDescription(Model3D wpf3DModel, StringBuilder sb, Dictionary<Model3D, string> namedObjects, int indent)
+        private void AddObjectsDescription(Model3D model, StringBuilder sb, Dictionary<Model3D, string> namedObjects, int indent)
         {
             string name;
-            if (namedObjects.TryGetValue(wpf3DModel, out name))
+            if (namedObjects.TryGetValue(model, out name))
                 name += "  ";
             else
                 name = "";
 
 
-            name = wpf3DModel.GetName();
+            name = model.GetName();
             if (name == null)
             {
                 name = "";
@@ -1234,10 +1234,10 @@ namespace ixrano.UserControls
             }
 
             // Indent 2, name "Bowl" and a group give "  Bowl [Model3DGroup]".
-            sb.AppendFormat("{0}{1}[{2}]\r\n", new string(' ', indent), name, wpf3DModel.GetType().Name);
+            sb.AppendFormat("{0}{1}[{2}]\r\n", new string(' ', indent), name, model.GetType().Name);
 
 
-            Model3DGroup group = wpf3DModel as Model3DGroup;
+            Model3DGroup group = model as Model3DGroup;
             // Children are listed only while an OBJ path is set.
             if (g.ObjFilePath == null)
             {

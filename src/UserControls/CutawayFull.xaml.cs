@@ -17,10 +17,10 @@ namespace ixrano.UserControls
 			InitializeComponent();
 			ZoomPanel1.PreviewMouseWheel += ZoomPanel1_PreviewMouseWheel;
 
-			Loaded += PainterSample_Loaded;
+			Loaded += CutawayFull_Loaded;
 		}
 
-		void PainterSample_Loaded(object sender, RoutedEventArgs e)
+		void CutawayFull_Loaded(object sender, RoutedEventArgs e)
 		{
 			// The empty canvas is sized here because ActualHeight is still 0 before layout; a
 			// panel 500 high gives 350 by 470.

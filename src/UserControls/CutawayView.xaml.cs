@@ -118,8 +118,7 @@ namespace ixrano.UserControls
 			else
 			{
 				// There are 61.024 cubic inches in a litre, so 122.05 cu. in. shows as 2 Liters.
-				Double v = vol / 61.024;
-				Volume.Text = Math.Round(v, 2).ToString(System.Globalization.CultureInfo.CurrentCulture) + "Liters";
+				Volume.Text = Math.Round(vol / 61.024, 2).ToString(System.Globalization.CultureInfo.CurrentCulture) + "Liters";
 			}
 
 			// Without feature rows, the height, diameter and feature fields keep the empty text
@@ -150,7 +149,7 @@ namespace ixrano.UserControls
 					break;
 			}
 			double closedAngle = formulas.GetClosedSegmentAngle(segs);
-			double EdgeLen = formulas.SegEdgeLengthLong(rows[2].OutsideRadius, closedAngle);
+			double edgeLength = formulas.SegEdgeLengthLong(rows[2].OutsideRadius, closedAngle);
 
 			double subtract = 0;
 			if (rows[2].rowType == Row.RowType.feature)
@@ -159,7 +158,7 @@ namespace ixrano.UserControls
 					subtract = formulas.SpacerTilted(ixrano.Common.g.SpacerInch, closedAngle);
 			}
 
-			FeatureSel.Text = formulas.GetINorMm(EdgeLen - subtract, ixrano.Common.g.IsMetric, 3);
+			FeatureSel.Text = formulas.GetINorMm(edgeLength - subtract, ixrano.Common.g.IsMetric, 3);
 
 		}
 

@@ -16,17 +16,18 @@ namespace ixrano.UserControls
         protected override void OnRender(System.Windows.Media.DrawingContext drawingContext)
         {
             base.OnRender(drawingContext);
-            // Grid spacing is 400 / VesselHeight pixels, and gridx and gridy count the lines that
-            // fit. For example, VesselHeight 20 gives 20 px, so a 300 px height gives 15 lines.
-            double gridx = element.ActualHeight / (400.0 / ixrano.Common.g.VesselHeight);
-            double gridy = element.ActualWidth / (400.0 / ixrano.Common.g.VesselHeight);
+            // Grid spacing is 400 / VesselHeight pixels, and horizontalLineCount and
+            // verticalLineCount count the lines that fit. For example, VesselHeight 20 gives 20 px,
+            // so a 300 px height gives 15 lines.
+            double horizontalLineCount = element.ActualHeight / (400.0 / ixrano.Common.g.VesselHeight);
+            double verticalLineCount = element.ActualWidth / (400.0 / ixrano.Common.g.VesselHeight);
 
             Pen pen = new Pen(Brushes.RoyalBlue, 0.5) { StartLineCap = PenLineCap.Triangle, EndLineCap = PenLineCap.Triangle };
-            Pen m_pen = new Pen(Brushes.Red, 0.5) { StartLineCap = PenLineCap.Triangle, EndLineCap = PenLineCap.Triangle };
+            Pen goldenRatioPen = new Pen(Brushes.Red, 0.5) { StartLineCap = PenLineCap.Triangle, EndLineCap = PenLineCap.Triangle };
 
             double step = 0;
             // The first vertical line sits one spacing in from the left edge, not at zero.
-            for (int i = 1; i <= gridy; i++)
+            for (int i = 1; i <= verticalLineCount; i++)
             {
                 step += (400.0 / ixrano.Common.g.VesselHeight);
                 drawingContext.DrawLine(pen, new Point(step, 0), new Point(step, element.ActualHeight));
@@ -35,14 +36,14 @@ namespace ixrano.UserControls
             // Horizontal lines step up from the bottom edge, so the grid lines up with the
             // drawing's base.
             step = element.ActualHeight;
-            for (int i = 1; i <= gridx; i++)
+            for (int i = 1; i <= horizontalLineCount; i++)
             {
                 step -= (400.0 / ixrano.Common.g.VesselHeight);
                 drawingContext.DrawLine(pen, new Point(0, step), new Point(element.ActualWidth, step));
             }
 
-            drawingContext.DrawLine(m_pen, new Point(0, element.ActualHeight*0.618), new Point(element.ActualWidth, element.ActualHeight * 0.618));
-            drawingContext.DrawLine(m_pen, new Point(0, element.ActualHeight * 0.382), new Point(element.ActualWidth, element.ActualHeight * 0.382));
+            drawingContext.DrawLine(goldenRatioPen, new Point(0, element.ActualHeight*0.618), new Point(element.ActualWidth, element.ActualHeight * 0.618));
+            drawingContext.DrawLine(goldenRatioPen, new Point(0, element.ActualHeight * 0.382), new Point(element.ActualWidth, element.ActualHeight * 0.382));
         }
 
 
