@@ -106,11 +106,11 @@ namespace ixrano.Pages
                 // A new list replaces the earlier sections instead of appending to them.
                 g.ProfilePoints = new List<LatheSection>();
 
-               foreach(var points in copyPoints)
+               foreach(var point in copyPoints)
                 {
                     // Each point becomes one section, kept in the same order as the points.
-                    LatheSection ls = new LatheSection(points.Offset, points.Radius, false);
-                    g.ProfilePoints.Add(ls);
+                    LatheSection section = new LatheSection(point.Offset, point.Radius, false);
+                    g.ProfilePoints.Add(section);
                 }
                
             }

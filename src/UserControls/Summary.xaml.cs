@@ -63,33 +63,33 @@ namespace ixrano.UserControls
         private void ResetSpecies()
         {
             TotPaintedSegs = 0;
-            foreach (var r1 in g.Rows)
+            foreach (var row in g.Rows)
             {
-                r1.S1 = 0;
-                r1.S2 = 0;
-                r1.S3 = 0;
-                r1.S4 = 0;
-                r1.S5 = 0;
-                r1.S6 = 0;
-                r1.S7 = 0;
-                r1.S8 = 0;
-                r1.S9 = 0;
-                r1.S10 = 0;
+                row.S1 = 0;
+                row.S2 = 0;
+                row.S3 = 0;
+                row.S4 = 0;
+                row.S5 = 0;
+                row.S6 = 0;
+                row.S7 = 0;
+                row.S8 = 0;
+                row.S9 = 0;
+                row.S10 = 0;
             }
             switch (g.bowlType)
             {
                 case g.BowlType.paintedsegment:
                     if (g.PaintedSegments != null)
                     {
-                        foreach (var ps1 in g.PaintedSegments)
+                        foreach (var segment in g.PaintedSegments)
                         {
                             // The first space-separated token of RowSeg is a zero-based index into
                             // g.Rows. Non-numeric text makes Convert.ToInt32 throw.
-                            var rnum = Convert.ToInt32(ps1.RowSeg.Split(' ')[0]);
+                            var rnum = Convert.ToInt32(segment.RowSeg.Split(' ')[0]);
                             // A segment of a row that no longer exists is skipped; the segments
                             // after it are still counted.
                             if (rnum >= g.Rows.Count) continue;
-                            switch (ps1.Specie)
+                            switch (segment.Specie)
                             {
                                 case 0:
                                     g.Rows[rnum].S1 = g.Rows[rnum].S1 + 1;
@@ -130,11 +130,11 @@ namespace ixrano.UserControls
                 case g.BowlType.tornado:
                     if (g.TornadoSegments != null)
                     {
-                        foreach (var ps2 in g.TornadoSegments)
+                        foreach (var segment in g.TornadoSegments)
                         {
-                            var rnum = Convert.ToInt32(ps2.RowSeg.Split(' ')[0]);
+                            var rnum = Convert.ToInt32(segment.RowSeg.Split(' ')[0]);
                             if (rnum >= g.Rows.Count) continue;
-                            switch (ps2.Specie)
+                            switch (segment.Specie)
                             {
                                 case 0:
                                     g.Rows[rnum].S1 = g.Rows[rnum].S1 + 1;
@@ -173,7 +173,7 @@ namespace ixrano.UserControls
             }
         }
 
-        private void MakeVisible(Control foobar)
+        private void MakeVisible(Control control)
         {
         }
 
@@ -209,32 +209,32 @@ namespace ixrano.UserControls
             // RowNumber is one-based. g.Rows[i - 1] is the source row, and txtName_LostFocus
             // relies on the same offset through TabIndex.
             var i = 1;
-            foreach (var r1 in g.Rows)
+            foreach (var row in g.Rows)
             {
-                var r2 = new RowPrint();
+                var printRow = new RowPrint();
 
-                r2.RowNumber = i;
+                printRow.RowNumber = i;
 
                 // Default rows display the default row type instead of "rowDefault".
-                r2.RowType = r1.rowType == Row.RowType.rowDefault ? g.DefRowType.ToString() : r1.rowType.ToString();
+                printRow.RowType = row.rowType == Row.RowType.rowDefault ? g.DefRowType.ToString() : row.rowType.ToString();
 
-                if (r1.rowType == Row.RowType.feature || g.bowlType == g.BowlType.featurering)
+                if (row.rowType == Row.RowType.feature || g.bowlType == g.BowlType.featurering)
                 {
                     // Palette entries are file paths. The displayed name is the file name without
                     // extension, cut to at most 12 characters.
-                    var foo = Path.GetFileNameWithoutExtension(g.CurrentPalette[r1.Species]);
-                    r2.species = foo.Substring(0, Math.Min(foo.Length, 12));
+                    var paletteName = Path.GetFileNameWithoutExtension(g.CurrentPalette[row.Species]);
+                    printRow.species = paletteName.Substring(0, Math.Min(paletteName.Length, 12));
                 }
 
                 // Feature rows leave intSegments and Angle untouched. Every later use of them sits
                 // inside a non-feature block.
-                if (r1.rowType != Row.RowType.feature)
+                if (row.rowType != Row.RowType.feature)
                 {
                     // A count of zero or less falls back to the default. The span then scales it
                     // with integer division, so 12 verythin gives 3 and 10 verythin gives 2.
-                    intSegments = r1.Segments > 0 ? r1.Segments : g.DefSegments;
+                    intSegments = row.Segments > 0 ? row.Segments : g.DefSegments;
 
-                    switch (r1.segmentSpan)
+                    switch (row.segmentSpan)
                     {
                         case Row.SegmentSpan.wide:
                             intSegments *= 2;
@@ -249,120 +249,120 @@ namespace ixrano.UserControls
                             break;
                     }
 
-                    r2.Segments = intSegments;
+                    printRow.Segments = intSegments;
                 }
 
-                if (r1.Thickness > 0)
-                    r2.Thickness = Convert.ToDouble(formulas.GetINorMmWithoutExt(r1.Thickness, g.IsMetric, 3));
+                if (row.Thickness > 0)
+                    printRow.Thickness = Convert.ToDouble(formulas.GetINorMmWithoutExt(row.Thickness, g.IsMetric, 3));
                 else
-                    r2.Thickness = Convert.ToDouble(formulas.GetINorMmWithoutExt(g.DefThickness, g.IsMetric, 3));
+                    printRow.Thickness = Convert.ToDouble(formulas.GetINorMmWithoutExt(g.DefThickness, g.IsMetric, 3));
 
-                if (r1.rowType != Row.RowType.feature)
+                if (row.rowType != Row.RowType.feature)
                 {
-                    switch (r1.rowType)
+                    switch (row.rowType)
                     {
                         case Row.RowType.closed:
                             // Half the segment's share of the circle: 12 segments gives 360 / 12 /
                             // 2 = 15 degrees. If intSegments is zero, the double division yields
                             // infinity and does not throw.
-                            r2.Angle = (360.0/Convert.ToDouble(intSegments)/2.0);
+                            printRow.Angle = (360.0/Convert.ToDouble(intSegments)/2.0);
                             break;
 
                         case Row.RowType.open:
-                            r2.Angle = formulas.GetOpenSegmentAngle(Convert.ToDouble(g.DefGap),
+                            printRow.Angle = formulas.GetOpenSegmentAngle(g.DefGap,
                                 Convert.ToDouble(intSegments));
                             break;
                         case Row.RowType.rowDefault:
                             if (g.DefRowType == Row.RowType.closed)
-                                r2.Angle = (360.0/Convert.ToDouble(intSegments)/2.0);
+                                printRow.Angle = (360.0/Convert.ToDouble(intSegments)/2.0);
                             else
-                                r2.Angle = formulas.GetOpenSegmentAngle(Convert.ToDouble(g.DefGap),
+                                printRow.Angle = formulas.GetOpenSegmentAngle(g.DefGap,
                                     Convert.ToDouble(intSegments));
                             break;
                         default:
-                            r2.Angle = (360.0/Convert.ToDouble(intSegments)/2.0);
+                            printRow.Angle = (360.0/Convert.ToDouble(intSegments)/2.0);
                             break;
                     }
                 }
 
                 // The value is multiplied, not divided. Radii are stored, so with "Radius"
                 // unchecked a stored radius of 3 is shown as 6.
-                var divisor = 1;
-                if (IsDiameterRadius.IsChecked == false) divisor = 2;
+                var multiplier = 1;
+                if (IsDiameterRadius.IsChecked == false) multiplier = 2;
 
-                r2.OutsideDiameter =
-                    Convert.ToString(formulas.GetINorMm(r1.OutsideRadius*divisor, g.IsMetric, 1));
-                if ((r1.rowType != Row.RowType.feature))
-                    r2.InsideDiameter =
-                        Convert.ToString(formulas.GetINorMm(r1.InsideRadius*divisor, g.IsMetric, 1));
+                printRow.OutsideDiameter =
+                    Convert.ToString(formulas.GetINorMm(row.OutsideRadius*multiplier, g.IsMetric, 1));
+                if ((row.rowType != Row.RowType.feature))
+                    printRow.InsideDiameter =
+                        Convert.ToString(formulas.GetINorMm(row.InsideRadius*multiplier, g.IsMetric, 1));
 
-                if (r1.rowType != Row.RowType.feature)
+                if (row.rowType != Row.RowType.feature)
                 {
                     // With Optimize SEL the length is rounded to one decimal, away from zero, so
                     // 2.45 becomes 2.5. Without it, three decimals are kept.
                     var dSel = OptimizeSEL.IsChecked == true
-                        ? Math.Round(formulas.SegEdgeLengthLong(r1.OutsideRadius, r2.Angle), 1, MidpointRounding.AwayFromZero)
-                        : Math.Round(formulas.SegEdgeLengthLong(r1.OutsideRadius, r2.Angle), 3);
+                        ? Math.Round(formulas.SegEdgeLengthLong(row.OutsideRadius, printRow.Angle), 1, MidpointRounding.AwayFromZero)
+                        : Math.Round(formulas.SegEdgeLengthLong(row.OutsideRadius, printRow.Angle), 3);
                     // The tilted spacer length is subtracted only for feature rows when SpacerTarget
                     // is 1 or 2, and for rows whose own type is rowDefault when it is 0 or 2. A
                     // default row is not checked against DefRowType here.
                     if (g.SpacerInch > 0)
                     {
-                        var dS = formulas.SpacerTilted(g.SpacerInch, r2.Angle);
-                        if ((r1.rowType == Row.RowType.feature && g.SpacerTarget == 1) ||
-                            (r1.rowType == Row.RowType.feature && g.SpacerTarget == 2))
-                            dSel = dSel - dS;
-                        else if ((r1.rowType == Row.RowType.rowDefault && g.SpacerTarget == 0) ||
-                                 (r1.rowType == Row.RowType.rowDefault && g.SpacerTarget == 2))
-                            dSel = dSel - dS;
+                        var dSpacer = formulas.SpacerTilted(g.SpacerInch, printRow.Angle);
+                        if ((row.rowType == Row.RowType.feature && g.SpacerTarget == 1) ||
+                            (row.rowType == Row.RowType.feature && g.SpacerTarget == 2))
+                            dSel = dSel - dSpacer;
+                        else if ((row.rowType == Row.RowType.rowDefault && g.SpacerTarget == 0) ||
+                                 (row.rowType == Row.RowType.rowDefault && g.SpacerTarget == 2))
+                            dSel = dSel - dSpacer;
                     }
-                    r2.SEL = Convert.ToDouble(formulas.GetINorMmWithoutExt(dSel, g.IsMetric, 3));
+                    printRow.SEL = Convert.ToDouble(formulas.GetINorMmWithoutExt(dSel, g.IsMetric, 3));
                 }
 
-                if (r1.rowType != Row.RowType.feature)
+                if (row.rowType != Row.RowType.feature)
                 {
                     // Board width takes diameters, twice the stored radii. Optimize Width rounds
                     // to 0.1 before the unit conversion; otherwise the width is converted at two
                     // decimals.
                     if (OptimizeWidth.IsChecked == true)
                     {
-                        var bw = Math.Round(formulas.GetBoardWidth(r1.OutsideRadius*2, r1.InsideRadius*2, r2.Angle), 1,
+                        var bw = Math.Round(formulas.GetBoardWidth(row.OutsideRadius*2, row.InsideRadius*2, printRow.Angle), 1,
                             MidpointRounding.AwayFromZero);
-                        r2.BoardWidth = Convert.ToDouble(formulas.GetINorMmWithoutExt(bw, g.IsMetric, 1));
+                        printRow.BoardWidth = Convert.ToDouble(formulas.GetINorMmWithoutExt(bw, g.IsMetric, 1));
                     }
                     else
                     {
-                        var bw = (formulas.GetBoardWidth(r1.OutsideRadius*2, r1.InsideRadius*2, r2.Angle));
-                        r2.BoardWidth = Convert.ToDouble(formulas.GetINorMmWithoutExt(bw, g.IsMetric, 2));
+                        var bw = (formulas.GetBoardWidth(row.OutsideRadius*2, row.InsideRadius*2, printRow.Angle));
+                        printRow.BoardWidth = Convert.ToDouble(formulas.GetINorMmWithoutExt(bw, g.IsMetric, 2));
                     }
                 }
 
-                if (r1.rowType != Row.RowType.feature)
+                if (row.rowType != Row.RowType.feature)
                 {
-                    var dSel = formulas.SegEdgeLengthLong(r1.OutsideRadius, r2.Angle);
-                    var dSes = formulas.SegEdgeLengthShort(r1.InsideRadius, r2.Angle);
-                    var de = Math.Round(formulas.BdLengthEconomy(dSel, dSes, intSegments, 0.125, r2.Angle), 2);
-                    r2.Economy = Convert.ToDouble(formulas.GetINorMmWithoutExt(de, g.IsMetric, 1));
+                    var dSel = formulas.SegEdgeLengthLong(row.OutsideRadius, printRow.Angle);
+                    var dSes = formulas.SegEdgeLengthShort(row.InsideRadius, printRow.Angle);
+                    var dEconomy = Math.Round(formulas.BdLengthEconomy(dSel, dSes, intSegments, 0.125, printRow.Angle), 2);
+                    printRow.Economy = Convert.ToDouble(formulas.GetINorMmWithoutExt(dEconomy, g.IsMetric, 1));
                     // Grain match uses the same radii and full segment count as Economy.
-                    var dGrainMatch = Math.Round(formulas.BdLengthGrainMatch(dSel, dSes, intSegments, 0.125, r2.Angle), 1);
-                    r2.GrainMatch = Convert.ToDouble(formulas.GetINorMmWithoutExt(dGrainMatch, g.IsMetric, 1));
+                    var dGrainMatch = Math.Round(formulas.BdLengthGrainMatch(dSel, dSes, intSegments, 0.125, printRow.Angle), 1);
+                    printRow.GrainMatch = Convert.ToDouble(formulas.GetINorMmWithoutExt(dGrainMatch, g.IsMetric, 1));
                 }
 
                 // S2..S10 are copied and S1 takes the remainder. With 12 segments, 3 in S2 and 2
                 // in S5, S1 is 7. So S1 holds every segment not assigned elsewhere, and the row
-                // sum always equals r2.Segments.
+                // sum always equals printRow.Segments.
                 if (g.bowlType != g.BowlType.featurering)
                 {
-                    r2.S2 = g.Rows[i - 1].S2;
-                    r2.S3 = g.Rows[i - 1].S3;
-                    r2.S4 = g.Rows[i - 1].S4;
-                    r2.S5 = g.Rows[i - 1].S5;
-                    r2.S6 = g.Rows[i - 1].S6;
-                    r2.S7 = g.Rows[i - 1].S7;
-                    r2.S8 = g.Rows[i - 1].S8;
-                    r2.S9 = g.Rows[i - 1].S9;
-                    r2.S10 = g.Rows[i - 1].S10;
-                    r2.S1 = r2.Segments - g.Rows[i - 1].S2 - g.Rows[i - 1].S3 - g.Rows[i - 1].S4 - g.Rows[i - 1].S5 -
+                    printRow.S2 = g.Rows[i - 1].S2;
+                    printRow.S3 = g.Rows[i - 1].S3;
+                    printRow.S4 = g.Rows[i - 1].S4;
+                    printRow.S5 = g.Rows[i - 1].S5;
+                    printRow.S6 = g.Rows[i - 1].S6;
+                    printRow.S7 = g.Rows[i - 1].S7;
+                    printRow.S8 = g.Rows[i - 1].S8;
+                    printRow.S9 = g.Rows[i - 1].S9;
+                    printRow.S10 = g.Rows[i - 1].S10;
+                    printRow.S1 = printRow.Segments - g.Rows[i - 1].S2 - g.Rows[i - 1].S3 - g.Rows[i - 1].S4 - g.Rows[i - 1].S5 -
                             g.Rows[i - 1].S6 - g.Rows[i - 1].S7 - g.Rows[i - 1].S8 - g.Rows[i - 1].S9 -
                             g.Rows[i - 1].S10;
 
@@ -390,84 +390,84 @@ namespace ixrano.UserControls
                     ColS9Width.Header = "Lgth";
                     ColS10Width.Header = "Lgth";
 
-                    RowPaintedSegs = r2.S1 + r2.S2 + r2.S3 + r2.S4 + r2.S5 + r2.S6 + r2.S7 + r2.S8 + r2.S9 + r2.S10;
+                    RowPaintedSegs = printRow.S1 + printRow.S2 + printRow.S3 + printRow.S4 + printRow.S5 + printRow.S6 + printRow.S7 + printRow.S8 + printRow.S9 + printRow.S10;
                     TotPaintedSegs += RowPaintedSegs;
                 }
 
                 // Per-species board length uses the same economy formula and units as the Economy
                 // column, with that species' count in place of the row's count. A column shown for
                 // one row stays shown, because hiding happens only at the start of the method.
-                if (r1.rowType != Row.RowType.feature)
+                if (row.rowType != Row.RowType.feature)
                 {
-                    var dSel = formulas.SegEdgeLengthLong(r1.OutsideRadius, r2.Angle);
-                    var dSes = formulas.SegEdgeLengthShort(r1.InsideRadius, r2.Angle);
+                    var dSel = formulas.SegEdgeLengthLong(row.OutsideRadius, printRow.Angle);
+                    var dSes = formulas.SegEdgeLengthShort(row.InsideRadius, printRow.Angle);
 
-                    if (r2.S1 > 0)
+                    if (printRow.S1 > 0)
                     {
                         ColS1.IsVisible = true;
                         ColS1Width.IsVisible = true;
-                        r2.S1Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes,Convert.ToInt32(r2.S1), 0.125, r2.Angle), g.IsMetric, 1));
+                        printRow.S1Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes,Convert.ToInt32(printRow.S1), 0.125, printRow.Angle), g.IsMetric, 1));
                     }
-                    if (r2.S2 > 0)
+                    if (printRow.S2 > 0)
                     {
                         ColS2.IsVisible = true;
                         ColS2Width.IsVisible = true;
-                        r2.S2Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S2), 0.125, r2.Angle), g.IsMetric, 1));
+                        printRow.S2Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(printRow.S2), 0.125, printRow.Angle), g.IsMetric, 1));
                     }
-                    if (r2.S3 > 0)
+                    if (printRow.S3 > 0)
                     {
                         ColS3.IsVisible = true;
                         ColS3Width.IsVisible = true;
-                        r2.S3Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S3), 0.125, r2.Angle), g.IsMetric, 1));
+                        printRow.S3Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(printRow.S3), 0.125, printRow.Angle), g.IsMetric, 1));
                     }
-                    if (r2.S4 > 0)
+                    if (printRow.S4 > 0)
                     {
                         ColS4.IsVisible = true;
                         ColS4Width.IsVisible = true;
-                        r2.S4Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S4), 0.125, r2.Angle), g.IsMetric, 1));
+                        printRow.S4Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(printRow.S4), 0.125, printRow.Angle), g.IsMetric, 1));
                     }
-                    if (r2.S5 > 0)
+                    if (printRow.S5 > 0)
                     {
                         ColS5.IsVisible = true;
                         ColS5Width.IsVisible = true;
-                        r2.S5Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S5), 0.125, r2.Angle), g.IsMetric, 1));
+                        printRow.S5Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(printRow.S5), 0.125, printRow.Angle), g.IsMetric, 1));
                     }
-                    if (r2.S6 > 0)
+                    if (printRow.S6 > 0)
                     {
                         ColS6.IsVisible = true;
                         ColS6Width.IsVisible = true;
-                        r2.S6Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S6), 0.125, r2.Angle), g.IsMetric, 1));
+                        printRow.S6Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(printRow.S6), 0.125, printRow.Angle), g.IsMetric, 1));
                     }
-                    if (r2.S7 > 0)
+                    if (printRow.S7 > 0)
                     {
                         ColS7.IsVisible = true;
                         ColS7Width.IsVisible = true;
-                        r2.S7Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S7), 0.125, r2.Angle), g.IsMetric, 1));
+                        printRow.S7Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(printRow.S7), 0.125, printRow.Angle), g.IsMetric, 1));
                     }
-                    if (r2.S8 > 0)
+                    if (printRow.S8 > 0)
                     {
                         ColS8.IsVisible = true;
                         ColS8Width.IsVisible = true;
-                        r2.S8Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S8), 0.125, r2.Angle), g.IsMetric, 1));
+                        printRow.S8Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(printRow.S8), 0.125, printRow.Angle), g.IsMetric, 1));
                     }
-                    if (r2.S9 > 0)
+                    if (printRow.S9 > 0)
                     {
                         ColS9.IsVisible = true;
                         ColS9Width.IsVisible = true;
-                        r2.S9Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S9), 0.125, r2.Angle), g.IsMetric, 1));
+                        printRow.S9Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(printRow.S9), 0.125, printRow.Angle), g.IsMetric, 1));
                     }
-                    if (r2.S10 > 0)
+                    if (printRow.S10 > 0)
                     {
                         ColS10.IsVisible = true;
                         ColS10Width.IsVisible = true;
-                        r2.S10Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(r2.S10), 0.125, r2.Angle), g.IsMetric, 1));
+                        printRow.S10Width = Convert.ToDouble(formulas.GetINorMmWithoutExt(formulas.BdLengthEconomy(dSel, dSes, Convert.ToInt32(printRow.S10), 0.125, printRow.Angle), g.IsMetric, 1));
                     }
 
                 }
                 // Updated on every row; the final text is the total after the last row.
                 TotalPaintedSegments.Text = "Total Painted Segments: " + TotPaintedSegs;
 
-                g.RowsPrint.Add(r2);
+                g.RowsPrint.Add(printRow);
 
                 i++;
             }
@@ -621,16 +621,16 @@ namespace ixrano.UserControls
                 {
                     if (tb.Tag.ToString() == "Outside")
                     {
-                        g.RowsPrint[Convert.ToInt32(tb.TabIndex) - 1].OutsideDiameter = tb.Text.Trim();
+                        g.RowsPrint[tb.TabIndex - 1].OutsideDiameter = tb.Text.Trim();
                         // Only the stored radius and the displayed text change here. SEL, width
                         // and lengths for the row are recalculated only when CreatePrintList runs
                         // again.
-                        g.Rows[Convert.ToInt32(tb.TabIndex) - 1].OutsideRadius = entered;
+                        g.Rows[tb.TabIndex - 1].OutsideRadius = entered;
                     }
                     else if (tb.Tag.ToString() == "Inside")
                     {
-                        g.RowsPrint[Convert.ToInt32(tb.TabIndex) - 1].InsideDiameter = tb.Text.Trim();
-                        g.Rows[Convert.ToInt32(tb.TabIndex) - 1].InsideRadius = entered;
+                        g.RowsPrint[tb.TabIndex - 1].InsideDiameter = tb.Text.Trim();
+                        g.Rows[tb.TabIndex - 1].InsideRadius = entered;
                     }
                 }
             }

@@ -26,8 +26,8 @@ namespace ixrano.UserControls
         #region Method
         private void BindCategory()
         {
-            List<Category> objList = Common.Helper.GetAllCategories();
-            RadGridViewCategories.ItemsSource = objList;
+            List<Category> categories = Common.Helper.GetAllCategories();
+            RadGridViewCategories.ItemsSource = categories;
         }
         #endregion
 
@@ -35,9 +35,9 @@ namespace ixrano.UserControls
 
         private void RadGridViewCategories_AddingNewDataItem(object sender, Telerik.Windows.Controls.GridView.GridViewAddingNewEventArgs e)
         {
-            var objPeople = new List<Category>();
+            var newItems = new List<Category>();
             Category newItem = new Category();
-            objPeople.Add(newItem);
+            newItems.Add(newItem);
             e.NewObject = newItem;
         }
 
@@ -76,7 +76,7 @@ namespace ixrano.UserControls
             var category = new Category();
             // TabIndex carries CategoryId. A new row's Category has no id, which binds as 0 and
             // means it still needs an id.
-            var idValue = Convert.ToInt32(textbox.TabIndex);
+            var idValue = textbox.TabIndex;
             if (idValue != 0)
             {
                 category.CategoryId = idValue;
@@ -148,7 +148,7 @@ namespace ixrano.UserControls
             var button = (Telerik.Windows.Controls.RadButton)sender;
             if (button.Tag != null && !string.IsNullOrEmpty(button.Tag.ToString()))
             {
-                var fileName = $"{button.Tag.ToString().Replace(" ", "")}";
+                var fileName = button.Tag.ToString().Replace(" ", "");
                 var filePath = GetLocationPath.LocationPath + @"\Images\JsonCategory\" + fileName + ".json";
                 if (File.Exists(filePath))
                 {

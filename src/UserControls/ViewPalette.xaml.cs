@@ -52,27 +52,27 @@ namespace ixrano.UserControls
         {
             // The new id is one more than the id of the last palette in g.Palettes, not the
             // largest id. With ids 1, 2, 7 the new row gets 8, and an empty list gives 1.
-            int maxId;
+            int lastId;
             if (g.Palettes.Count < 1)
             {
-                maxId = 0;
+                lastId = 0;
             }
             else
             {
-                maxId = g.Palettes[g.Palettes.Count - 1].PaletteId;
+                lastId = g.Palettes[g.Palettes.Count - 1].PaletteId;
             }
             List<Item> list = new List<Item>();
             // The row and the palette added to g.Palettes below carry the same id. Cells bind it
             // to TabIndex, and the handlers look the palette up by that value.
-            var newItem = new Item(maxId + 1, "", "", "", "", "", "", "", "", "", "", "");
+            var newItem = new Item(lastId + 1, "", "", "", "", "", "", "", "", "", "", "");
             list.Add(newItem);
 
             // Only the id is set, so all ten species stay null, and no file exists until a species
             // or a name is entered.
-            DataAccess.Entity.Palette ObjPal = new DataAccess.Entity.Palette();
-            ObjPal.PaletteId = maxId + 1;
+            DataAccess.Entity.Palette newPalette = new DataAccess.Entity.Palette();
+            newPalette.PaletteId = lastId + 1;
 
-            g.Palettes.Add(ObjPal);
+            g.Palettes.Add(newPalette);
 
             e.NewObject = newItem;
         }
@@ -93,8 +93,8 @@ namespace ixrano.UserControls
             string itemSelected = ((ComboItem)comboBox.SelectedValue).Image;
             // Only the file name is stored, not the full path.
             itemSelected = System.IO.Path.GetFileName(itemSelected);
-            DataAccess.Entity.Palette pl = new DataAccess.Entity.Palette();
-            pl.PaletteId = Convert.ToInt32(id);
+            DataAccess.Entity.Palette palette = new DataAccess.Entity.Palette();
+            palette.PaletteId = Convert.ToInt32(id);
             //Check if default user saved palette already exist then getting values from it so we added it again with new specie selection
             string sFullPath = GetLocationPath.LocationPath + "\\Images\\JsonPalette\\" + comboBox.CommandParameter.ToString().Replace(" ", "") + ".json";
             // The file name is the palette name with spaces removed, so "My Pal" and "MyPal" share
@@ -104,17 +104,17 @@ namespace ixrano.UserControls
                 using (StreamReader r = new StreamReader(sFullPath))
                 {
                     string json = r.ReadToEnd();
-                    DataAccess.Entity.Palette pal = JsonConvert.DeserializeObject<DataAccess.Entity.Palette>(json);
-                    pl.Specie0 = pal.Specie0;
-                    pl.Specie1 = pal.Specie1;
-                    pl.Specie2 = pal.Specie2;
-                    pl.Specie3 = pal.Specie3;
-                    pl.Specie4 = pal.Specie4;
-                    pl.Specie5 = pal.Specie5;
-                    pl.Specie6 = pal.Specie6;
-                    pl.Specie7 = pal.Specie7;
-                    pl.Specie8 = pal.Specie8;
-                    pl.Specie9 = pal.Specie9;
+                    DataAccess.Entity.Palette savedPalette = JsonConvert.DeserializeObject<DataAccess.Entity.Palette>(json);
+                    palette.Specie0 = savedPalette.Specie0;
+                    palette.Specie1 = savedPalette.Specie1;
+                    palette.Specie2 = savedPalette.Specie2;
+                    palette.Specie3 = savedPalette.Specie3;
+                    palette.Specie4 = savedPalette.Specie4;
+                    palette.Specie5 = savedPalette.Specie5;
+                    palette.Specie6 = savedPalette.Specie6;
+                    palette.Specie7 = savedPalette.Specie7;
+                    palette.Specie8 = savedPalette.Specie8;
+                    palette.Specie9 = savedPalette.Specie9;
                 }
             }
             // Header numbers run one ahead of the fields: column "1" sets Specie0 and column "10"
@@ -123,70 +123,70 @@ namespace ixrano.UserControls
             if (header == "1")
             {
                 g.Palettes.Where(x => x.PaletteId == Convert.ToInt32(id)).FirstOrDefault().Specie0 = itemSelected;
-                pl.Specie0 = itemSelected;
+                palette.Specie0 = itemSelected;
             }
             else if (header == "2")
             {
                 g.Palettes.Where(x => x.PaletteId == Convert.ToInt32(id)).FirstOrDefault().Specie1 = itemSelected;
-                pl.Specie1 = itemSelected;
+                palette.Specie1 = itemSelected;
             }
             else if (header == "3")
             {
                 g.Palettes.Where(x => x.PaletteId == Convert.ToInt32(id)).FirstOrDefault().Specie2 = itemSelected;
-                pl.Specie2 = itemSelected;
+                palette.Specie2 = itemSelected;
             }
             else if (header == "4")
             {
                 g.Palettes.Where(x => x.PaletteId == Convert.ToInt32(id)).FirstOrDefault().Specie3 = itemSelected;
-                pl.Specie3 = itemSelected;
+                palette.Specie3 = itemSelected;
             }
             else if (header == "5")
             {
                 g.Palettes.Where(x => x.PaletteId == Convert.ToInt32(id)).FirstOrDefault().Specie4 = itemSelected;
-                pl.Specie4 = itemSelected;
+                palette.Specie4 = itemSelected;
             }
             else if (header == "6")
             {
                 g.Palettes.Where(x => x.PaletteId == Convert.ToInt32(id)).FirstOrDefault().Specie5 = itemSelected;
-                pl.Specie5 = itemSelected;
+                palette.Specie5 = itemSelected;
             }
             else if (header == "7")
             {
                 g.Palettes.Where(x => x.PaletteId == Convert.ToInt32(id)).FirstOrDefault().Specie6 = itemSelected;
-                pl.Specie6 = itemSelected;
+                palette.Specie6 = itemSelected;
             }
             else if (header == "8")
             {
                 g.Palettes.Where(x => x.PaletteId == Convert.ToInt32(id)).FirstOrDefault().Specie7 = itemSelected;
-                pl.Specie7 = itemSelected;
+                palette.Specie7 = itemSelected;
             }
             else if (header == "9")
             {
                 g.Palettes.Where(x => x.PaletteId == Convert.ToInt32(id)).FirstOrDefault().Specie8 = itemSelected;
-                pl.Specie8 = itemSelected;
+                palette.Specie8 = itemSelected;
             }
             else if (header == "10")
             {
                 g.Palettes.Where(x => x.PaletteId == Convert.ToInt32(id)).FirstOrDefault().Specie9 = itemSelected;
-                pl.Specie9 = itemSelected;
+                palette.Specie9 = itemSelected;
             }
 
             // The file is rebuilt from the merged values. Name comes from the row, IsActive is
             // always true and LastModifiedDate is the local time of this change.
             DataAccess.Entity.Palette ObjPalette = new DataAccess.Entity.Palette
             {
-                PaletteId = pl.PaletteId,
+                PaletteId = palette.PaletteId,
                 Name = comboBox.CommandParameter.ToString(),
-                Specie0 = pl.Specie0,
-                Specie1 = pl.Specie1,
-                Specie2 = pl.Specie2,
-                Specie3 = pl.Specie3,
-                Specie4 = pl.Specie4,
-                Specie5 = pl.Specie5,
-                Specie6 = pl.Specie6,
-                Specie7 = pl.Specie7,
-                Specie8 = pl.Specie8,
-                Specie9 = pl.Specie9,
+                Specie0 = palette.Specie0,
+                Specie1 = palette.Specie1,
+                Specie2 = palette.Specie2,
+                Specie3 = palette.Specie3,
+                Specie4 = palette.Specie4,
+                Specie5 = palette.Specie5,
+                Specie6 = palette.Specie6,
+                Specie7 = palette.Specie7,
+                Specie8 = palette.Specie8,
+                Specie9 = palette.Specie9,
                 IsActive = true,
                 LastModifiedDate = DateTime.Now,
             };
@@ -324,14 +324,14 @@ namespace ixrano.UserControls
         private void btnDelete_Click(object sender, RoutedEventArgs e)
         {
 
-            RadButton RadButton = (RadButton)sender;
-            if (RadButton.Tag != null)
+            RadButton button = (RadButton)sender;
+            if (button.Tag != null)
             {
                 // The Tag holds the palette name, and the file name drops its spaces, matching how
                 // the file was written.
-                string selectionText = RadButton.Tag.ToString();
-                string jsonJsonPath = @"\Images\JsonPalette\" + RadButton.Tag.ToString().Replace(" ", "") + ".json";
-                string sFullPath = GetLocationPath.LocationPath + jsonJsonPath;
+                string selectionText = button.Tag.ToString();
+                string relativePath = @"\Images\JsonPalette\" + button.Tag.ToString().Replace(" ", "") + ".json";
+                string sFullPath = GetLocationPath.LocationPath + relativePath;
                 if (File.Exists(sFullPath))
                 {
                     File.Delete(sFullPath);
@@ -360,17 +360,17 @@ namespace ixrano.UserControls
         /// </summary>
         private void txtName_LostFocus(object sender, RoutedEventArgs e)
         {
-            DataAccess.Entity.Palette pl = new DataAccess.Entity.Palette();
+            DataAccess.Entity.Palette palette = new DataAccess.Entity.Palette();
             TextBox textBox = (TextBox)sender;
             // An empty name saves nothing, though the grid is still refreshed below.
             if (!string.IsNullOrEmpty(textBox.Text.ToString()))
             {
                 // TabIndex carries the PaletteId, so the name in g.Palettes changes before any
                 // file work.
-                int id = Convert.ToInt32(textBox.TabIndex);
+                int id = textBox.TabIndex;
                 g.Palettes.Where(x => x.PaletteId == id).FirstOrDefault().Name = textBox.Text.Trim();
-                pl.PaletteId = id;
-                pl.Name = textBox.Text.Trim();
+                palette.PaletteId = id;
+                palette.Name = textBox.Text.Trim();
 
                 //Check if default user saved palette already exist then getting values from it so we added it again with new specie selection
                 string sFullPath = GetLocationPath.LocationPath + "\\Images\\JsonPalette\\" + textBox.Tag.ToString().Replace(" ", "") + ".json";
@@ -381,25 +381,25 @@ namespace ixrano.UserControls
                     using (StreamReader r = new StreamReader(sFullPath))
                     {
                         string json = r.ReadToEnd();
-                        DataAccess.Entity.Palette pal = JsonConvert.DeserializeObject<DataAccess.Entity.Palette>(json);
+                        DataAccess.Entity.Palette savedPalette = JsonConvert.DeserializeObject<DataAccess.Entity.Palette>(json);
 
-                        pl.Specie0 = pal.Specie0;
-                        pl.Specie1 = pal.Specie1;
-                        pl.Specie2 = pal.Specie2;
-                        pl.Specie3 = pal.Specie3;
-                        pl.Specie4 = pal.Specie4;
-                        pl.Specie5 = pal.Specie5;
-                        pl.Specie6 = pal.Specie6;
-                        pl.Specie7 = pal.Specie7;
-                        pl.Specie8 = pal.Specie8;
-                        pl.Specie9 = pal.Specie9;
+                        palette.Specie0 = savedPalette.Specie0;
+                        palette.Specie1 = savedPalette.Specie1;
+                        palette.Specie2 = savedPalette.Specie2;
+                        palette.Specie3 = savedPalette.Specie3;
+                        palette.Specie4 = savedPalette.Specie4;
+                        palette.Specie5 = savedPalette.Specie5;
+                        palette.Specie6 = savedPalette.Specie6;
+                        palette.Specie7 = savedPalette.Specie7;
+                        palette.Specie8 = savedPalette.Specie8;
+                        palette.Specie9 = savedPalette.Specie9;
                     }
                 }
 
                 // The old file is deleted before writing so a rename leaves one file. When the
                 // name is unchanged, the file is deleted and written again.
-                string jsonJsonPath = @"\Images\JsonPalette\" + textBox.Tag.ToString().Replace(" ", "") + ".json";
-                string sFullPath2 = GetLocationPath.LocationPath + jsonJsonPath;
+                string relativePath = @"\Images\JsonPalette\" + textBox.Tag.ToString().Replace(" ", "") + ".json";
+                string sFullPath2 = GetLocationPath.LocationPath + relativePath;
                 if (File.Exists(sFullPath2))
                 {
                     File.Delete(sFullPath2);
@@ -407,25 +407,25 @@ namespace ixrano.UserControls
 
                 DataAccess.Entity.Palette ObjPalette = new DataAccess.Entity.Palette
                 {
-                    PaletteId = pl.PaletteId,
-                    Name = pl.Name,
-                    Specie0 = pl.Specie0,
-                    Specie1 = pl.Specie1,
-                    Specie2 = pl.Specie2,
-                    Specie3 = pl.Specie3,
-                    Specie4 = pl.Specie4,
-                    Specie5 = pl.Specie5,
-                    Specie6 = pl.Specie6,
-                    Specie7 = pl.Specie7,
-                    Specie8 = pl.Specie8,
-                    Specie9 = pl.Specie9,
+                    PaletteId = palette.PaletteId,
+                    Name = palette.Name,
+                    Specie0 = palette.Specie0,
+                    Specie1 = palette.Specie1,
+                    Specie2 = palette.Specie2,
+                    Specie3 = palette.Specie3,
+                    Specie4 = palette.Specie4,
+                    Specie5 = palette.Specie5,
+                    Specie6 = palette.Specie6,
+                    Specie7 = palette.Specie7,
+                    Specie8 = palette.Specie8,
+                    Specie9 = palette.Specie9,
                     IsActive = true,
                     LastModifiedDate = DateTime.Now,
                 };
 
                 // The new file name is the trimmed name with spaces removed. If another palette
                 // already uses that file, CreateText overwrites it.
-                using (StreamWriter file = File.CreateText(GetLocationPath.LocationPath + "\\Images\\JsonPalette\\" + pl.Name.Replace(" ", "") + ".json"))
+                using (StreamWriter file = File.CreateText(GetLocationPath.LocationPath + "\\Images\\JsonPalette\\" + palette.Name.Replace(" ", "") + ".json"))
                 {
                     JsonSerializer serializer = new JsonSerializer();
                     serializer.Serialize(file, ObjPalette);
@@ -456,17 +456,17 @@ namespace ixrano.UserControls
             }
             // SelectionMode is Single, so only the first selected item matters. Image1 to Image10
             // fill S0 to S9, shown without folder or extension.
-            Item itm = (Item)RadGridViewPalette.SelectedItems[0];
-            this.S0.Text = System.IO.Path.GetFileNameWithoutExtension(itm.Image1);
-            this.S1.Text = System.IO.Path.GetFileNameWithoutExtension(itm.Image2);
-            this.S2.Text = System.IO.Path.GetFileNameWithoutExtension(itm.Image3);
-            this.S3.Text = System.IO.Path.GetFileNameWithoutExtension(itm.Image4);
-            this.S4.Text = System.IO.Path.GetFileNameWithoutExtension(itm.Image5);
-            this.S5.Text = System.IO.Path.GetFileNameWithoutExtension(itm.Image6);
-            this.S6.Text = System.IO.Path.GetFileNameWithoutExtension(itm.Image7);
-            this.S7.Text = System.IO.Path.GetFileNameWithoutExtension(itm.Image8);
-            this.S8.Text = System.IO.Path.GetFileNameWithoutExtension(itm.Image9);
-            this.S9.Text = System.IO.Path.GetFileNameWithoutExtension(itm.Image10);
+            Item item = (Item)RadGridViewPalette.SelectedItems[0];
+            this.S0.Text = System.IO.Path.GetFileNameWithoutExtension(item.Image1);
+            this.S1.Text = System.IO.Path.GetFileNameWithoutExtension(item.Image2);
+            this.S2.Text = System.IO.Path.GetFileNameWithoutExtension(item.Image3);
+            this.S3.Text = System.IO.Path.GetFileNameWithoutExtension(item.Image4);
+            this.S4.Text = System.IO.Path.GetFileNameWithoutExtension(item.Image5);
+            this.S5.Text = System.IO.Path.GetFileNameWithoutExtension(item.Image6);
+            this.S6.Text = System.IO.Path.GetFileNameWithoutExtension(item.Image7);
+            this.S7.Text = System.IO.Path.GetFileNameWithoutExtension(item.Image8);
+            this.S8.Text = System.IO.Path.GetFileNameWithoutExtension(item.Image9);
+            this.S9.Text = System.IO.Path.GetFileNameWithoutExtension(item.Image10);
         }
 
         #endregion

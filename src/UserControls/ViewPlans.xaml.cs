@@ -28,7 +28,7 @@ namespace ixrano.UserControls
     {
         private string fullPathPlanUpdated = "";
         System.Timers.Timer aTimerLoop = new System.Timers.Timer();
-        private string planFileNameUpdated = "";
+        private string selectedPlanPath = "";
         private const double MillimetersPerInch = 25.4;
         /// <summary>
         /// The grid starts unfiltered, because neither combo has a selection yet and
@@ -75,10 +75,10 @@ namespace ixrano.UserControls
 
         private void shortcut_event_handler(object sender, ExecutedRoutedEventArgs e)
         {
-            ViewPlans obj = new ViewPlans();
+            ViewPlans viewPlans = new ViewPlans();
             // The path comes from the last grid selection, and the returned "Locked" or "Unlocked"
             // text is shown in the message.
-            string result = obj.UpdatePlanRating(planFileNameUpdated, 0, "IsLocked");
+            string result = viewPlans.UpdatePlanRating(selectedPlanPath, 0, "IsLocked");
             MessageBox.Show("File " + result, "Lock", MessageBoxButton.OK, MessageBoxImage.Asterisk);
         }
 
@@ -98,7 +98,7 @@ namespace ixrano.UserControls
                 // For example, SavedFileName "Maple Bowl" maps to
                 // <LocationPath>\Images\JsonPlan\MapleBowl.json.
                 string RelativeFilePath = @"\Images\JsonPlan\" + radComboBox.CommandParameter.ToString().Replace(" ", "") + ".json";
-                string fullpath = GetLocationPath.LocationPath + @RelativeFilePath;
+                string fullpath = GetLocationPath.LocationPath + RelativeFilePath;
                 int categoryId = Convert.ToInt32(radComboBox.SelectedValue);
                 UpdatePlanRating(fullpath, categoryId, "Category");
             }
@@ -118,7 +118,7 @@ namespace ixrano.UserControls
             if (radRating.Tag != null && !string.IsNullOrEmpty(radRating.Tag.ToString()))
             {
                 string RelativeFilePath = @"\Images\JsonPlan\" + radRating.Tag.ToString().Replace(" ", "") + ".json";
-                string fullpath = GetLocationPath.LocationPath + @RelativeFilePath;
+                string fullpath = GetLocationPath.LocationPath + RelativeFilePath;
                 // RadRating.Value is a double?. Convert.ToInt32 rounds half to even (2.5 becomes
                 // 2, 3.5 becomes 4), and a null value becomes 0.
                 int rating = Convert.ToInt32(radRating.Value);
@@ -139,25 +139,25 @@ namespace ixrano.UserControls
             string result = "";
             if (File.Exists(filename))
             {
-                using (StreamReader r = new StreamReader(@filename))
+                using (StreamReader r = new StreamReader(filename))
                 {
                     string json = r.ReadToEnd();
-                    NewPlan recpoints = JsonConvert.DeserializeObject<NewPlan>(json);
+                    NewPlan savedPlan = JsonConvert.DeserializeObject<NewPlan>(json);
                     List<DataAccess.Entity.Plan> PlanList = new List<DataAccess.Entity.Plan>();
                     DataAccess.Entity.Plan model = new DataAccess.Entity.Plan();
                     // Only Plan[0] is read, so the file must hold at least one plan entry.
-                    model.PlanId = recpoints.Plan[0].PlanId;
-                    model.ProfileId = recpoints.Plan[0].ProfileId;
-                    model.PlanName = recpoints.Plan[0].PlanName;
-                    model.PaintedSegments = recpoints.Plan[0].PaintedSegments;
-                    model.PlanImagePath = recpoints.Plan[0].PlanImagePath;
+                    model.PlanId = savedPlan.Plan[0].PlanId;
+                    model.ProfileId = savedPlan.Plan[0].ProfileId;
+                    model.PlanName = savedPlan.Plan[0].PlanName;
+                    model.PaintedSegments = savedPlan.Plan[0].PaintedSegments;
+                    model.PlanImagePath = savedPlan.Plan[0].PlanImagePath;
                     if (type == "Rating")
                     {
                         model.PlanRating = updatedValue;
                     }
                     else
                     {
-                        model.PlanRating = recpoints.Plan[0].PlanRating;
+                        model.PlanRating = savedPlan.Plan[0].PlanRating;
                     }
                     if (type == "Category")
                     {
@@ -165,16 +165,16 @@ namespace ixrano.UserControls
                     }
                     else
                     {
-                        model.CategoryId = recpoints.Plan[0].CategoryId;
+                        model.CategoryId = savedPlan.Plan[0].CategoryId;
                     }
                     model.IsActive = true;
                     model.LastModifiedDate = DateTime.Now;
-                    model.SavedFileName = recpoints.Plan[0].SavedFileName;
+                    model.SavedFileName = savedPlan.Plan[0].SavedFileName;
                     if (type == "IsLocked")
                     {
                         // The lock is a toggle of the stored value, not a set, so pressing the
                         // hotkey twice restores the original state.
-                        if (recpoints.Plan[0].IsLocked)
+                        if (savedPlan.Plan[0].IsLocked)
                         {
                             model.IsLocked = false;
                             result = "Unlocked";
@@ -187,57 +187,57 @@ namespace ixrano.UserControls
                     }
                     else
                     {
-                        model.IsLocked = recpoints.Plan[0].IsLocked;
+                        model.IsLocked = savedPlan.Plan[0].IsLocked;
                     }
                     PlanList.Add(model);
 
                     // Only the properties listed here are copied from the file. A property added
                     // to NewPlan must be listed here to survive a re-rate, re-categorise or lock
                     // toggle.
-                    NewPlan recptsdata = new NewPlan
+                    NewPlan updatedPlan = new NewPlan
                     {
-                        Profile = recpoints.Profile,
-                        ProfilePoint = recpoints.ProfilePoint,
+                        Profile = savedPlan.Profile,
+                        ProfilePoint = savedPlan.ProfilePoint,
                         Plan = PlanList,
-                        FeaturedRow = recpoints.FeaturedRow,
-                        FeatureRows = recpoints.FeatureRows,
-                        FeatureThickness = recpoints.FeatureThickness,
-                        InnerThicknessUpDown = recpoints.InnerThicknessUpDown,
-                        OuterThicknessUpDown = recpoints.OuterThicknessUpDown,
-                        InnerThicknessUpDownMetric = recpoints.InnerThicknessUpDownMetric,
-                        OuterThicknessUpDownMetric = recpoints.OuterThicknessUpDownMetric,
-                        InnerSpecieTextBox = recpoints.InnerSpecieTextBox,
-                        OuterSpecieTextBox = recpoints.OuterSpecieTextBox,
-                        InnerSegmentSpan = recpoints.InnerSegmentSpan,
-                        FeatureSegmentSpan = recpoints.FeatureSegmentSpan,
-                        PaintedSegments = recpoints.PaintedSegments,
-                        Rows = recpoints.Rows,
-                        TopRows = recpoints.TopRows,
-                        BaseRows = recpoints.BaseRows,
-                        TornadoSegments = recpoints.TornadoSegments,
-                        TornadoSeg = recpoints.TornadoSeg,
-                        BowlType = recpoints.BowlType,
-                        Palette = recpoints.Palette,
-                        SpacerInch = recpoints.SpacerInch,
-                        SpacerTarget = recpoints.SpacerTarget,
-                        MoveUpDown = recpoints.MoveUpDown,
-                        SkillLevel = recpoints.SkillLevel,
-                        IsFeatureVertSpacer = recpoints.IsFeatureVertSpacer,
-                        FeatureSpacerSpecie = recpoints.FeatureSpacerSpecie,
-                        FeatureSelection = recpoints.FeatureSelection,
-                        FeatureLinked = recpoints.FeatureLinked,
-                        AltSpecies1 = recpoints.AltSpecies1,
-                        AltSpecies2 = recpoints.AltSpecies2,
-                        BaseThickness = recpoints.BaseThickness,
-                        RepeatPaintsTornado = recpoints.RepeatPaintsTornado,
-                        DefSegments = recpoints.DefSegments,
-                        DefThickness = recpoints.DefThickness,
-                        WallWidth = recpoints.WallWidth,
-                        DefSpecies = recpoints.DefSpecies,
-                        DefGap = recpoints.DefGap,
-                        DefRepeatingUnits = recpoints.DefRepeatingUnits,
-                        DefRepeatingUnitsTornado = recpoints.DefRepeatingUnitsTornado,
-                        DefRowType = recpoints.DefRowType
+                        FeaturedRow = savedPlan.FeaturedRow,
+                        FeatureRows = savedPlan.FeatureRows,
+                        FeatureThickness = savedPlan.FeatureThickness,
+                        InnerThicknessUpDown = savedPlan.InnerThicknessUpDown,
+                        OuterThicknessUpDown = savedPlan.OuterThicknessUpDown,
+                        InnerThicknessUpDownMetric = savedPlan.InnerThicknessUpDownMetric,
+                        OuterThicknessUpDownMetric = savedPlan.OuterThicknessUpDownMetric,
+                        InnerSpecieTextBox = savedPlan.InnerSpecieTextBox,
+                        OuterSpecieTextBox = savedPlan.OuterSpecieTextBox,
+                        InnerSegmentSpan = savedPlan.InnerSegmentSpan,
+                        FeatureSegmentSpan = savedPlan.FeatureSegmentSpan,
+                        PaintedSegments = savedPlan.PaintedSegments,
+                        Rows = savedPlan.Rows,
+                        TopRows = savedPlan.TopRows,
+                        BaseRows = savedPlan.BaseRows,
+                        TornadoSegments = savedPlan.TornadoSegments,
+                        TornadoSeg = savedPlan.TornadoSeg,
+                        BowlType = savedPlan.BowlType,
+                        Palette = savedPlan.Palette,
+                        SpacerInch = savedPlan.SpacerInch,
+                        SpacerTarget = savedPlan.SpacerTarget,
+                        MoveUpDown = savedPlan.MoveUpDown,
+                        SkillLevel = savedPlan.SkillLevel,
+                        IsFeatureVertSpacer = savedPlan.IsFeatureVertSpacer,
+                        FeatureSpacerSpecie = savedPlan.FeatureSpacerSpecie,
+                        FeatureSelection = savedPlan.FeatureSelection,
+                        FeatureLinked = savedPlan.FeatureLinked,
+                        AltSpecies1 = savedPlan.AltSpecies1,
+                        AltSpecies2 = savedPlan.AltSpecies2,
+                        BaseThickness = savedPlan.BaseThickness,
+                        RepeatPaintsTornado = savedPlan.RepeatPaintsTornado,
+                        DefSegments = savedPlan.DefSegments,
+                        DefThickness = savedPlan.DefThickness,
+                        WallWidth = savedPlan.WallWidth,
+                        DefSpecies = savedPlan.DefSpecies,
+                        DefGap = savedPlan.DefGap,
+                        DefRepeatingUnits = savedPlan.DefRepeatingUnits,
+                        DefRepeatingUnitsTornado = savedPlan.DefRepeatingUnitsTornado,
+                        DefRowType = savedPlan.DefRowType
 
                     };
                     // The reader must be closed before File.CreateText opens the same path for
@@ -246,7 +246,7 @@ namespace ixrano.UserControls
                     using (StreamWriter file = File.CreateText(filename))
                     {
                         JsonSerializer serializer = new JsonSerializer();
-                        serializer.Serialize(file, recptsdata);
+                        serializer.Serialize(file, updatedPlan);
                     }
                 }
             }
@@ -269,7 +269,7 @@ namespace ixrano.UserControls
                 if (!string.IsNullOrEmpty(radbutton.Tag.ToString()))
                 {
                     string RelativeFilePath = @"\Images\JsonPlan\" + radbutton.CommandParameter.ToString().Replace(" ", "") + ".json";
-                    string fullpath = GetLocationPath.LocationPath + @RelativeFilePath;
+                    string fullpath = GetLocationPath.LocationPath + RelativeFilePath;
                     // Only the plan's JSON file is removed. If it is already gone, no error is
                     // raised and the grid is simply rebound.
                     if (File.Exists(fullpath))
@@ -286,8 +286,8 @@ namespace ixrano.UserControls
             // Appends one file name per line, and File.AppendAllText creates DeleteProcess.txt if
             // it does not exist.
             string filepath = GetLocationPath.LocationPath + "/images/DeleteProcess.txt";
-            string files = fileName + Environment.NewLine;
-            File.AppendAllText(filepath, files);
+            string line = fileName + Environment.NewLine;
+            File.AppendAllText(filepath, line);
         }
 
         /// <summary>
@@ -306,107 +306,107 @@ namespace ixrano.UserControls
                     // throws otherwise.
                     MainForm mainForm = (MainForm)Window.GetWindow(this);
                     string json = r.ReadToEnd();
-                    NewPlan recpoints = JsonConvert.DeserializeObject<NewPlan>(json);
+                    NewPlan savedPlan = JsonConvert.DeserializeObject<NewPlan>(json);
 
                     //open plan category 
-                    if (recpoints.Plan[0].CategoryId != null)
+                    if (savedPlan.Plan[0].CategoryId != null)
                     {
                         // CategoryId is nullable, and a null value leaves OpenPlanCategory as it
                         // was.
-                        g.OpenPlanCategory = Convert.ToInt32(recpoints.Plan[0].CategoryId);
+                        g.OpenPlanCategory = Convert.ToInt32(savedPlan.Plan[0].CategoryId);
                     }
-                    g.OpenPlanDescription = recpoints.Plan[0].PlanName;
-                    if (recpoints.PaintedSegments != null)
+                    g.OpenPlanDescription = savedPlan.Plan[0].PlanName;
+                    if (savedPlan.PaintedSegments != null)
                     {
-                        g.PaintedSegments = recpoints.PaintedSegments;
+                        g.PaintedSegments = savedPlan.PaintedSegments;
                     }
                     // Undo belongs to the design that was open, as Reset All clears it.
                     g.UndoList = null;
-                    if (recpoints.Rows != null)
+                    if (savedPlan.Rows != null)
                     {
-                        g.Rows = recpoints.Rows;
+                        g.Rows = savedPlan.Rows;
                     }
-                    if (recpoints.TopRows != null)
+                    if (savedPlan.TopRows != null)
                     {
-                        g.TopRows = recpoints.TopRows;
+                        g.TopRows = savedPlan.TopRows;
                     }
-                    if (recpoints.BaseRows != null)
+                    if (savedPlan.BaseRows != null)
                     {
-                        g.BaseRows = recpoints.BaseRows;
+                        g.BaseRows = savedPlan.BaseRows;
                     }
-                    if (recpoints.FeatureRows != null)
+                    if (savedPlan.FeatureRows != null)
                     {
-                        g.FeatureRows = recpoints.FeatureRows;
+                        g.FeatureRows = savedPlan.FeatureRows;
                     }
-                    if (recpoints.TornadoSegments != null)
+                    if (savedPlan.TornadoSegments != null)
                     {
-                        g.TornadoSegments = recpoints.TornadoSegments;
+                        g.TornadoSegments = savedPlan.TornadoSegments;
                     }
-                    g.RepeatPaintsTornado = recpoints.RepeatPaintsTornado;
-                    if (recpoints.Palette != null)
+                    g.RepeatPaintsTornado = savedPlan.RepeatPaintsTornado;
+                    if (savedPlan.Palette != null)
                     {
-                        g.CurrentPalette[0] = recpoints.Palette.Specie0;
-                        g.CurrentPalette[1] = recpoints.Palette.Specie1;
-                        g.CurrentPalette[2] = recpoints.Palette.Specie2;
-                        g.CurrentPalette[3] = recpoints.Palette.Specie3;
-                        g.CurrentPalette[4] = recpoints.Palette.Specie4;
-                        g.CurrentPalette[5] = recpoints.Palette.Specie5;
-                        g.CurrentPalette[6] = recpoints.Palette.Specie6;
-                        g.CurrentPalette[7] = recpoints.Palette.Specie7;
-                        g.CurrentPalette[8] = recpoints.Palette.Specie8;
-                        g.CurrentPalette[9] = recpoints.Palette.Specie9;
+                        g.CurrentPalette[0] = savedPlan.Palette.Specie0;
+                        g.CurrentPalette[1] = savedPlan.Palette.Specie1;
+                        g.CurrentPalette[2] = savedPlan.Palette.Specie2;
+                        g.CurrentPalette[3] = savedPlan.Palette.Specie3;
+                        g.CurrentPalette[4] = savedPlan.Palette.Specie4;
+                        g.CurrentPalette[5] = savedPlan.Palette.Specie5;
+                        g.CurrentPalette[6] = savedPlan.Palette.Specie6;
+                        g.CurrentPalette[7] = savedPlan.Palette.Specie7;
+                        g.CurrentPalette[8] = savedPlan.Palette.Specie8;
+                        g.CurrentPalette[9] = savedPlan.Palette.Specie9;
                         
                         // The new palette id is one more than the PaletteId of the last palette in
                         // g.Palettes, or 1 when the list is empty. For example, a last id of 7
                         // gives 8.
-                        int paletteIdValue;
+                        int lastPaletteId;
                         if (g.Palettes.Count < 1)
                         {
-                            paletteIdValue = 0;
+                            lastPaletteId = 0;
                         }
                         else
                         {
-                            paletteIdValue = g.Palettes[g.Palettes.Count - 1].PaletteId;
+                            lastPaletteId = g.Palettes[g.Palettes.Count - 1].PaletteId;
                         }
                         
 
-                        DataAccess.Entity.Palette viewModel = new DataAccess.Entity.Palette();
-                        viewModel.Name = "Saved Plan";
-                        viewModel.PaletteId = paletteIdValue + 1;
-                        viewModel.Specie0 = recpoints.Palette.Specie0;
-                        viewModel.Specie1 = recpoints.Palette.Specie1;
-                        viewModel.Specie2 = recpoints.Palette.Specie2;
-                        viewModel.Specie3 = recpoints.Palette.Specie3;
-                        viewModel.Specie4 = recpoints.Palette.Specie4;
-                        viewModel.Specie5 = recpoints.Palette.Specie5;
-                        viewModel.Specie6 = recpoints.Palette.Specie6;
-                        viewModel.Specie7 = recpoints.Palette.Specie7;
-                        viewModel.Specie8 = recpoints.Palette.Specie8;
-                        viewModel.Specie9 = recpoints.Palette.Specie9;
-                        viewModel.IsActive = true;
-                        viewModel.LastModifiedDate = DateTime.Now;
+                        DataAccess.Entity.Palette palette = new DataAccess.Entity.Palette();
+                        palette.Name = "Saved Plan";
+                        palette.PaletteId = lastPaletteId + 1;
+                        palette.Specie0 = savedPlan.Palette.Specie0;
+                        palette.Specie1 = savedPlan.Palette.Specie1;
+                        palette.Specie2 = savedPlan.Palette.Specie2;
+                        palette.Specie3 = savedPlan.Palette.Specie3;
+                        palette.Specie4 = savedPlan.Palette.Specie4;
+                        palette.Specie5 = savedPlan.Palette.Specie5;
+                        palette.Specie6 = savedPlan.Palette.Specie6;
+                        palette.Specie7 = savedPlan.Palette.Specie7;
+                        palette.Specie8 = savedPlan.Palette.Specie8;
+                        palette.Specie9 = savedPlan.Palette.Specie9;
+                        palette.IsActive = true;
+                        palette.LastModifiedDate = DateTime.Now;
                         DataAccess.Entity.Palette NewPalette = new DataAccess.Entity.Palette
                         {
-                            PaletteId = viewModel.PaletteId,
-                            Name = viewModel.Name,
-                            Specie0 = viewModel.Specie0,
-                            Specie1 = viewModel.Specie1,
-                            Specie2 = viewModel.Specie2,
-                            Specie3 = viewModel.Specie3,
-                            Specie4 = viewModel.Specie4,
-                            Specie5 = viewModel.Specie5,
-                            Specie6 = viewModel.Specie6,
-                            Specie7 = viewModel.Specie7,
-                            Specie8 = viewModel.Specie8,
-                            Specie9 = viewModel.Specie9,
+                            PaletteId = palette.PaletteId,
+                            Name = palette.Name,
+                            Specie0 = palette.Specie0,
+                            Specie1 = palette.Specie1,
+                            Specie2 = palette.Specie2,
+                            Specie3 = palette.Specie3,
+                            Specie4 = palette.Specie4,
+                            Specie5 = palette.Specie5,
+                            Specie6 = palette.Specie6,
+                            Specie7 = palette.Specie7,
+                            Specie8 = palette.Specie8,
+                            Specie9 = palette.Specie9,
                             IsActive = true,
                             LastModifiedDate = DateTime.Now,
                         };
                         // The palette is always written to \Images\JsonPalette\SavedPlan.json, the
                         // name with its space removed, so each opened plan overwrites the previous
                         // one.
-                        string RelativeFilePath = @"\Images\JsonPalette\" + viewModel.Name.ToString().Replace(" ", "") + ".json";
-                        string fullpath = GetLocationPath.LocationPath + @RelativeFilePath;
+                        string RelativeFilePath = @"\Images\JsonPalette\" + palette.Name.ToString().Replace(" ", "") + ".json";
+                        string fullpath = GetLocationPath.LocationPath + RelativeFilePath;
                         using (StreamWriter file = File.CreateText(fullpath))
                         {
                             JsonSerializer serializer = new JsonSerializer();
@@ -424,68 +424,68 @@ namespace ixrano.UserControls
                     }
                     // 1 means feature ring, 2 painted segment and 3 tornado. A value of 0 or any
                     // other value leaves the current bowl type and toggle buttons unchanged.
-                    if (recpoints.BowlType != 0)
+                    if (savedPlan.BowlType != 0)
                     {
-                        if (recpoints.BowlType == 1)
+                        if (savedPlan.BowlType == 1)
                         {
                             g.bowlType = g.BowlType.featurering;
                             mainForm.ucBowlActions.FeatureButton.IsChecked = true;
 
                         }
-                        if (recpoints.BowlType == 2)
+                        if (savedPlan.BowlType == 2)
                         {
                             g.bowlType = g.BowlType.paintedsegment;
                             mainForm.ucBowlActions.PaintButton.IsChecked = true;
 
                         }
-                        if (recpoints.BowlType == 3)
+                        if (savedPlan.BowlType == 3)
                         {
                             mainForm.ucBowlActions.TornadoButton.IsChecked = true;
                             g.bowlType = g.BowlType.tornado;
                         }
                     }
-                    g.TornadoSeg = recpoints.TornadoSeg;
-                    g.SpacerInch = recpoints.SpacerInch;
-                    g.SpacerTarget = recpoints.SpacerTarget;
-                    g.MoveUpDown = recpoints.MoveUpDown;
-                    g.SkillLevel = recpoints.SkillLevel;
-                    g.FeatureSpacerSpecie = recpoints.FeatureSpacerSpecie;
-                    g.FeatureSelection = recpoints.FeatureSelection;
-                    g.FeatureLinked = recpoints.FeatureLinked;
-                    g.FeatureThickness = recpoints.FeatureThickness;
-                    g.AltSpecies1 = recpoints.AltSpecies1;
-                    g.AltSpecies2 = recpoints.AltSpecies2;
-                    g.BaseThickness = recpoints.BaseThickness;
-                    g.DefSegments = recpoints.DefSegments;
-                    g.DefThickness = recpoints.DefThickness;
-                    g.WallWidth = recpoints.WallWidth;
-                    g.DefSpecies = recpoints.DefSpecies;
-                    g.DefGap = recpoints.DefGap;
-                    g.DefRepeatingUnits = recpoints.DefRepeatingUnits;
-                    g.DefRepeatingUnitsTornado = recpoints.DefRepeatingUnitsTornado;
-                    g.DefRowType = recpoints.DefRowType;
-                    g.InnerSegmentSpan = recpoints.InnerSegmentSpan;
-                    g.FeatureSegmentSpan = recpoints.FeatureSegmentSpan;
+                    g.TornadoSeg = savedPlan.TornadoSeg;
+                    g.SpacerInch = savedPlan.SpacerInch;
+                    g.SpacerTarget = savedPlan.SpacerTarget;
+                    g.MoveUpDown = savedPlan.MoveUpDown;
+                    g.SkillLevel = savedPlan.SkillLevel;
+                    g.FeatureSpacerSpecie = savedPlan.FeatureSpacerSpecie;
+                    g.FeatureSelection = savedPlan.FeatureSelection;
+                    g.FeatureLinked = savedPlan.FeatureLinked;
+                    g.FeatureThickness = savedPlan.FeatureThickness;
+                    g.AltSpecies1 = savedPlan.AltSpecies1;
+                    g.AltSpecies2 = savedPlan.AltSpecies2;
+                    g.BaseThickness = savedPlan.BaseThickness;
+                    g.DefSegments = savedPlan.DefSegments;
+                    g.DefThickness = savedPlan.DefThickness;
+                    g.WallWidth = savedPlan.WallWidth;
+                    g.DefSpecies = savedPlan.DefSpecies;
+                    g.DefGap = savedPlan.DefGap;
+                    g.DefRepeatingUnits = savedPlan.DefRepeatingUnits;
+                    g.DefRepeatingUnitsTornado = savedPlan.DefRepeatingUnitsTornado;
+                    g.DefRowType = savedPlan.DefRowType;
+                    g.InnerSegmentSpan = savedPlan.InnerSegmentSpan;
+                    g.FeatureSegmentSpan = savedPlan.FeatureSegmentSpan;
                     // A zero here is treated as not stored, so the current value is kept.
-                    if (recpoints.InnerThicknessUpDown != 0)
+                    if (savedPlan.InnerThicknessUpDown != 0)
                     {
-                        g.InnerThicknessUpDown = recpoints.InnerThicknessUpDown;
+                        g.InnerThicknessUpDown = savedPlan.InnerThicknessUpDown;
                     }
-                    if (recpoints.OuterThicknessUpDown != 0)
+                    if (savedPlan.OuterThicknessUpDown != 0)
                     {
-                        g.OuterThicknessUpDown = recpoints.OuterThicknessUpDown;
+                        g.OuterThicknessUpDown = savedPlan.OuterThicknessUpDown;
                     }
-                    if (recpoints.InnerThicknessUpDownMetric != 0)
+                    if (savedPlan.InnerThicknessUpDownMetric != 0)
                     {
-                        g.InnerThicknessUpDownMetric = recpoints.InnerThicknessUpDownMetric;
+                        g.InnerThicknessUpDownMetric = savedPlan.InnerThicknessUpDownMetric;
                     }
-                    if (recpoints.OuterThicknessUpDownMetric != 0)
+                    if (savedPlan.OuterThicknessUpDownMetric != 0)
                     {
-                        g.OuterThicknessUpDownMetric = recpoints.OuterThicknessUpDownMetric;
+                        g.OuterThicknessUpDownMetric = savedPlan.OuterThicknessUpDownMetric;
                     }
                     // The accent species are 0-based palette indexes, so 0 is species 1.
-                    g.InnerSpecieTextBox = recpoints.InnerSpecieTextBox;
-                    g.OuterSpecieTextBox = recpoints.OuterSpecieTextBox;
+                    g.InnerSpecieTextBox = savedPlan.InnerSpecieTextBox;
+                    g.OuterSpecieTextBox = savedPlan.OuterSpecieTextBox;
                     // The action panel shows g in both unit sets once g is filled. Its handlers are
                     // off meanwhile, so that none writes a box or a table default back into g; the
                     // spacer's flag is set as its handler sets it.
@@ -501,25 +501,25 @@ namespace ixrano.UserControls
                     // VesselHeight is taken from Profile[0] only when the plan has profile points.
                     // Otherwise the previous height stays. Either is shown in the height box of the
                     // current units, the one its handler reads.
-                    if (recpoints.ProfilePoint.Count > 0)
+                    if (savedPlan.ProfilePoint.Count > 0)
                     {
-                        g.VesselHeight = Convert.ToDouble(recpoints.Profile[0].Height);
+                        g.VesselHeight = savedPlan.Profile[0].Height;
                     }
                     mainForm.ucWallProfile.ucGridWithRuler.RefreshAdorner();
                     mainForm.ShowHeight();
-                    foreach (ProfilePoint profilepoint in recpoints.ProfilePoint)
+                    foreach (ProfilePoint profilepoint in savedPlan.ProfilePoint)
                     {
                         // Points with IsMetric true are passed through FromInch (× 25.4). Other
                         // points are added as stored.
                         if (profilepoint.IsMetric == false)
                         {
-                            LatheSection profilSection = new LatheSection(profilepoint.Offset, profilepoint.Radius, false);
-                            g.ProfilePoints.Add(profilSection);
+                            LatheSection section = new LatheSection(profilepoint.Offset, profilepoint.Radius, false);
+                            g.ProfilePoints.Add(section);
                         }
                         else
                         {
-                            LatheSection profilSection = new LatheSection(FromInch(Convert.ToDouble(profilepoint.Offset)), FromInch(Convert.ToDouble(profilepoint.Radius)), false);
-                            g.ProfilePoints.Add(profilSection);
+                            LatheSection section = new LatheSection(FromInch(profilepoint.Offset), FromInch(profilepoint.Radius), false);
+                            g.ProfilePoints.Add(section);
                         }
                     }
 
@@ -556,10 +556,10 @@ namespace ixrano.UserControls
                     }
                     LoadJson(fullpath);
                 }
-                MainForm mydl = (MainForm)Window.GetWindow(this);
-                mydl.ucWallProfile.DrawProfileUsingDatabasePoints();
-                mydl.ucCutawayView.DrawCutaway();
-                mydl.RadTabControlMain.SelectedIndex = 0;
+                MainForm mainForm = (MainForm)Window.GetWindow(this);
+                mainForm.ucWallProfile.DrawProfileUsingDatabasePoints();
+                mainForm.ucCutawayView.DrawCutaway();
+                mainForm.RadTabControlMain.SelectedIndex = 0;
                 // These flags mark that a plan, not a profile, is open. OpenPlanFileName holds the
                 // space-stripped name without folder or extension.
                 g.flagIsOpenPlan = true;
@@ -578,7 +578,7 @@ namespace ixrano.UserControls
             PlanViewModel planViewModel = (PlanViewModel)RadGridViewPlan.SelectedItems[0];
             // Spaces are removed, as the plan's file name is built when it is opened or rated.
             string fullpath = GetLocationPath.LocationPath + @"\Images\JsonPlan\" + planViewModel.SavedFileName.Replace(" ", "") + ".json";
-            planFileNameUpdated = fullpath;
+            selectedPlanPath = fullpath;
         }
 
         /// <summary>
@@ -587,12 +587,12 @@ namespace ixrano.UserControls
         /// </summary>
         private void BindCategory()
         {
-            List<Category> myCategory = ixrano.Common.Helper.GetAllCategories();
-            Category obj = new Category();
-            obj.CategoryId = 0;
-            obj.CategoryName = "All Category";
-            myCategory.Insert(0, obj);
-            RadComboBoxCategory.ItemsSource = myCategory;
+            List<Category> categories = ixrano.Common.Helper.GetAllCategories();
+            Category allCategory = new Category();
+            allCategory.CategoryId = 0;
+            allCategory.CategoryName = "All Category";
+            categories.Insert(0, allCategory);
+            RadComboBoxCategory.ItemsSource = categories;
         }
         private void RadComboBoxCategory_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {

@@ -46,14 +46,14 @@ namespace ixrano.UserControls
 
         private void BindCategory()
         {
-            List<Category> category = Helper.GetAllCategories();
-            Category entity = new Category();
-            entity.CategoryId = 0;
-            entity.CategoryName = "All Category";
+            List<Category> categories = Helper.GetAllCategories();
+            Category allCategory = new Category();
+            allCategory.CategoryId = 0;
+            allCategory.CategoryName = "All Category";
             // The "All Category" entry with id 0 always sits at index 0, ahead of the stored
             // categories.
-            category.Insert(0, entity);
-            RadComboBoxCategory.ItemsSource = category;
+            categories.Insert(0, allCategory);
+            RadComboBoxCategory.ItemsSource = categories;
         }
 
         private void RadComboBoxCategory_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -159,14 +159,14 @@ namespace ixrano.UserControls
             {
                 using (StreamReader sr = new StreamReader(filename))
                 {
-                    NewProfile deserializedProduct = JsonConvert.DeserializeObject<NewProfile>(sr.ReadToEnd());
+                    NewProfile savedProfile = JsonConvert.DeserializeObject<NewProfile>(sr.ReadToEnd());
 
                     List<Profile> profileList = new List<Profile>();
                     Profile profileDetails = new Profile();
-                    profileDetails.ProfileId = deserializedProduct.Profile[0].ProfileId;
-                    profileDetails.ProfileName = deserializedProduct.Profile[0].ProfileName;
-                    profileDetails.ProfileImagePath = deserializedProduct.Profile[0].ProfileImagePath;
-                    profileDetails.Height = deserializedProduct.Profile[0].Height;
+                    profileDetails.ProfileId = savedProfile.Profile[0].ProfileId;
+                    profileDetails.ProfileName = savedProfile.Profile[0].ProfileName;
+                    profileDetails.ProfileImagePath = savedProfile.Profile[0].ProfileImagePath;
+                    profileDetails.Height = savedProfile.Profile[0].Height;
                     profileDetails.ProfileRating = 0;
                     if (type == "Rating")
                     {
@@ -174,7 +174,7 @@ namespace ixrano.UserControls
                     }
                     else
                     {
-                        profileDetails.ProfileRating = deserializedProduct.Profile[0].ProfileRating;
+                        profileDetails.ProfileRating = savedProfile.Profile[0].ProfileRating;
                     }
                     if (type == "Category")
                     {
@@ -182,18 +182,18 @@ namespace ixrano.UserControls
                     }
                     else
                     {
-                        profileDetails.CategoryId = deserializedProduct.Profile[0].CategoryId;
+                        profileDetails.CategoryId = savedProfile.Profile[0].CategoryId;
                     }
 
                     profileDetails.IsActive = true;
                     profileDetails.LastModifiedDate = DateTime.Now;
-                    profileDetails.SavedFileName = deserializedProduct.Profile[0].SavedFileName;
+                    profileDetails.SavedFileName = savedProfile.Profile[0].SavedFileName;
                     profileList.Add(profileDetails);
 
-                    NewProfile np = new NewProfile
+                    NewProfile updatedProfile = new NewProfile
                     {
                         Profile = profileList,
-                        ProfilePoint = deserializedProduct.ProfilePoint
+                        ProfilePoint = savedProfile.ProfilePoint
                     };
                     // The reader must release the file before File.CreateText truncates it, or
                     // opening it for writing would fail while it is still held for reading.
@@ -201,7 +201,7 @@ namespace ixrano.UserControls
                     using (StreamWriter writer = File.CreateText(filename))
                     {
                         JsonSerializer serializer = new JsonSerializer();
-                        serializer.Serialize(writer, np);
+                        serializer.Serialize(writer, updatedProfile);
                     }
                 }
             }
@@ -216,17 +216,17 @@ namespace ixrano.UserControls
             {
                 using (StreamReader sr = new StreamReader(filename))
                 {
-                    NewProfile deserializedProduct = JsonConvert.DeserializeObject<NewProfile>(sr.ReadToEnd());
+                    NewProfile savedProfile = JsonConvert.DeserializeObject<NewProfile>(sr.ReadToEnd());
                     // A null category keeps the previous OpenProfileCategory. A null name likewise
                     // keeps the previous description.
-                    if (deserializedProduct.Profile[0].CategoryId != null)
+                    if (savedProfile.Profile[0].CategoryId != null)
                     {
-                        g.OpenProfileCategory = Convert.ToInt32(deserializedProduct.Profile[0].CategoryId);
+                        g.OpenProfileCategory = Convert.ToInt32(savedProfile.Profile[0].CategoryId);
                     }
 
-                    if (deserializedProduct.Profile[0].ProfileName != null)
+                    if (savedProfile.Profile[0].ProfileName != null)
                     {
-                        g.OpenProfileDescription = deserializedProduct.Profile[0].ProfileName;
+                        g.OpenProfileDescription = savedProfile.Profile[0].ProfileName;
                     }
 
 
@@ -236,28 +236,28 @@ namespace ixrano.UserControls
                     g.ProfilePoints = new List<Ab3d.Meshes.LatheSection>();
                     // With no points, VesselHeight keeps its previous value. Either is shown in the
                     // height box of the current units, the one its handler reads.
-                    if (deserializedProduct.ProfilePoint.Count > 0)
+                    if (savedProfile.ProfilePoint.Count > 0)
                     {
-                        g.VesselHeight = Convert.ToDouble(deserializedProduct.Profile[0].Height);
+                        g.VesselHeight = savedProfile.Profile[0].Height;
                     }
 
                     MainForm mainForm = (MainForm)Window.GetWindow(this);
                     mainForm.ucWallProfile.ucGridWithRuler.RefreshAdorner();
                     mainForm.ShowHeight();
 
-                    foreach (var point in deserializedProduct.ProfilePoint)
+                    foreach (var point in savedProfile.ProfilePoint)
                     {
                         if (point.IsMetric == false)
                         {
-                            Ab3d.Meshes.LatheSection profilepoint = new Ab3d.Meshes.LatheSection(point.Offset, point.Radius, false);
-                            g.ProfilePoints.Add(profilepoint);
+                            Ab3d.Meshes.LatheSection section = new Ab3d.Meshes.LatheSection(point.Offset, point.Radius, false);
+                            g.ProfilePoints.Add(section);
                         }
                         else
                         {
                             // Points flagged IsMetric have offset and radius multiplied by 25.4,
                             // so 2 becomes 50.8. Other points are used unchanged.
-                            Ab3d.Meshes.LatheSection profilepoint = new Ab3d.Meshes.LatheSection(FromInch(Convert.ToDouble(point.Offset)), FromInch(Convert.ToDouble(point.Radius)), false);
-                            g.ProfilePoints.Add(profilepoint);
+                            Ab3d.Meshes.LatheSection section = new Ab3d.Meshes.LatheSection(FromInch(point.Offset), FromInch(point.Radius), false);
+                            g.ProfilePoints.Add(section);
                         }
                     }
                 }
@@ -277,10 +277,10 @@ namespace ixrano.UserControls
                 g.ProfilePoints.Clear();
                 g.ProfilePoints = new List<Ab3d.Meshes.LatheSection>();
                 LoadJsonProfile(OpenFilePath);
-                MainForm mv = (MainForm)Window.GetWindow(this);
-                mv.ucWallProfile.DrawProfileUsingDatabasePoints();
-                mv.ucCutawayView.DrawCutaway();
-                mv.RadTabControlMain.SelectedIndex = 0;
+                MainForm mainForm = (MainForm)Window.GetWindow(this);
+                mainForm.ucWallProfile.DrawProfileUsingDatabasePoints();
+                mainForm.ucCutawayView.DrawCutaway();
+                mainForm.RadTabControlMain.SelectedIndex = 0;
                 // These flags change only after drawing, so the draw calls see their earlier
                 // values.
                 g.flagIsOpenProfile = true;

@@ -97,12 +97,12 @@ namespace ixrano.UserControls
             if (result == MessageBoxResult.Yes)
             {
 
-                Telerik.Windows.Controls.RadButton RadButton = (Telerik.Windows.Controls.RadButton)sender;
+                Telerik.Windows.Controls.RadButton radButton = (Telerik.Windows.Controls.RadButton)sender;
                 // Tag is the full path. The file is only queued for deletion, not removed, and the
                 // list is not rebound.
-                if (!string.IsNullOrEmpty(RadButton.Tag.ToString()))
+                if (!string.IsNullOrEmpty(radButton.Tag.ToString()))
                 {
-                    string fileName = RadButton.Tag.ToString();
+                    string fileName = radButton.Tag.ToString();
                     if (File.Exists(fileName))
                     {
                         UpdateListForFilesDelete(fileName);
