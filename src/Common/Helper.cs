@@ -155,15 +155,14 @@ namespace ixrano.Common
             Directory.SetCurrentDirectory(Context.GetDocumentFolderPath.LocationPath);
             string[] filePaths = Directory.GetFiles("Species", "*.*");
 
-            foreach (string i in filePaths)
+            foreach (string path in filePaths)
             {
-                Specie specie = new Specie();
                 // EndsWith is case-sensitive here, so a file ending in ".JPG" is skipped.
-                if (i.EndsWith(".jpg") || (i.EndsWith(".bmp")) || (i.EndsWith(".gif")) || (i.EndsWith(".png")))
+                if (path.EndsWith(".jpg") || (path.EndsWith(".bmp")) || (path.EndsWith(".gif")) || (path.EndsWith(".png")))
                 {
                     // GetFiles returns "Species\name.jpg". Cutting 8 characters, "Species" plus
                     // the separator, leaves "name.jpg".
-                    string filename = i.Substring(8);
+                    string filename = path.Substring(8);
                     using Image image = new Bitmap($"{Context.GetDocumentFolderPath.LocationPath}\\Species\\" + filename);
                     // Every picture is stored as JPEG bytes, whatever its source format.
                     g.Species.Add(new Specie() { Filename = filename, Image = ImageToByte(image, ImageFormat.Jpeg) });
@@ -175,29 +174,27 @@ namespace ixrano.Common
         /// </summary>
         public static List<string> GetAllPlansImages()
         {
-            List<string> lstPlans = new List<string>();
-            var filePath = Context.GetLocationPath.LocationPath;
+            List<string> lstPlanImagePaths = new List<string>();
             Directory.SetCurrentDirectory(Context.GetLocationPath.LocationPath);
             string[] filePaths = Directory.GetFiles("Images/JsonPlan", "*.*");
 
-            foreach (string i in filePaths)
+            foreach (string path in filePaths)
             {
-                Plan plan = new Plan();
-                if (i.EndsWith(".json") && File.Exists(i))
+                if (path.EndsWith(".json") && File.Exists(path))
                 {
-                    using (StreamReader r = new StreamReader(i))
+                    using (StreamReader r = new StreamReader(path))
                     {     
                         var plans = JsonConvert.DeserializeObject<NewPlan>(r.ReadToEnd());
                         // Only the first entry of each file's Plan list is taken, and a file
                         // without a Plan list is skipped.
                         if (plans.Plan != null)
                         {
-                            lstPlans.Add((plans).Plan[0].PlanImagePath);
+                            lstPlanImagePaths.Add(plans.Plan[0].PlanImagePath);
                         }
                     }
                 }
             }
-            return lstPlans;
+            return lstPlanImagePaths;
         }
         /// <summary>
         /// Reads every plan file, then filters by category and rating and attaches category names.
@@ -210,12 +207,11 @@ namespace ixrano.Common
             Directory.SetCurrentDirectory(Context.GetLocationPath.LocationPath);
             string[] filePaths = Directory.GetFiles("Images/JsonPlan", "*.*");
 
-            foreach (string i in filePaths)
+            foreach (string path in filePaths)
             {
-                Plan plan = new Plan();
-                if (i.EndsWith(".json") && File.Exists(i))
+                if (path.EndsWith(".json") && File.Exists(path))
                 {
-                    using (StreamReader r = new StreamReader(i))
+                    using (StreamReader r = new StreamReader(path))
                     {
                        var plans = JsonConvert.DeserializeObject<NewPlan>(r.ReadToEnd());                     
                                         
@@ -230,12 +226,12 @@ namespace ixrano.Common
                             // The reader is closed first because File.Delete fails while this
                             // stream still holds the file open.
                             r.Close();
-                            // i is relative, for example "Images/JsonPlan\x.json", so it is joined
+                            // path is relative, for example "Images/JsonPlan\x.json", so it is joined
                             // onto LocationPath to name the file to delete.
-                            var folderPath = Context.GetLocationPath.LocationPath + "//" + i;
-                            if (File.Exists(folderPath))
+                            var fullPath = Context.GetLocationPath.LocationPath + "//" + path;
+                            if (File.Exists(fullPath))
                             {
-                                File.Delete(folderPath);
+                                File.Delete(fullPath);
                             }
                             continue;
                         }
@@ -243,8 +239,7 @@ namespace ixrano.Common
                     }
                 }
             }
-            List<Category> lstCategory = new List<Category>();
-            lstCategory = GetAllCategories();
+            List<Category> lstCategory = GetAllCategories();
 
             // categoryId 0 and rating 0 each mean "no filter". Any other combination, including
             // negative values, falls through to the unfiltered branch.
@@ -351,16 +346,14 @@ namespace ixrano.Common
         public static List<Palette> GetAllPalettes()
         {
             List<Palette> lstPalette = new List<Palette>();
-            var filePath = Context.GetLocationPath.LocationPath;
             Directory.SetCurrentDirectory(Context.GetLocationPath.LocationPath);
             string[] filePaths = Directory.GetFiles("Images/JsonPalette", "*.*");
 
-            foreach (string i in filePaths)
+            foreach (string path in filePaths)
             {
-                Plan plan = new Plan();
-                if (i.EndsWith(".json") && File.Exists(i))
+                if (path.EndsWith(".json") && File.Exists(path))
                 {
-                    using (StreamReader r = new StreamReader(i))
+                    using (StreamReader r = new StreamReader(path))
                     {
                         var palette = JsonConvert.DeserializeObject<Palette>(r.ReadToEnd());
                         if (palette != null)
@@ -408,25 +401,23 @@ namespace ixrano.Common
         //profile
         public static List<string> GetAllProfilesImages()
         {
-            List<string> lstProfile = new List<string>();
-            var filePath = Context.GetLocationPath.LocationPath;
+            List<string> lstProfileImagePaths = new List<string>();
             Directory.SetCurrentDirectory(Context.GetLocationPath.LocationPath);
             string[] filePaths = Directory.GetFiles("Images/JsonProfile", "*.*");
 
-            foreach (string i in filePaths)
+            foreach (string path in filePaths)
             {
-                Plan plan = new Plan();
-                if (i.EndsWith(".json") && File.Exists(i))
+                if (path.EndsWith(".json") && File.Exists(path))
                 {
-                    using (StreamReader r = new StreamReader(i))
+                    using (StreamReader r = new StreamReader(path))
                     {
                         var profile = JsonConvert.DeserializeObject<NewProfile>(r.ReadToEnd());
                         // Only the first profile in each file is read.
-                        lstProfile.Add((profile).Profile[0].ProfileImagePath.ToString());
+                        lstProfileImagePaths.Add(profile.Profile[0].ProfileImagePath.ToString());
                     }
                 }
             }
-            return lstProfile;
+            return lstProfileImagePaths;
         }
         /// <summary>
         /// Reads every profile file, then filters by category and rating with the same rules as
@@ -439,12 +430,11 @@ namespace ixrano.Common
             Directory.SetCurrentDirectory(Context.GetLocationPath.LocationPath);
             string[] filePaths = Directory.GetFiles("Images/JsonProfile", "*.*");
 
-            foreach (string i in filePaths)
+            foreach (string path in filePaths)
             {
-                Plan plan = new Plan();
-                if (i.EndsWith(".json") && File.Exists(i))
+                if (path.EndsWith(".json") && File.Exists(path))
                 {
-                    using (StreamReader r = new StreamReader(i))
+                    using (StreamReader r = new StreamReader(path))
                     {
                         var profile = JsonConvert.DeserializeObject<NewProfile>(r.ReadToEnd());
                         // Only the first profile in each file is read, before any filtering.
@@ -453,8 +443,7 @@ namespace ixrano.Common
                 }
             }
 
-            List<Category> lstCategory = new List<Category>();
-            lstCategory = GetAllCategories();
+            List<Category> lstCategory = GetAllCategories();
 
             if (categoryId > 0 && rating == 0)
             {
@@ -544,19 +533,17 @@ namespace ixrano.Common
         public static List<Category> GetAllCategories()
         {
             List<Category> lstCategory = new List<Category>();
-            var filePath = Context.GetLocationPath.LocationPath;
             Directory.SetCurrentDirectory(Context.GetLocationPath.LocationPath);
             string[] filePaths = Directory.GetFiles("Images/JsonCategory", "*.*");
 
-            foreach (string i in filePaths)
+            foreach (string path in filePaths)
             {
-                Category category = new Category();
-                if (i.EndsWith(".json") && File.Exists(i))
+                if (path.EndsWith(".json") && File.Exists(path))
                 {
-                    using (StreamReader r = new StreamReader(i))
+                    using (StreamReader r = new StreamReader(path))
                     {
-                        var categories = JsonConvert.DeserializeObject<Category>(r.ReadToEnd());
-                        lstCategory.Add(categories);
+                        var category = JsonConvert.DeserializeObject<Category>(r.ReadToEnd());
+                        lstCategory.Add(category);
                     }
                 }
             }
@@ -567,19 +554,17 @@ namespace ixrano.Common
         public static Category GetMaxCategory()
         {
             List<Category> lstCategory = new List<Category>();
-            var filePath = Context.GetLocationPath.LocationPath;
             Directory.SetCurrentDirectory(Context.GetLocationPath.LocationPath);
             string[] filePaths = Directory.GetFiles("Images/JsonCategory", "*.*");
 
-            foreach (string i in filePaths)
+            foreach (string path in filePaths)
             {
-                Category category = new Category();
-                if (i.EndsWith(".json") && File.Exists(i))
+                if (path.EndsWith(".json") && File.Exists(path))
                 {
-                    using (StreamReader r = new StreamReader(i))
+                    using (StreamReader r = new StreamReader(path))
                     {
-                        var categories = JsonConvert.DeserializeObject<Category>(r.ReadToEnd());
-                        lstCategory.Add(categories);
+                        var category = JsonConvert.DeserializeObject<Category>(r.ReadToEnd());
+                        lstCategory.Add(category);
                     }
                 }
             }
@@ -592,16 +577,14 @@ namespace ixrano.Common
         public static Profile GetMaxProfile()
         {
             List<Profile> lstProfile = new List<Profile>();
-            var filePath = Context.GetLocationPath.LocationPath;
             Directory.SetCurrentDirectory(Context.GetLocationPath.LocationPath);
             string[] filePaths = Directory.GetFiles("Images/JsonProfile", "*.*");
 
-            foreach (string i in filePaths)
+            foreach (string path in filePaths)
             {
-                Plan plan = new Plan();
-                if (i.EndsWith(".json") && File.Exists(i))
+                if (path.EndsWith(".json") && File.Exists(path))
                 {
-                    using (StreamReader r = new StreamReader(i))
+                    using (StreamReader r = new StreamReader(path))
                     {
                         var profile = JsonConvert.DeserializeObject<NewProfile>(r.ReadToEnd());
                         lstProfile.Add((profile).Profile[0]);
@@ -617,16 +600,14 @@ namespace ixrano.Common
         public static Profile GetProfileByProfileName(string profileName)
         {
             List<Profile> lstProfile = new List<Profile>();
-            var filePath = Context.GetLocationPath.LocationPath;
             Directory.SetCurrentDirectory(Context.GetLocationPath.LocationPath);
             string[] filePaths = Directory.GetFiles("Images/JsonProfile", "*.*");
 
-            foreach (string i in filePaths)
+            foreach (string path in filePaths)
             {
-                Plan plan = new Plan();
-                if (i.EndsWith(".json") && File.Exists(i))
+                if (path.EndsWith(".json") && File.Exists(path))
                 {
-                    using (StreamReader r = new StreamReader(i))
+                    using (StreamReader r = new StreamReader(path))
                     {
                         var profile = JsonConvert.DeserializeObject<NewProfile>(r.ReadToEnd());
                         lstProfile.Add((profile).Profile[0]);
@@ -643,16 +624,14 @@ namespace ixrano.Common
         public static Profile GetProfileByProfileId(string profileId)
         {
             List<Profile> lstProfile = new List<Profile>();
-            var filePath = Context.GetLocationPath.LocationPath;
             Directory.SetCurrentDirectory(Context.GetLocationPath.LocationPath);
             string[] filePaths = Directory.GetFiles("Images/JsonProfile", "*.*");
 
-            foreach (string i in filePaths)
+            foreach (string path in filePaths)
             {
-                Plan plan = new Plan();
-                if (i.EndsWith(".json") && File.Exists(i))
+                if (path.EndsWith(".json") && File.Exists(path))
                 {
-                    using (StreamReader r = new StreamReader(i))
+                    using (StreamReader r = new StreamReader(path))
                     {
                         var profile = JsonConvert.DeserializeObject<NewProfile>(r.ReadToEnd());
                         lstProfile.Add((profile).Profile[0]);
@@ -668,16 +647,14 @@ namespace ixrano.Common
         public static DataAccess.Entity.Plan GetMaxPlan()
         {
             List<Plan> lstPlans = new List<Plan>();
-            var filePath = Context.GetLocationPath.LocationPath;
             Directory.SetCurrentDirectory(Context.GetLocationPath.LocationPath);
             string[] filePaths = Directory.GetFiles("Images/JsonPlan", "*.*");
 
-            foreach (string i in filePaths)
+            foreach (string path in filePaths)
             {
-                Plan plan = new Plan();
-                if (i.EndsWith(".json") && File.Exists(i))
+                if (path.EndsWith(".json") && File.Exists(path))
                 {
-                    using (StreamReader r = new StreamReader(i))
+                    using (StreamReader r = new StreamReader(path))
                     {
                         var plans = JsonConvert.DeserializeObject<NewPlan>(r.ReadToEnd());
                         if (plans.Plan != null)
@@ -695,16 +672,14 @@ namespace ixrano.Common
         public static DataAccess.Entity.Plan GetPlanByPlanName(string planName)
         {
             List<Plan> lstPlans = new List<Plan>();
-            var filePath = Context.GetLocationPath.LocationPath;
             Directory.SetCurrentDirectory(Context.GetLocationPath.LocationPath);
             string[] filePaths = Directory.GetFiles("Images/JsonPlan", "*.*");
 
-            foreach (string i in filePaths)
+            foreach (string path in filePaths)
             {
-                Plan plan = new Plan();
-                if (i.EndsWith(".json") && File.Exists(i))
+                if (path.EndsWith(".json") && File.Exists(path))
                 {
-                    using (StreamReader r = new StreamReader(i))
+                    using (StreamReader r = new StreamReader(path))
                     {
                         var plans = JsonConvert.DeserializeObject<NewPlan>(r.ReadToEnd());
                         if (plans.Plan != null)
@@ -727,16 +702,14 @@ namespace ixrano.Common
             Directory.SetCurrentDirectory(Context.GetLocationPath.LocationPath);
             string[] filePaths = Directory.GetFiles("Images/PDF", "*.*");
             var details = new List<PDFFilePath>();
-            foreach (string i in filePaths)
+            foreach (string path in filePaths)
             {
-                Specie specie = new Specie();
-                if (i.EndsWith(".jpg") || (i.EndsWith(".bmp")) || (i.EndsWith(".gif")) || (i.EndsWith(".png")))
+                if (path.EndsWith(".jpg") || (path.EndsWith(".bmp")) || (path.EndsWith(".gif")) || (path.EndsWith(".png")))
                 {
                     // Cutting the 11 characters of "Images/PDF" plus its separator turns
                     // "Images/PDF\3.png" into "3.png", giving 3. A file name that is not an
                     // integer makes Convert.ToInt32 throw, which aborts the whole listing.
-                    var details1 = new PDFFilePath(Convert.ToInt32(Path.GetFileNameWithoutExtension(i.Substring(11))), i.ToString());
-                    details.Add(details1);
+                    details.Add(new PDFFilePath(Convert.ToInt32(Path.GetFileNameWithoutExtension(path.Substring(11))), path));
                 }
             }
             return details;
@@ -750,58 +723,52 @@ namespace ixrano.Common
             Directory.SetCurrentDirectory(Context.GetLocationPath.LocationPath);
             string[] filePaths = Directory.GetFiles("Images/PDF/UpdatedImages", "*.*");
             var details = new List<PDFFilePath>();
-            foreach (string i in filePaths)
+            foreach (string path in filePaths)
             {
-                Specie specie = new Specie();
-                if (i.EndsWith(".jpg") || (i.EndsWith(".bmp")) || (i.EndsWith(".gif")) || (i.EndsWith(".png")))
+                if (path.EndsWith(".jpg") || (path.EndsWith(".bmp")) || (path.EndsWith(".gif")) || (path.EndsWith(".png")))
                 {
                     // GetFiles returns paths like "Images/PDF/UpdatedImages\3.png". Cutting 11
                     // characters leaves "UpdatedImages\3.png", and GetFileNameWithoutExtension
                     // still yields "3" because it keeps only the last path part.
-                    var details1 = new PDFFilePath(Convert.ToInt32(Path.GetFileNameWithoutExtension(i.Substring(11))), i.ToString());
-                    details.Add(details1);
+                    details.Add(new PDFFilePath(Convert.ToInt32(Path.GetFileNameWithoutExtension(path.Substring(11))), path));
                 }
             }
             return details;
         }
 
-        public static List<Image> GetImagesForPDF(List<PDFFilePath> pdffilepath)
+        public static List<Image> GetImagesForPDF(List<PDFFilePath> pdfFilePaths)
         {
             var images = new List<Image>();
             // Pages are added in ascending Name order, not in the order the folder listing
             // returned them.
-            foreach (PDFFilePath i in pdffilepath.OrderBy(a => a.Name))
+            foreach (PDFFilePath page in pdfFilePaths.OrderBy(a => a.Name))
             {
-                Specie specie = new Specie();
-                if (i.ImagePath.EndsWith(".jpg") || (i.ImagePath.EndsWith(".bmp")) || (i.ImagePath.EndsWith(".gif")) || (i.ImagePath.EndsWith(".png")))
+                if (page.ImagePath.EndsWith(".jpg") || (page.ImagePath.EndsWith(".bmp")) || (page.ImagePath.EndsWith(".gif")) || (page.ImagePath.EndsWith(".png")))
                 {
-                    string index = i.ImagePath.Substring(11);
+                    string relativePath = page.ImagePath.Substring(11);
                     // The Bitmap keeps its file open until it is disposed, and the caller owns the
                     // returned images.
-                    Image image1 = new Bitmap($"{Context.GetLocationPath.LocationPath}\\" + $"Images\\PDF\\" + index);
-                    images.Add(image1);
+                    images.Add(new Bitmap($"{Context.GetLocationPath.LocationPath}\\" + $"Images\\PDF\\" + relativePath));
                 }
             }
             return images;
         }
 
-        public static List<Image> GetImagesForPDFLatest(List<PDFFilePath> pdffilepath)
+        public static List<Image> GetImagesForPDFLatest(List<PDFFilePath> pdfFilePaths)
         {
             var images = new List<Image>();
-            foreach (PDFFilePath i in pdffilepath.OrderBy(a => a.Name))
+            foreach (PDFFilePath page in pdfFilePaths.OrderBy(a => a.Name))
             {
-                Specie specie = new Specie();
-                if (i.ImagePath.EndsWith(".jpg") || (i.ImagePath.EndsWith(".bmp")) || (i.ImagePath.EndsWith(".gif")) || (i.ImagePath.EndsWith(".png")))
+                if (page.ImagePath.EndsWith(".jpg") || (page.ImagePath.EndsWith(".bmp")) || (page.ImagePath.EndsWith(".gif")) || (page.ImagePath.EndsWith(".png")))
                 {
                     // For an entry from UpdatedImages, the 11-character cut keeps the subfolder.
                     // So "UpdatedImages\3.png" rebuilds to
                     // LocationPath\Images\PDF\UpdatedImages\3.png, under the same base that
                     // GetImagesForPDF uses.
-                    string index = i.ImagePath.Substring(11);
+                    string relativePath = page.ImagePath.Substring(11);
                     // The returned Bitmaps keep their files open until disposed, and the caller
                     // owns them.
-                    Image image1 = new Bitmap($"{Context.GetLocationPath.LocationPath}\\" + $"Images\\PDF\\" + index);
-                    images.Add(image1);
+                    images.Add(new Bitmap($"{Context.GetLocationPath.LocationPath}\\" + $"Images\\PDF\\" + relativePath));
                 }
             }
             return images;

@@ -111,13 +111,12 @@ namespace ixrano.Forms
                var doc = new iTextSharp.text.Document(PageSize.Letter);
                 try
                 {
-                    string firstName = FirstName.Text.ToString();
-                    string lastName = LastName.Text.ToString();
-                    string address = Address.Text.ToString();
-                    string cityStZip = CityStZip.Text.ToString();
-                    string buildDays = BuildDays.Text.ToString();
-                    string warningText = Terms.Text.ToString();
-                    string buildText = Shipping.Text.ToString();
+                    string firstName = FirstName.Text;
+                    string lastName = LastName.Text;
+                    string address = Address.Text;
+                    string cityStZip = CityStZip.Text;
+                    string buildDays = BuildDays.Text;
+                    string terms = Terms.Text;
                     // ImageTempPath is appended to GetLocationPath.LocationPath with no separator
                     // added, so it must begin with one.
                     using System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(GetLocationPath.LocationPath+imageTempPath);
@@ -125,15 +124,11 @@ namespace ixrano.Forms
                     PdfWriter.GetInstance(doc, new FileStream(filename, FileMode.Create));
                     doc.Open();
 
-                    int count = 0;
-
-                    Paragraph paragraph = new Paragraph("Quotation for: " + firstName + " " + lastName);
-                    doc.Add(paragraph);
+                    doc.Add(new Paragraph("Quotation for: " + firstName + " " + lastName));
                     doc.Add(new Paragraph(address));
                     doc.Add(new Paragraph(cityStZip));
 
-                    Paragraph para = new Paragraph("Project: " + PlanName);
-                    doc.Add(para);
+                    doc.Add(new Paragraph("Project: " + PlanName));
 
                     Image img = Image.GetInstance(GetLocationPath.LocationPath + imageTempPath);
                     img.Alignment = Element.ALIGN_CENTER;
@@ -144,56 +139,54 @@ namespace ixrano.Forms
                     img.ScaleToFit(img.Width,370f);
                     doc.Add(img);
 
-                    Paragraph para1 = new Paragraph("Dear: " + firstName);
-                    para1.SpacingAfter = 12f;
-                    doc.Add(para1);
-                    Paragraph para2 = new Paragraph("I am pleased to provide you with this quotation for a custom, hand-crafted " +
+                    Paragraph salutation = new Paragraph("Dear: " + firstName);
+                    salutation.SpacingAfter = 12f;
+                    doc.Add(salutation);
+                    Paragraph letterBody = new Paragraph("I am pleased to provide you with this quotation for a custom, hand-crafted " +
                          "segmented vessel as shown above. The vessel will be finished with three coats of " +
                          "a finish appropriate for the intended use of the vessel.  " +
                          "The selection of species shown in the graphic will be a guide for " +
                          "color but the actual wood species used may vary based on availability " +
                          "and quality of available supply.");
-                    para2.Leading = 12f;
-                    doc.Add(para2);
+                    letterBody.Leading = 12f;
+                    doc.Add(letterBody);
 
-                    Paragraph para3 = new Paragraph("PRICE QUOTATION: ");
-                    doc.Add(para3);
+                    doc.Add(new Paragraph("PRICE QUOTATION: "));
 
                     // Invariant culture always prints a period as the decimal separator, whatever
                     // the Windows locale.
-                    Paragraph para4 = new Paragraph("Materials and Vessel Construction: $ " +
+                    Paragraph materialsLine = new Paragraph("Materials and Vessel Construction: $ " +
                                                   Convert.ToString(g.BowlTotal, CultureInfo.InvariantCulture));
-                    para4.Leading = 12f;
-                    doc.Add(para4);
+                    materialsLine.Leading = 12f;
+                    doc.Add(materialsLine);
                     // The shipping line shows the text exactly as typed, while the total below
                     // parses it.
-                    Paragraph para5 = new Paragraph("Shipping and Handling : $ " + Shipping.Text+"");
-                    para5.Leading = 12f;
-                    doc.Add(para5);
+                    Paragraph shippingLine = new Paragraph("Shipping and Handling : $ " + Shipping.Text);
+                    shippingLine.Leading = 12f;
+                    doc.Add(shippingLine);
                     // An empty Shipping counts as 0; Continue lets through only other text that
                     // parses as a number in the current culture. For example, BowlTotal 180 with
                     // "25.50" prints "205.5", because invariant formatting drops the trailing zero.
-                    Paragraph para6 = new Paragraph("Total : $ " +
+                    Paragraph totalLine = new Paragraph("Total : $ " +
                                                   Convert.ToString(g.BowlTotal + (Shipping.Text.Trim() == "" ? 0 : Convert.ToDouble(Shipping.Text)),
                                                       CultureInfo.InvariantCulture));
-                    para6.Leading = 12f;
-                    doc.Add(para6);
+                    totalLine.Leading = 12f;
+                    doc.Add(totalLine);
                     doc.Add(new Paragraph("Build Days: " + buildDays));
-                    doc.Add(new Paragraph("Terms: " + warningText));
-                    Paragraph para7 = new Paragraph("Here are the details of your vessel:  ");
-                    doc.Add(para7);
-                    Paragraph para8 = new Paragraph("Actual Height: " + g.ActualHeight);
-                    para8.Leading = 12f;
-                    doc.Add(para8);
-                    Paragraph para9 = new Paragraph("Maximum Diameter: " + formulas.GetINorMm(g.MaxRadius*2.0, g.IsMetric, 1));
-                    para9.Leading = 12f;
-                    doc.Add(para9);
-                    Paragraph para10 = new Paragraph("Total Segments: " + g.TotalSegments);
-                    para10.Leading = 12f;
-                    doc.Add(para10);
-                    Paragraph para11 = new Paragraph("Yours truly, ");
-                    para11.SpacingBefore = 16f;
-                    doc.Add(para11);
+                    doc.Add(new Paragraph("Terms: " + terms));
+                    doc.Add(new Paragraph("Here are the details of your vessel:  "));
+                    Paragraph heightLine = new Paragraph("Actual Height: " + g.ActualHeight);
+                    heightLine.Leading = 12f;
+                    doc.Add(heightLine);
+                    Paragraph diameterLine = new Paragraph("Maximum Diameter: " + formulas.GetINorMm(g.MaxRadius*2.0, g.IsMetric, 1));
+                    diameterLine.Leading = 12f;
+                    doc.Add(diameterLine);
+                    Paragraph segmentsLine = new Paragraph("Total Segments: " + g.TotalSegments);
+                    segmentsLine.Leading = 12f;
+                    doc.Add(segmentsLine);
+                    Paragraph closing = new Paragraph("Yours truly, ");
+                    closing.SpacingBefore = 16f;
+                    doc.Add(closing);
 
                     // This is the same file the UserDefaults window writes. If it is missing, the
                     // letter ends at "Yours truly" with no signature block.
@@ -205,32 +198,31 @@ namespace ixrano.Forms
                             var userDefaults = JsonConvert.DeserializeObject<DataAccess.Entity.UserDefaults>(read.ReadToEnd());
                             // The signature lines follow the order Name, Company, Address,
                             // CityStZip, Phone, Email, Other, and each is called with ToString.
-                            Paragraph para12 = new Paragraph(userDefaults.Name.ToString());
-                            para12.Leading = 12f;
-                            doc.Add(para12);
-                            Paragraph para13 = new Paragraph(userDefaults.Company.ToString());
-                            para13.Leading = 12f;
-                            doc.Add(para13);
-                            Paragraph para14 = new Paragraph(userDefaults.Address.ToString());
-                            para14.Leading = 12f;
-                            doc.Add(para14);
-                            Paragraph para15 = new Paragraph(userDefaults.CityStZip.ToString());
-                            para15.Leading = 12f;
-                            doc.Add(para15);
-                            Paragraph para16 = new Paragraph(userDefaults.Phone.ToString());
-                            para16.Leading = 12f;
-                            doc.Add(para16);
-                            Paragraph para17 = new Paragraph(userDefaults.Email.ToString());
-                            para17.Leading = 12f;
-                            doc.Add(para17);
-                            Paragraph para18 = new Paragraph(userDefaults.Other.ToString());
-                            para18.Leading = 12f;
-                            doc.Add(para18);
+                            Paragraph signatureName = new Paragraph(userDefaults.Name.ToString());
+                            signatureName.Leading = 12f;
+                            doc.Add(signatureName);
+                            Paragraph signatureCompany = new Paragraph(userDefaults.Company.ToString());
+                            signatureCompany.Leading = 12f;
+                            doc.Add(signatureCompany);
+                            Paragraph signatureAddress = new Paragraph(userDefaults.Address.ToString());
+                            signatureAddress.Leading = 12f;
+                            doc.Add(signatureAddress);
+                            Paragraph signatureCityStZip = new Paragraph(userDefaults.CityStZip.ToString());
+                            signatureCityStZip.Leading = 12f;
+                            doc.Add(signatureCityStZip);
+                            Paragraph signaturePhone = new Paragraph(userDefaults.Phone.ToString());
+                            signaturePhone.Leading = 12f;
+                            doc.Add(signaturePhone);
+                            Paragraph signatureEmail = new Paragraph(userDefaults.Email.ToString());
+                            signatureEmail.Leading = 12f;
+                            doc.Add(signatureEmail);
+                            Paragraph signatureOther = new Paragraph(userDefaults.Other.ToString());
+                            signatureOther.Leading = 12f;
+                            doc.Add(signatureOther);
 
                         }
                     }
                     doc.NewPage();
-                    count++;
                 }
                 catch (DocumentException de)
                 {

@@ -83,8 +83,6 @@ namespace ixrano.Forms
             userDefaults.CityStZip = CityStZip.Text.Trim();
             userDefaults.Phone = Phone.Text.Trim();
             userDefaults.Email = Email.Text.Trim();
-            userDefaults.Email = Email.Text.Trim();
-            userDefaults.Email = Email.Text.Trim();
             userDefaults.Other = Other.Text.Trim();         
             userDefaults.OpenRowPrice = (OpenRowPrice.Value);                 
             userDefaults.ClosedRowPrice = (ClosedRowPrice.Value);
@@ -98,30 +96,12 @@ namespace ixrano.Forms
                 userDefaults.Skill = (Convert.ToInt32(Skill.Tag));
             }
 
-            DataAccess.Entity.UserDefaults defaults = new DataAccess.Entity.UserDefaults
-            {
-                Name = userDefaults.Name,
-                Company = userDefaults.Company,
-                Address = userDefaults.Address,
-                CityStZip = userDefaults.CityStZip,
-                Phone = userDefaults.Phone,
-                Email = userDefaults.Email,
-                Other = userDefaults.Other,
-                OpenRowPrice = userDefaults.OpenRowPrice,
-                ClosedRowPrice = userDefaults.ClosedRowPrice,
-                GrossSegmentsPrice = userDefaults.GrossSegmentsPrice,
-                PaintedSegmentsPrice = userDefaults.PaintedSegmentsPrice,
-                FeatureSegmentPrice = userDefaults.FeatureSegmentPrice,
-                ExoticUpchargeDollars = userDefaults.ExoticUpchargeDollars,
-                Units = userDefaults.Units,
-                Skill = userDefaults.Skill
-            };
             // File.CreateText replaces the whole file, and its folder must already exist. Every
             // field is rewritten from the form.
             using (StreamWriter file = File.CreateText(GetLocationPath.LocationPath+ "\\Images\\JsonUserDefaults\\UserDefaults.json"))
             {
                 JsonSerializer serializer = new JsonSerializer();
-                serializer.Serialize(file, defaults);
+                serializer.Serialize(file, userDefaults);
             }
             g.IsAlreadyExecuted = false;
             // IsChecked is nullable, and comparing with true turns an indeterminate state into

@@ -161,11 +161,10 @@ namespace ixrano.UserControls
             var shape = sender as Shape;  ///sender is segment
             if (shape == null)
                 return;
-            var selectedFrameworkElement = shape as FrameworkElement;
             // Marking the preview event handled keeps the bubbling MouseLeftButtonUp from reaching
             // ordinary handlers further up.
             e.Handled = true;
-              SelectListBoxItem(selectedFrameworkElement);
+              SelectListBoxItem(shape);
         }
 
         private void FillObjects()
@@ -191,9 +190,9 @@ namespace ixrano.UserControls
 
             // Row 0 is never drawn. Odd rows start half a segment to the right, which gives the
             // staggered layout.
-            for (var rows = 1; rows < g.Rows.Count; rows++)
+            for (var row = 1; row < g.Rows.Count; row++)
             {
-                if (rows % 2 == 0) /// row zero missed
+                if (row % 2 == 0) /// row zero missed
                 {
                     _panelX = 0;
                 }
@@ -201,9 +200,9 @@ namespace ixrano.UserControls
                     _panelX = _segWidth/2;
                 }
 
-                for (var segments = 0; segments < g.DefSegments; segments++)
+                for (var segment = 0; segment < g.DefSegments; segment++)
                 {
-                    string tag = rows.ToString()+" "+ segments.ToString();
+                    string tag = row.ToString()+" "+ segment.ToString();
                     var imageBrush = new ImageBrush(); ///default background empty
                     // Palette slot 0 is the unpainted look. A stored segment with the same tag
                     // replaces it with its own slot's image, and the first such entry wins.
@@ -213,10 +212,9 @@ namespace ixrano.UserControls
                     {
                         for (int i = 0; i < g.PaintedSegments.Count; i++)
                         {
-                            var paintedSegment = g.PaintedSegments;
-                            if (paintedSegment[i].RowSeg == tag)
+                            if (g.PaintedSegments[i].RowSeg == tag)
                             {
-                                imageBrush.ImageSource = new BitmapImage(new Uri(GetBmp(g.CurrentPalette[paintedSegment[i].Specie]), UriKind.RelativeOrAbsolute));
+                                imageBrush.ImageSource = new BitmapImage(new Uri(GetBmp(g.CurrentPalette[g.PaintedSegments[i].Specie]), UriKind.RelativeOrAbsolute));
                                 break;
                             }
                         }
@@ -229,7 +227,7 @@ namespace ixrano.UserControls
                         Fill = imageBrush,
                         Stroke = Brushes.Black,
                         StrokeThickness = 1,
-                        Tag = String.Format("{0} {1}", rows, segments),
+                        Tag = String.Format("{0} {1}", row, segment),
                         Cursor = Cursors.Cross
                     };
                     newShape.PreviewMouseLeftButtonUp += newShape_MouseLeftButtonUp;
@@ -242,40 +240,40 @@ namespace ixrano.UserControls
                     var listBoxItem = new ListBoxItem()
                     {
                         Tag = newShape, // this way we can select shape from ListBoxItem
-                        Content = string.Format("{0} {1}", rows, segments)
+                        Content = string.Format("{0} {1}", row, segment)
                     };
                     ObjectsListBox.Items.Add(listBoxItem);
 
-                    var segmentNo = segments;
+                    var segmentNo = segment;
                    // Labels run from 1 to 100 and then restart, so segment index 104 is labelled
                    // 5.
                    if (segmentNo > 99)
                    {
-                       segmentNo = segments - 100;
+                       segmentNo = segment - 100;
                    }
 
 
-                    if (rows == 1)  /// bottom rullers
+                    if (row == 1)  /// bottom rullers
                     {
-                        Text(offset + _panelX + _segWidth * 0.2, _panelY + _rowHeight, (segmentNo + 1).ToString(), Colors.Black);
+                        AddLabel(offset + _panelX + _segWidth * 0.2, _panelY + _rowHeight, (segmentNo + 1).ToString(), Colors.Black);
                     }
 
-                    if (segments == g.DefSegments - 1)   /// right side rullers
+                    if (segment == g.DefSegments - 1)   /// right side rullers
                     {
-                        Text(offset + _panelX + _segWidth + 3, _panelY + _rowHeight/4, (rows + 1).ToString(), Colors.Black);
+                        AddLabel(offset + _panelX + _segWidth + 3, _panelY + _rowHeight/4, (row + 1).ToString(), Colors.Black);
                     }
 
-                    if (segments == 0)   /// left ruller
+                    if (segment == 0)   /// left ruller
                     {
-                        Text(offset + _panelX - 20, _panelY + _rowHeight/4, (rows + 1).ToString(), Colors.Black);
+                        AddLabel(offset + _panelX - 20, _panelY + _rowHeight/4, (row + 1).ToString(), Colors.Black);
                     }
 
                     // Numbers go on rows 1, 2, 5, 6, 9, 10 and so on.
-                    if ((rows % 4 == 1 || rows % 4 == 2))
+                    if ((row % 4 == 1 || row % 4 == 2))
                     {
                         if (IsShowSegNumbers.IsChecked == true)
                         {
-                            Text(offset + _panelX + _segWidth * 0.2, _panelY + _rowHeight*0.2, (segmentNo + 1).ToString(), Colors.Black);
+                            AddLabel(offset + _panelX + _segWidth * 0.2, _panelY + _rowHeight*0.2, (segmentNo + 1).ToString(), Colors.Black);
                         }
                     }                   
                     _panelX += _segWidth;
@@ -310,7 +308,7 @@ namespace ixrano.UserControls
             }
         }
 
-        private void Text(double x, double y, string text, Color color)
+        private void AddLabel(double x, double y, string text, Color color)
         {
             TextBlock tb = new TextBlock();
             // Font size follows row height, so labels shrink as rows are added.
@@ -349,9 +347,9 @@ namespace ixrano.UserControls
             // every diamond cell that click painted. Copies are needed because DrawPaintedSegment
             // changes Specie in place.
             g.UndoList.Clear();
-                foreach (PaintedSegment b in g.PaintedSegments)
+                foreach (PaintedSegment segment in g.PaintedSegments)
                 {
-                    AddUndoRow(b.RowSeg, b.Specie, true);
+                    AddUndoRow(segment.RowSeg, segment.Specie, true);
                 }
 
             int index = 0;
@@ -365,8 +363,8 @@ namespace ixrano.UserControls
             {
                 for (int i = 0; i < ObjectsListBox.Items.Count; i++)
                 {
-                    ListBoxItem lox = (ListBoxItem)ObjectsListBox.Items[i];
-                    if (lox.Tag == selectedShape)
+                    ListBoxItem listBoxItem = (ListBoxItem)ObjectsListBox.Items[i];
+                    if (listBoxItem.Tag == selectedShape)
                     {
                         index = i;
                         break;
@@ -380,18 +378,18 @@ namespace ixrano.UserControls
             // colon before the "row segment" content, so the row and segment are the second and
             // third words.
             string[] values = ObjectsListBox.SelectedValue.ToString().Split(' ');
-            int intRow = Convert.ToInt32(values[1]);
-            int intSeg = Convert.ToInt32(values[2]);
+            int row = Convert.ToInt32(values[1]);
+            int seg = Convert.ToInt32(values[2]);
 
             g.DefRepeatingUnits = Convert.ToInt32(RepeatPaints.SelectedValue);
 
             if (DiamondButton.IsChecked == true)
             {
-                GetStampPadSegments(intRow, intSeg);
+                GetStampPadSegments(row, seg);
             }
             else
             {
-                DrawPaintedSegment(intRow, intSeg);
+                DrawPaintedSegment(row, seg);
             }
         }
 
@@ -399,19 +397,19 @@ namespace ixrano.UserControls
         /// The first and last segment of the row are always painted, so leaving Fill diamond
         /// unchecked gives an outline. Widths 1 and 2 have no inner cells.
         /// </summary>
-        private void PaintDiamondSegmentsOnRow(int theRow, int theSegment, int segmentsToPaint)
+        private void PaintDiamondSegmentsOnRow(int row, int firstSegment, int segmentsToPaint)
         {
             for (int i = 0; i < segmentsToPaint; i++)
             {
                 if (i == 0 || i == segmentsToPaint - 1)
                 {
-                    DrawPaintedSegment(theRow, theSegment + i);
+                    DrawPaintedSegment(row, firstSegment + i);
                 }
                 else
                 {
                     if (FillDiamond.IsChecked == true)
                     {
-                        DrawPaintedSegment(theRow, theSegment + i);
+                        DrawPaintedSegment(row, firstSegment + i);
                     }
                 }
             }
@@ -427,19 +425,19 @@ namespace ixrano.UserControls
             // skips it. A height of 0 paints only the clicked segment.
             for(int h=1;h<=_stampHeight/2+1;h++)
             {
-                int remain=0;
+                int shift=0;
                 // Odd rows are drawn half a segment to the right. Heights of the form 4k+1 put
                 // every even width on a row of the other parity, so when the clicked row is odd,
                 // an even-width row starts one segment later to stay centred. Row 3, segment 10,
                 // width 2 paints segments 10 and 11 of rows 2 and 4.
                 if (row % 2 == 1 && h % 2 == 0)
                 {
-                    remain =1;
+                    shift =1;
                 }
-                PaintDiamondSegmentsOnRow(lowBound+stepForDiamondSegments, seg - h/2 +remain, h);
+                PaintDiamondSegmentsOnRow(lowBound+stepForDiamondSegments, seg - h/2 +shift, h);
                 if (h <= _stampHeight / 2)
                 {
-                    PaintDiamondSegmentsOnRow(upperBound - stepForDiamondSegments, seg - h / 2+remain, h);
+                    PaintDiamondSegmentsOnRow(upperBound - stepForDiamondSegments, seg - h / 2+shift, h);
                 }
                 
 
@@ -461,17 +459,16 @@ namespace ixrano.UserControls
             // A stamp near segment 0 gives a negative segment, which wraps into 0 … step - 1.
             seg = (seg % step + step) % step;
             var segmentFound = false;
-            var repList =  g.PaintedSegments;
             for (int i = 0; i < g.DefRepeatingUnits; i++)
             {
                 segmentFound = false;
-                var fileName = row.ToString() + " " + seg.ToString();
+                var tag = row.ToString() + " " + seg.ToString();
                 foreach (var sh in AllSegments)
                 {
                     // The zoom panel's tree can hold other rectangles, and only shapes with a
                     // matching "row segment" tag are grid cells. Slot 0 is applied here too, which
                     // restores the unpainted look.
-                    if (sh.Tag !=null && Convert.ToString(sh.Tag)==fileName)
+                    if (sh.Tag !=null && Convert.ToString(sh.Tag)==tag)
                     {
                         sh.Fill = new ImageBrush(new BitmapImage(new Uri(GetBmp(g.CurrentPalette[g.SpeciesNum]), UriKind.RelativeOrAbsolute)));
                         break;
@@ -483,18 +480,18 @@ namespace ixrano.UserControls
                 // entry for the cell.
                 for (int j = 0; j < g.PaintedSegments.Count; j++)
                 {
-                    if (repList[j].RowSeg == row.ToString() + " " + seg.ToString())
+                    if (g.PaintedSegments[j].RowSeg == row.ToString() + " " + seg.ToString())
                     {
                         segmentFound = true;
                         if (g.SpeciesNum == 0)
                         {
-                            repList.RemoveAt(j);
+                            g.PaintedSegments.RemoveAt(j);
                             PaintedSegmentsCount.Text = Convert.ToString(g.PaintedSegments.Count);
                             break;
                         }
                         else
                         {
-                            repList[j].Specie = g.SpeciesNum;
+                            g.PaintedSegments[j].Specie = g.SpeciesNum;
                         }
                     }
                 }
@@ -711,7 +708,7 @@ namespace ixrano.UserControls
                 return;
             }
             g.DefRepeatingUnits = g.DefSegments / Convert.ToInt32(RepeatPaints.SelectedValue);
-            g.PaintRepeatIndex = Convert.ToInt32(RepeatPaints.SelectedIndex);
+            g.PaintRepeatIndex = RepeatPaints.SelectedIndex;
         }
 
         private void Close_OnClick(object sender, RoutedEventArgs e)
@@ -748,7 +745,7 @@ namespace ixrano.UserControls
             {
                 return;
             }
-            g.DiamondRows = Convert.ToInt32(DiamondRows.SelectedIndex);
+            g.DiamondRows = DiamondRows.SelectedIndex;
             // The list values are the stamp heights, and _stampHeight stays 0 until this handler
             // runs. The index is stored in g so the constructor can select it again.
             _stampHeight = Convert.ToInt32(DiamondRows.SelectedValue);
@@ -766,9 +763,9 @@ namespace ixrano.UserControls
             if (g.UndoList != null)
             {
                 g.PaintedSegments.Clear();
-                foreach (PaintedSegment b in g.UndoList)
+                foreach (PaintedSegment segment in g.UndoList)
                 {
-                    AddUndoRow(b.RowSeg, b.Specie, false);
+                    AddUndoRow(segment.RowSeg, segment.Specie, false);
                 }
 
             }
@@ -782,8 +779,7 @@ namespace ixrano.UserControls
                 return;
             }
             // After the last palette, this wraps to the first.
-            var paletteList = g.Palettes;
-            if (g.DefPalette < paletteList.Count - 1)
+            if (g.DefPalette < g.Palettes.Count - 1)
             {
                 g.DefPalette++;
             }
