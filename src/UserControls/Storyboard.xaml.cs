@@ -953,10 +953,9 @@ public partial class Storyboard : UserControl
                             {
                                 for (var i = 0; i < g.PaintedSegments.Count; i++)
                                 {
-                                    var paintedSegments = g.PaintedSegments;
-                                    if (paintedSegments[i].RowSeg == rowSegKey)
+                                    if (g.PaintedSegments[i].RowSeg == rowSegKey)
                                     {
-                                        myImageBrush = this.getSegImage(g.CurrentPalette[paintedSegments[i].Specie]);
+                                        myImageBrush = this.getSegImage(g.CurrentPalette[g.PaintedSegments[i].Specie]);
                                         break;
                                     }
                                 }
